@@ -1,0 +1,98 @@
+using System;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using TransmissionFiles.Common;
+
+namespace Downloader.Brain.Model.ConnectionAsClientModel
+{
+    /// <summary>
+    /// Reads from the stream until the peer sends exactly the connected command. Gives up when the
+    /// timer fires or when a read fails.
+    /// </summary>
+    class WaitForServerReply
+    {
+        private TcpClient _tcpClient;
+        private Timer _timer;
+        private string _connectedCommand;
+        private bool _shouldDo = true;
+
+        public WaitForServerReply(TcpClient tcpClient)
+        {
+            _tcpClient = tcpClient;
+            _connectedCommand = new CommandToString().Get(Command.Connected);
+        }
+
+        public bool Do()
+        {
+            bool receivedConnectedCommand = false;
+            try
+            {
+                NetworkStream networkStream = _tcpClient.GetStream();
+                Byte[] buffer = new Byte[StreamBuffer.Size];
+                // The first tick comes 3000 ms after the start, and that tick ends the wait.
+                RunTimer();
+                while (_shouldDo)
+                {
+                    // Read blocks until data arrives or the stream fails. The stop flag is checked
+                    // only between reads, so a silent peer keeps this call waiting.
+                    int readed = networkStream.Read(buffer, 0, buffer.Length);
+                    if (readed > 0)
+                    {
+                        if (CheckIfCommandWasReceived(buffer, readed))
+                        {
+                            receivedConnectedCommand = true;
+                            break;
+                        }
+                    }
+                    
+                }
+            }
+            catch (Exception)
+            {
+                InvokeError();
+            }
+            return receivedConnectedCommand;
+        }
+
+        private void InvokeError()
+        {
+            StopWaiting();
+        }
+
+        private bool CheckIfCommandWasReceived(byte[] buffer, int readed)
+        {
+            bool receivedConnectedCommand = false;
+            // The whole chunk read, with trailing spaces trimmed, must equal the command. A chunk
+            // carrying the command together with other bytes does not match.
+            if ((Encoding.ASCII.GetString(buffer, 0, readed).TrimEnd(' ')) == _connectedCommand)
+            {
+                Stoptimer();
+                StopWaiting();
+                receivedConnectedCommand = true;
+            }
+            return receivedConnectedCommand;
+        }
+
+        private void RunTimer()
+        {
+            _timer = new Timer(timer_Tick, null, 3000, 1000);
+        }
+
+        private void timer_Tick(object state)
+        {
+            Stoptimer();
+            StopWaiting();
+        }
+
+        private void StopWaiting()
+        {
+            _shouldDo = false;
+        }
+
+        private void Stoptimer()
+        {
+            _timer.Dispose();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Downloader.Brain.Model.Transmission
+{
+    /// <summary>
+    /// The reader's state during a transfer.
+    /// </summary>
+    public enum ReaderStatus
+    {
+        Unknown,
+        Reading,
+        Disconnect
+    }
+}

@@ -1,0 +1,14 @@
+namespace Downloader.Brain.View.ConnectionAsClient
+{
+    /// <summary>
+    /// Each kind of message shown on the connect-only screen.
+    /// </summary>
+    public enum ConnectionAsClientViewMessage
+    {
+        Information,
+        Error,
+        ClientConnect,
+        ConnectingToServerTimeout,
+        TimeRemainingToTimeout
+    }
+}

@@ -1,0 +1,13 @@
+namespace Downloader.Brain.View.TwoDirectionConnection
+{
+    /// <summary>
+    /// Each kind of message shown on the two-direction screen.
+    /// </summary>
+    public enum TwoDirectionConnectionViewMessage
+    {
+        ClientConnect,
+        ConnectingTimeout,
+        TimeRemainingToTimeout,
+        Error
+    }
+}

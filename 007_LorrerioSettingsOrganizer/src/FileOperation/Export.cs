@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+
+namespace Lorrerio.SettingsOrganizer.FileOperation
+{
+    class Export
+    {
+        public static void ToXml<T>(T objectToWrite) where T : new()
+        {
+            TextWriter tw = null;
+            // Errors are swallowed, so a failed write can leave the file truncated or partly
+            // written.
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(T));
+                // Passing false overwrites the whole file rather than appending.
+                tw = new StreamWriter(SettingsFile.Name, false);
+                serializer.Serialize(tw, objectToWrite);
+            }
+            catch (Exception)
+            {
+
+            }
+            finally
+            {
+                // Closing in finally releases the file even when serialization fails.
+                if (tw != null)
+                {
+                    tw.Close();
+                }
+            }
+        }
+
+    }
+}
