@@ -1,0 +1,3 @@
+^XA
+^FO50,50^A0N,40,40^FDCena^FS
+^XZ
