@@ -1,3 +1,4 @@
+using PelbeRen.Data;
 using SQLite;
 
 namespace PelbeRen.Repository.Models {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PelbeRen.Data.Extensions;
 using PelbeRen.Repository.Models;
 
 namespace PelbeRen.Repository.Repositories

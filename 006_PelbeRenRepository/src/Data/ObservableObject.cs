@@ -1,0 +1,11 @@
+namespace PelbeRen.Data
+{
+    /// <summary>
+    /// Base of stored models and view models: SetProperty(ref field, value[, propertyName, onChanged])
+    /// raises PropertyChanged only when the value changes. Taken from Refractored.MvvmHelpers; adds
+    /// no public members, since settings are XML-serialised through it.
+    /// </summary>
+    public class ObservableObject : MvvmHelpers.ObservableObject
+    {
+    }
+}
