@@ -32,6 +32,8 @@ namespace PelbeRen.Repository.Repositories
           
             try {
                 _connection = await new Database().Create();
+                if (_connection == null)
+                    return;
             } catch {
                 // Clears any partly created connection so no later call reuses it.
                 _connection = null;

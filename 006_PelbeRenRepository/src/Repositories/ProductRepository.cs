@@ -80,9 +80,8 @@ namespace PelbeRen.Repository.Repositories
             await InitializeAsync();
             
             // Unlike the other lookups, this passes no Polish message, so a missing barcode is not
-            // turned into a user message here. SQLite-net's predicate GetAsync throws when no row
-            // matches rather than returning null.
-            return await _connection.GetAsync<Product>(x => x.Barcode == barcode);
+            // turned into a user message here. FindAsync returns null when no row matches.
+            return await _connection.FindAsync<Product>(x => x.Barcode == barcode);
         }
     }
 }

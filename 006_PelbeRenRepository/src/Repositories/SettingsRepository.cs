@@ -26,8 +26,8 @@ namespace PelbeRen.Repository.Repositories
         }
         
         /// <summary>
-        /// Looks up Settings rows by the "Printer" model and "Settings" property; with no argument
-        /// it matches on an empty value.
+        /// Looks up the Settings rows with Property "Printer" and Value1 v ("BT" or "TCP"); any
+        /// other v, the empty default too, ends in an error alert and an empty list.
         /// </summary>
         public async Task<List<Settings>> GetAsync(string v = "")
         {
