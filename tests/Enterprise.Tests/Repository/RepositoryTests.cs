@@ -87,6 +87,26 @@ namespace Enterprise.Tests.Repository
         }
 
         [Fact]
+        public async Task RepositoryOpensTheDatabaseAgainAfterAFailedStart()
+        {
+            var (stdout, stdin, output, path) = (Console.Out, Console.In, new StringWriter(), TestDatabase.FilePath);
+            Console.SetOut(output);
+            Console.SetIn(new StringReader("\n\n"));
+            var repository = new ColorsRepository();
+
+            TestDatabase.FilePath = Path.Combine(path + ".missing", "PelbeRenDB.db3");
+            Assert.Empty(await repository.GetAllAsync());
+            TestDatabase.FilePath = path;
+            await repository.AddItemsAsync(new List<Colors> { new Colors() });
+            var colors = await repository.GetAllAsync();
+            Console.SetOut(stdout);
+            Console.SetIn(stdin);
+
+            Assert.Contains("Brak połączenia do lokalnej bazy danych", output.ToString());
+            Assert.NotEmpty(colors);
+        }
+
+        [Fact]
         public async Task ProductsAddedInBulkAreFoundByBarcodeNameAndSymbol()
         {
             var repository = new ProductRepository();

@@ -16,7 +16,7 @@ namespace Enterprise.Tests.Repository
     /// </summary>
     public class TestDatabase : PelbeRen.Repository.ISQLiteAsyncConnection
     {
-        public static readonly string FilePath = Path.Combine(Directory.CreateTempSubdirectory("repo").FullName, "PelbeRenDB.db3");
+        public static string FilePath { get; set; } = Path.Combine(Directory.CreateTempSubdirectory("repo").FullName, "PelbeRenDB.db3");
 
         static TestDatabase()
         {
