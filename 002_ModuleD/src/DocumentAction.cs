@@ -271,9 +271,9 @@ namespace ModuleD
             catch (AccessViolationException exm)
             {
                 string itt = "";
-                // The position is added only when the loop did not finish. If the last line or
+                // The position is added only when the loop started and did not finish. If the last line or
                 // Save fails, iloscNr equals Count and only the message is returned.
-                if (iloscNr < newNoviDok.NoviProducts.Count)
+                if (iloscNr > 0 && iloscNr < newNoviDok.NoviProducts.Count)
                 {
                     itt = "dotyczy:" + it;
                 }
@@ -282,7 +282,7 @@ namespace ModuleD
             catch (Exception ex)
             {
                 string itt = "";
-                if (iloscNr < newNoviDok.NoviProducts.Count)
+                if (iloscNr > 0 && iloscNr < newNoviDok.NoviProducts.Count)
                 {
                     itt = "dotyczy:" + it;
                 }
