@@ -1,12 +1,7 @@
 using PelbeRen.Configuration.ParameterContainers;
 using System.Collections.Generic;
 using PelbeRen.Configuration;
-using Lorrerio.SettingsOrganizer.Data.Enums;
 using PelbeRen.Configuration;
-using Lorrerio.SettingsOrganizer.Libraries.Parameters.Models;
-using Lorrerio.SettingsOrganizer.Libraries.Parameters;
-using Lorrerio.SettingsOrganizer.Libraries.Services;
-using PelbeRen.Configuration.Models;
 
 namespace PelbeRen.Configuration
 {

@@ -1,4 +1,4 @@
-using PelbeRen.Data;
+using PelbeRen.Repository.Models;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
@@ -46,10 +46,9 @@ namespace PelbeRen.Configuration
     public class ParameterObject: BaseDataObject
     {
         /// <summary>
-        /// Starts as a bare object, which matches none of the mapped types, so a value must be set
-        /// before saving.
+        /// Starts empty (a bare object would stop the XML reader from reading a list value back).
         /// </summary>
-        private object _value = new object();
+        private object _value;
         private ParameterViewConfiguration _parameterViewConfiguration;
 
         /// <summary>

@@ -41,16 +41,16 @@ namespace PelbeRen.BussinessLayer.Documents
         {
 
             // Offline mode wins over every other setting.
-            if (ParametersContainer.Instance.IsContractorsOffline.Value)
+            if ((bool)ParametersContainer.Instance.IsContractorsOffline.Value)
             {
                 return await GetContractorsFormDatabase(key, val, whoFiltr);
             }
 
-            if (ParametersContainer.Instance.TransmissionThroughHttp.Value)
+            if ((bool)ParametersContainer.Instance.TransmissionThroughHttp.Value)
             {
                 // With HTTP on, the service is used while connected. It is also used when
                 // switching between online and offline is off, even with no connection.
-                if (CrossConnectivity.Current.IsConnected || !ParametersContainer.Instance.ChangeBetweenOnlineAndOffline.Value)
+                if (CrossConnectivity.Current.IsConnected || !(bool)ParametersContainer.Instance.ChangeBetweenOnlineAndOffline.Value)
                 {
                     return await GetContractorsFormService(key, val, who);
                 }

@@ -4,6 +4,7 @@ using Android.App;
 using Android.Media;
 using PelbeRen.Configuration;
 using NoviVelvet.Droid.Device;
+using PelbeRen.Droid;
 
 namespace BussinessLayer.Sounds
 {

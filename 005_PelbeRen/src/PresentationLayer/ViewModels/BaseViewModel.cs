@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using PelbeRen.Configuration;
 using PelbeRen.Data;
-using PelbeRen.Repository.enums;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Acr.UserDialogs;
 using System.Reflection;
-using PelbeRen.Dictionaries.Enums;
-using PelbeRen.Dictionaries.Constants;
 using System.Collections.ObjectModel;
 
 namespace PelbeRen.PresentationLayer.Transmission.Converters

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using PelbeRen.Configuration;
-using PelbeRen.Dictionaries.Enums;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
 using System;

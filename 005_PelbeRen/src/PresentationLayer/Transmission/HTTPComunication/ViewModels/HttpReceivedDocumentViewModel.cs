@@ -1,4 +1,3 @@
-using PelbeRen.BussinessLayer.Transmission.HTTPComunication.ResponseParsers;
 using PelbeRen.Configuration;
 using PelbeRen.Data.Enums;
 using PelbeRen.PresentationLayer.Transmission.Converters;

@@ -1,13 +1,10 @@
 using PelbeRen.BussinessLayer.Documents;
-using PelbeRen.BussinessLayer.Transmission.HTTPComunication.ResponseParsers;
 using PelbeRen.Configuration;
-using PelbeRen.PresentationLayer.MainMenu.ViewModels;
 using PelbeRen.Repository.Mappers;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
 using System;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
