@@ -19,7 +19,18 @@ namespace TransmissionFiles.Common
         Disconnect,
 
         ConnectionConfirmation,         // from client( server[two-direction-connection] ) to waiting client (client[two-direction-connection] )
-        SelectedConnection              // from waiting client (client[two-direction-connection] ) to client( server[two-direction-connection] )
+        SelectedConnection,             // from waiting client (client[two-direction-connection] ) to client( server[two-direction-connection] )
+
+        // The names 001 and 009 use for the members above (one wire frame each).
+        Command1 = ReadyToTransmissionUpload, StartServer = ReadyToTransmissionUpload,
+        Command2 = ReadyToTransmissionDownload, StartServerOK = ReadyToTransmissionDownload,
+        Command3 = ReadyToSendFileSize, ClientApplicationSend = ReadyToSendFileSize,
+        Command4 = ReadyToReceiveFileSize, ClientApplicationSendOK = ReadyToReceiveFileSize,
+        Command5 = FileSizeReceivedConfirmation, SendingFileSizeOK = FileSizeReceivedConfirmation,
+        Command6 = ReadyToSendFile, StartTransmission = ReadyToSendFile,
+        Command7 = ReadyToReceiveFile, StartTransmissionOK = ReadyToReceiveFile,
+        TransmissionComplete = TransmissionCompleted, DisconnectRequest = Disconnect,
+        Connected = ConnectionConfirmation, ConnectedToServer = ConnectionConfirmation, ConnectionSelected = SelectedConnection
     }
 
     /// <summary>

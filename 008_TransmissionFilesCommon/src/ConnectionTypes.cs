@@ -7,6 +7,10 @@ namespace TransmissionFiles.Common
     {
         USB,
         WIFI,
-        Unknown
+        Unknown,
+        // The connection modes of 001 and 009, each one value under the names the libraries and 005 use.
+        TwoDirectionalConnection, TwoDirection = TwoDirectionalConnection, TwoDirectionType = TwoDirectionalConnection, TCP = TwoDirectionalConnection,
+        ConnectionAsServer = 4, ServerType = ConnectionAsServer,
+        ConnectionAsClient = 5, ClientType = ConnectionAsClient
     }
 }

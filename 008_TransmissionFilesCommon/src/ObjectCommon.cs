@@ -67,7 +67,33 @@ namespace TransmissionFiles.Common
         ConnectionAsServerIsDone,
         ConnectionAsClientIsDone,
         StopDownloaderProcedure,
-        ConnectionControllerIsSetted
+        ConnectionControllerIsSetted,
+        RestartSearchingConnection,
+
+        // The names the senders and readers in 001 use for the members above.
+        Information = InformationFromTransmitter, OnReceivedInformationFromTransmitter = InformationFromTransmitter,
+        Error = ErrorFromTransmitter, OnErrorFromTransmitter = ErrorFromTransmitter,
+        ClientDisconnected = ClientDisconnect, OnClientDisconnect = ClientDisconnect,
+        OnTransmissionCompleted = TransmissionCompleted,
+        ProgressChange = FilePartReceived, OnFilePartReceived = FilePartReceived,
+        ClientFileSizeInfo = FileSizeToReceive, OnFileSizeToReceived = FileSizeToReceive,
+        SendingCommandTransmissionCompletedTimeout = TransmissionTimeout, OnTransmissionTimeout = TransmissionTimeout,
+        ActiveController = ConnectionControllerIsSetted, StartConnectionAsServer = ConnectionControllerIsSetted,
+        WorkEnded = WorkCompleted, StopTransmission = WorkCompleted,
+        ClientConnectionCreated = ConnectionAsServerIsDone, ConnectInformationSentFromServer = ConnectionAsServerIsDone, ClientConnected = ConnectionAsServerIsDone,
+        InformationFromConnectorToCommon = InformationFromConnector,
+        ConnectInformationSentFromConnectorAsClient = ConnectionAsClientIsDone,
+        ConnectionIsSelected = ConnectionCreated,
+        ConnectingError = TwoDirectionConnectionError,
+        ServerStarted = ServerStart,
+        MessageChangeOnLogArea = InformationFromServer,
+        MessageChangeOnErrorArea = ServerStartError,
+        CommunicationWithClientError = UnableToCommunicateWithConnectedClient,
+        WaitingForClientStarted = StartWaitingForClientConnection,
+        ServerStartTimeout = StartServerTimeout, ServerStartTimeoutTick = TimeRemainingToStartServerTimeout,
+        WaitingForClientConnectionTimeout = WaitingForClientTimeout, WaitingForClientConnectionTimeoutTick = TimeRemainingToWaitingForClientTimeout,
+        TimeRemainingToWaitingTimeout = TimeRemainingToWaitingForClientTimeout,
+        ErrorInformer = StopDownloaderProcedure
     }
 
     public interface IUploaderProcedure
@@ -118,7 +144,34 @@ namespace TransmissionFiles.Common
         TimeRemainingToConnectionTimeout,
         TwoDirectionConnectionError,
         StopDownloaderProcedure,
-        ConnectionControllerIsSetted
+        ConnectionControllerIsSetted,
+
+        // The names the senders and readers in 009 use for the members above.
+        Info = InformationFromTranmitter, Information = InformationFromTranmitter,
+        Error = ErrorFromTransmitter, Problem = ErrorFromTransmitter,
+        DisconnectRequestByServer = ClientDisconnect, ClientDisconnectRequest = ClientDisconnect,
+        TransmissionProgress = FilePartSended,
+        UpdateProgressBarCounter = SizeOfFileToSend, SizeOfFileSended = SizeOfFileToSend,
+        TransmissionTimeoutExpired = TransmissionTimeout,
+        SettingObserver = ConnectionControllerIsSetted, ControllerCreated = ConnectionControllerIsSetted,
+        JobDone = WorkCompleted, Disconnected = WorkCompleted,
+        CreateTransmissionView = ConnectionIsDone, ConnectionEstablished = ConnectionIsDone,
+        ConnectorInformation = InformationFromConnector, ConnectorError = ConnectingToServerError,
+        TryingConnectingTimeoutExpired = ConnectingToServerTimeout, TryingConnectingTimeoutRemaining = TimeRemainingToConnectingToServerTimeout,
+        SelectedConnection = ConnectionCreatedAsClient, CreateConnectionAsClient = ConnectionCreatedAsClient,
+        SelectedServerConnection = ConnectionCreatedAsServer, CreateConnectionAsServer = ConnectionCreatedAsServer,
+        TimeoutForConnectionAsClientOccurred = ConnectionTimeout, TwoDirectionConnectionTimeout = ConnectionTimeout,
+        TimeRemainingToConnectAsClientTimeout = TimeRemainingToConnectionTimeout, TimeRemainingToTwoDirectionConnectionError = TimeRemainingToConnectionTimeout,
+        ServerConnectionGoodForTransmission = ConnectionAsServerIsDone, ClientConnected = ConnectionAsServerIsDone,
+        ServerInfo = InformationFromServer, ServerInformation = InformationFromServer,
+        ServerError = ServerStartError, ServerStartProblem = ServerStartError,
+        ServerStarted = ServerStart, ServerIsUp = ServerStart,
+        ServerConnectionError = UnableToCommunicateWithConnectedClient, UnableToCommunicateWithClient = UnableToCommunicateWithConnectedClient,
+        ServerWaitingForClientConnection = StartWaitingForClientConnection, StartedWaitingForClientConnection = StartWaitingForClientConnection,
+        StartServerTimeoutRemaining = TimeRemainingToStartServerTimeout, StartServerTimeoutExpired = StartServerTimeout, StartServerTimeoutOccurred = StartServerTimeout,
+        WaitingForClientConnectionTimeoutRemaining = TimeRemainingToWaitingForClientTimeout,
+        WaitingForClientConnectionTimeoutExpired = WaitingForClientTimeout, WaitingForClientConnectionTimeoutOccurred = WaitingForClientTimeout,
+        ErrorOccurred = StopDownloaderProcedure, Fatal = StopDownloaderProcedure
     }
 }
 namespace TransmissionFiles.Common.Interfaces

@@ -142,10 +142,10 @@ namespace Uploader
                 case UploaderMessage.ServerIsUp:
                     this.ServerStartHandling((int)objectData);
                     break;
-                case UploaderMessage.WaitingForClientTimeout:
+                case UploaderMessage.TimeRemainingToWaitingForClientTimeout:
                     this.TimeRemainingToWaitingForClientTimeoutHandling((int)objectData);
                     break;
-                case UploaderMessage.StartServerTimeout:
+                case UploaderMessage.TimeRemainingToStartServerTimeout:
                     this.TimeRemainingToStartServerTimeout((int)objectData);
                     break;
                 case UploaderMessage.ServerStartProblem:

@@ -6,8 +6,8 @@ namespace Uploader
     internal class ConnectionType
     {
         /// <summary>
-        /// Returns null for any connection type other than server or two-direction, including a
-        /// client type, so callers must check the result.
+        /// Returns null for any connection type other than server, two-direction or client, so
+        /// callers must check the result.
         /// </summary>
         public IConnectionType Get()
         {
@@ -20,6 +20,9 @@ namespace Uploader
                     break;
                 case ConnectionTypes.TwoDirectionType:
                     connectionType = new ConnectionTwoDirection();
+                    break;
+                case ConnectionTypes.ClientType:
+                    connectionType = new ConnectionAsClient();
                     break;
             }
 

@@ -1,7 +1,7 @@
 namespace TransmissionFiles.Common.Errors
 {
     /// <summary>
-    /// These values are returned as exit codes. Explicit numbers leave gaps at 3-5, 9-10 and 15,
+    /// These values are returned as exit codes. Explicit numbers leave gaps at 4-5, 9-10 and 15,
     /// and each following member continues from the explicit one: Timeout is 12, UnknownError is
     /// 19. Inserting a member shifts every later code.
     /// </summary>
@@ -21,7 +21,19 @@ namespace TransmissionFiles.Common.Errors
         AddressIpOrPortValueIsNotValid = 16,
         CantConnectToDevice,
         FileToUploadNotExist,
-        UnknownError
+        UnknownError,
+        UserCancel = 3,
+
+        // The names 001 and 009 set for the members above.
+        ConnectingToServerTimeout = Timeout, CONNECTING_TIMEOUT_IS_OVER = Timeout,
+        ErrorDuringCreateServerOnGivenPort = CantStartListenOnPort, ServerStartProblem = CantStartListenOnPort,
+        UnableToInitInstance = AddressIpOrPortValueIsNotValid, PARAMETERS_VALUE_IS_NOT_VALID = AddressIpOrPortValueIsNotValid, ServerErrorPortWrongRange = AddressIpOrPortValueIsNotValid,
+        ProblemWhileTryingToReadFile = FileToUploadNotExist,
+        ClientDisconnected = TransmissionInterrupt,
+        TransmissionError1 = CantOpenCreateFile, TransmissionError3 = CantWriteReadFile,
+        Exception = UnknownError,
+        USER_CANCEL_CONNECTING = CantConnectToDevice,
+        ConnectingBreak = UserCancel, UserCloseDownloader = UserCancel, USER_CANCEL_OPERATION = UserCancel
        
     }
     /// <summary>

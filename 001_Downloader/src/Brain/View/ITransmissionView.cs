@@ -22,6 +22,7 @@ namespace Downloader.Brain.View
         TransmissionCompleted,
         FilePartReceived,
         TransmissionTimeout,
-        DisplayFileInfo
+        DisplayFileInfo,
+        Inform = Information, ErrorOccured = Error, ClientDisconnected = ClientDisconnect // the names 005 reads
     }
 }

@@ -74,7 +74,7 @@ namespace Uploader.Brain.Controller {
         private void TurnOnTransmissionView( Client client ) {
             // The view returned for TransmissionView is cast to ITransmissionView, so ChangeView
             // must return a type that implements it.
-            TransmissionController transitionController = new TransmissionController( ( ITransmissionView )_mainView.ChangeView( Views.TransmissionView ), client );
+            TransmissionController transitionController = new TransmissionController( ( ITransmissionView )_mainView.ChangeView( Views.Transmission ), client );
             // The transmission controller replaces the connection controller, so a later close
             // stops the transfer and not the connect attempt.
             _activeController = transitionController;

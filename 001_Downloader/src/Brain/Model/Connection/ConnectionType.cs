@@ -17,6 +17,7 @@ namespace Downloader.Brain.Model.Connection
                 
                 case ConnectionTypes.ConnectionAsServer: connectionType = new ConnectionAsServer(); break;
                 case ConnectionTypes.TwoDirectionalConnection: connectionType = new ConnectionTwoDirection(); break;
+                case ConnectionTypes.ConnectionAsClient: connectionType = new ConnectionAsClient(); break;
             }
             return connectionType;
         }

@@ -9,6 +9,8 @@ namespace Downloader.Brain.View.ConnectionAsClient
         Error,
         ClientConnect,
         ConnectingToServerTimeout,
-        TimeRemainingToTimeout
+        TimeRemainingToTimeout,
+        // Read by 005 (nothing here sends them).
+        CompletionReceived, ServerConnected, ServerDisconnected, ServerNotFound, ConnectingToServer
     }
 }

@@ -14,6 +14,8 @@ namespace Downloader.Brain.View.ConnectionAsServer
         TimeRemainingToStartServerTimeout,
         StartServerTimeout,
         StartWaitingForClientConnection,
-        WaitingForClientTimeout
+        WaitingForClientTimeout,
+        // Read by 005 (nothing here sends them).
+        SetupSocket, ListeningTimeout, ListeningStart, NewClientConnected, TimeRemainingToTimeout, DisconnectRequest, CloseConnection, ErrorOccured
     }
 }

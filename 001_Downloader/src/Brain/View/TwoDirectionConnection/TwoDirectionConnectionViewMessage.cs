@@ -8,6 +8,7 @@ namespace Downloader.Brain.View.TwoDirectionConnection
         ClientConnect,
         ConnectingTimeout,
         TimeRemainingToTimeout,
-        Error
+        Error,
+        ClientConnected = ClientConnect, ErrorOccured = Error // the names 005 reads
     }
 }

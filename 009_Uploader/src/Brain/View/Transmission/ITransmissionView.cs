@@ -16,6 +16,7 @@ namespace Uploader.Brain.View.Transmission {
         TransmissionCompleted,
         FilePartSended,
         TransmissionTimeout,
-        DisplayFileInfo
+        DisplayFileInfo,
+        Inform = Information, ErrorOccured = Error // the names 005 reads
     }
 }

@@ -12,6 +12,7 @@ namespace Uploader.Brain.View.TwoDirectionConnection {
         ClientConnect,
         ConnectingTimeout,
         TimeRemainingToTimeout,
-        Error
+        Error,
+        ClientConnected = ClientConnect, ErrorOccured = Error // the names 005 reads
     }
 }
