@@ -72,7 +72,7 @@ namespace Uploader.Brain.Controller {
             _mainView.WorkCompleted();
         }
         private void TurnOnTransmissionView( Client client ) {
-            // The view returned for TransmissionView is cast to ITransmissionView, so ChangeView
+            // The view returned for Views.Transmission is cast to ITransmissionView, so ChangeView
             // must return a type that implements it.
             TransmissionController transitionController = new TransmissionController( ( ITransmissionView )_mainView.ChangeView( Views.Transmission ), client );
             // The transmission controller replaces the connection controller, so a later close
