@@ -263,7 +263,9 @@ namespace Downloader
 
         void InformObserwers(DownloaderMessage message, object objectData)
         {
-            foreach (IWatchingObjectDownloader observer in _obserwers)
+            // A copy: two end paths (e.g. timeout and the reader's error) may run at once, and
+            // Dispose clears the list.
+            foreach (IWatchingObjectDownloader observer in _obserwers.ToArray())
             {
                 observer.Update(message, objectData);
             }

@@ -273,7 +273,9 @@ namespace Uploader
 
         private void InformObserwers(UploaderMessage message, object objectData)
         {
-            foreach (IWatchingObjectUploader fase in this._obserwers)
+            // A copy: two end paths (e.g. disconnect and the sender's error) may run at once, and
+            // Dispose clears the list.
+            foreach (IWatchingObjectUploader fase in this._obserwers.ToArray())
                 fase.Update(message, objectData);
         }
 

@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using PcPeer;
+using TransmissionFiles.Common;
+using Xunit;
+
+namespace Enterprise.Tests.Transmission
+{
+    /// <summary>
+    /// The wire rules, with this test as the other side: each frame is ESC STX "HEAD_"code ETX
+    /// padded with spaces to 512 bytes; the file size goes as padded decimal, the file raw.
+    /// </summary>
+    [Collection("Transmission")]
+    public class LinkRuleTests
+    {
+        static string Frame(string code)
+        {
+            return ("\u001b\u0002HEAD_" + code + "\u0003").PadRight(512);
+        }
+
+        static void Send(NetworkStream stream, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text.PadRight(512));
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        static byte[] Read(NetworkStream stream, int count = 512)
+        {
+            byte[] buffer = new byte[count];
+            for (int got = 0; got < count; )
+            {
+                int n = stream.Read(buffer, got, count - got);
+                if (n == 0) throw new IOException("closed");
+                got += n;
+            }
+            return buffer;
+        }
+
+        static string ReadText(NetworkStream stream)
+        {
+            return Encoding.ASCII.GetString(Read(stream));
+        }
+
+        /// <summary>Accepts the peer's connection as the server side and confirms it (ConnConf).</summary>
+        static TcpClient Accept(TcpListener listener)
+        {
+            TcpClient client = listener.AcceptTcpClient();
+            listener.Stop();
+            client.GetStream().ReadTimeout = 5000;
+            Send(client.GetStream(), Frame("ConnConf"));
+            return client;
+        }
+
+        [Fact]
+        public void UploaderSendsTheHandshakeInOrderThenTheFile()
+        {
+            using (Link link = new Link())
+            {
+                byte[] data = File.ReadAllBytes(link.File("in.bin", 5000));
+                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                listener.Start();
+                SendingPeer u = Link.Quiet(new SendingPeer());
+                u.Run(link.Options(ConnectionTypes.ClientType, "127.0.0.1"));
+                using (TcpClient client = Accept(listener))
+                {
+                    NetworkStream s = client.GetStream();
+                    Assert.Equal(Frame("RTTU"), ReadText(s));
+                    Send(s, Frame("RTTD"));
+                    Assert.Equal(Frame("RTSFS"), ReadText(s));
+                    Send(s, Frame("RTRFS"));
+                    Assert.Equal("5000".PadRight(512), ReadText(s));
+                    Send(s, Frame("FSRC"));
+                    Assert.Equal(Frame("RTSFile"), ReadText(s));
+                    Send(s, Frame("RTRFile"));
+                    Assert.Equal(data, Read(s, data.Length));
+                    Send(s, Frame("TC"));
+                    Assert.True(u.Done.Wait(5000));
+                }
+                Assert.Null(u.Failure);
+            }
+        }
+
+        [Fact]
+        public void DownloaderEndsWhenThePeerSendsDisconnectMidHandshake()
+        {
+            using (Link link = new Link())
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                listener.Start();
+                List<string> lines = new List<string>();
+                ReceivingPeer d = new ReceivingPeer();
+                d.Print = line => { lock (lines) lines.Add(line); };
+                d.Run(link.Options(ConnectionTypes.ConnectionAsClient, "127.0.0.1"));
+                using (TcpClient client = Accept(listener))
+                {
+                    Send(client.GetStream(), Frame("RTTU"));
+                    Assert.Equal(Frame("RTTD"), ReadText(client.GetStream()));
+                    Send(client.GetStream(), Frame("Disconn"));
+                    Assert.True(d.Done.Wait(5000));
+                }
+                // ClientDisconnect, printed under either of its names
+                lock (lines) Assert.Contains(lines, line => line.StartsWith("ClientDisconnect"));
+            }
+        }
+
+        [Fact]
+        public void DownloaderEndsByTransmissionTimeoutWhenThePeerFallsSilent()
+        {
+            using (Link link = new Link())
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                listener.Start();
+                List<string> lines = new List<string>();
+                ReceivingPeer d = new ReceivingPeer();
+                d.Print = line => { lock (lines) lines.Add(line); };
+                d.Run(link.Options(ConnectionTypes.ConnectionAsClient, "127.0.0.1", 2));
+                using (TcpClient client = Accept(listener))
+                {
+                    Assert.True(d.Done.Wait(5000));
+                }
+                lock (lines) Assert.Contains("TransmissionTimeout", lines);
+            }
+        }
+
+        [Fact]
+        public void ServerWithoutClientCountsDownThenTimesOut()
+        {
+            using (Link link = new Link())
+            {
+                List<string> lines = new List<string>();
+                SendingPeer u = new SendingPeer();
+                u.Print = line => { lock (lines) lines.Add(line); };
+                link.File("in.bin", 10);
+                u.Run(link.Options(ConnectionTypes.ServerType, "127.0.0.1", 2));
+                Assert.True(u.Done.Wait(6000));
+                lock (lines)
+                {
+                    int tick = lines.IndexOf("TimeRemainingToWaitingForClientTimeout: 1");
+                    Assert.InRange(tick, 0, lines.IndexOf("WaitingForClientTimeout") - 1);
+                }
+            }
+        }
+    }
+}
