@@ -38,6 +38,9 @@ namespace PcPeer
             peer.Run(options);
             peer.Done.Wait();
             Console.WriteLine("Kod zakończenia: " + peer.ExitCode);
+            // The libraries may leave a waiting thread behind (e.g. the uploader after a
+            // two-direction timeout), so the program ends here rather than when all threads do.
+            Environment.Exit(peer.ExitCode);
             return peer.ExitCode;
         }
     }
