@@ -1,6 +1,7 @@
 using PelbeRen.Configuration.ParameterContainers;
 using System.Collections.Generic;
 using PelbeRen.Configuration;
+using Lorrerio.SettingsOrganizer.Data.Enums;
 using PelbeRen.Configuration;
 
 namespace PelbeRen.Configuration

@@ -18,12 +18,4 @@ namespace PelbeRen.Configuration
         public ParameterObject ContractorReceivedData { get; set; }
     }
 
-    /// <summary>Ids of the four file layouts (the section ids in Profiles).</summary>
-    public enum ReceivedParameters
-    {
-        Products = 1,
-        SaveDocument = 2,
-        Documents = 3,
-        Contractors = 4
-    }
 }

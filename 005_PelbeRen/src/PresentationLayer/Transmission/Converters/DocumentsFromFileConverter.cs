@@ -60,8 +60,11 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
             }
             // Numbering runs before the duplicate check so that documents without a number already
             // have one when they are compared against stored numbers.
-            SetDocumentNumberWhenNull();
-            CheckIfDocumentsWithThisNumberExistsOnDevice();
+            System.Threading.Tasks.Task.Run(async () =>
+            {
+                await SetDocumentNumberWhenNull();
+                await CheckIfDocumentsWithThisNumberExistsOnDevice();
+            }).Wait();
             return documents;
         }
 
@@ -218,26 +221,17 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
             {
                 foreach (Document doc in totalDocuments)
                 {
-                    if (doc.Number != document.Number)
-                    {
-                        document.Positions.Add(position);
-                    }
-                    else
+                    if (doc.Number == document.Number)
                     {
                         foreach(Position pos in doc.Positions)
                         {
                             document.Positions.Add(pos);
                         }
-                        // When the matched document is the only one held, the new line is added
-                        // here; with several held documents it is added by the iterations for the
-                        // other numbers instead.
-                        if (totalDocuments.Count() <=1)
-                        {
-                            document.Positions.Add(position);
-                        }
                         _existingDocuments.Remove(doc);
                     }
                 }
+                // The new line is added once, after the lines of a held document with its number.
+                document.Positions.Add(position);
             }
             totalDocuments.Clear();
 

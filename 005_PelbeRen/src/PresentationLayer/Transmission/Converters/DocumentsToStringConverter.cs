@@ -46,7 +46,7 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
             // A column name is looked up on Document first, so a name that exists on both types
             // always writes the document's value. Names matching neither are left out and do not
             // add a separator.
-            foreach (DataStructureParameter item in _orderInFile.OrderBy(p => p.OrdinalNumber))
+            foreach (DataStructureParameter item in _orderInFile.Where(p => p.OrdinalNumber > 0).OrderBy(p => p.OrdinalNumber))
             {
                 if (this.CheckIfObjectContainsPropertyByName<Document>(item.Value))
                 {

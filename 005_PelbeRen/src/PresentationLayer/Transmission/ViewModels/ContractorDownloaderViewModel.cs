@@ -1,5 +1,4 @@
 using Downloader.Brain.View;
-using Lorrerio.SettingsOrganizer.Transmission;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.Transmission.Controllers;
 using PelbeRen.PresentationLayer.Transmission.Views;
@@ -10,7 +9,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Xamarin.Forms;
 using PelbeRen.PresentationLayer.Transmission.Converters;
-using DatabaseBaseViewModel = PelbeRen.Repository.ViewModels.DatabaseBaseViewModel;
 
 namespace PelbeRen.PresentationLayer.Transmission.ViewModels
 {

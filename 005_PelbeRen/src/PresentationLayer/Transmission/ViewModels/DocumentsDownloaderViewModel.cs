@@ -1,5 +1,4 @@
 using Downloader.Brain.View;
-using Lorrerio.SettingsOrganizer.Transmission;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.Transmission.Controllers;
 using PelbeRen.PresentationLayer.Transmission.Converters;
@@ -9,7 +8,6 @@ using PelbeRen.Repository.Repositories;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using DatabaseBaseViewModel = PelbeRen.Repository.ViewModels.DatabaseBaseViewModel;
 
 namespace PelbeRen.PresentationLayer.Transmission.ViewModels
 {

@@ -116,7 +116,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
         private void DisplayFileInfo(UploadFileParameters fileParameters)
         {
             string fileName = fileParameters.Name;
-            long fileSize = fileParameters.Size;
+            long.TryParse(fileParameters.Size, out long fileSize);
         }
 
         public override void StartTransmission()

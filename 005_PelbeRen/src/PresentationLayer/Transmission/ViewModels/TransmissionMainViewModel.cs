@@ -8,7 +8,6 @@ using PelbeRen.PresentationLayer.Transmission.Views;
 using PelbeRen.PresentationLayer.ViewModels;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
-using PelbeRen.Repository.ViewModels;
 using Plugin.Connectivity;
 using System;
 using System.Collections.Generic;
@@ -248,7 +247,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
         public async Task ExecuteDownloadDocumentsCommand()
         {
             // The demo license blocks document download before the transport mode is checked.
-            if ((TempSettings.NoviLic)==TempSettings.NoviLicEnum.demo)
+            if ((TempSettings.NoviLic)==NoviLicense.DEMO)
             {
                 await WarninigMessage("W wersji demonstracyjnej nie można pobierać dokumentów", "Uwaga");
             }

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.Configuration.ViewModels;
 
-namespace NPelbeRen.PresentationLayer.Configuration.ViewModels.Products
+namespace PelbeRen.PresentationLayer.Configuration.ViewModels.Products
 {
     /// <summary>
     /// View model for the product fields received during import, together with the download
