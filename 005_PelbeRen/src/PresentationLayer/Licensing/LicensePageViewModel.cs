@@ -1,7 +1,6 @@
 using PelbeRen.Configuration;
 using PelbeRen.Data;
 using PelbeRen.Licensing;
-using PelbeRen.PresentationLayer.Settings;
 using PelbeRen.PresentationLayer.ViewModels;
 using System;
 using Xamarin.Forms;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PelbeRen.PresentationLayer.Completion.ViewModels;
-using PelbeRen.PresentationLayer.Settings.Preferences;
 
 namespace PelbeRen.PresentationLayer.Completion.Views
 {

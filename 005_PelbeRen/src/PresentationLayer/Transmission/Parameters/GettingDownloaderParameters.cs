@@ -20,11 +20,11 @@ namespace PelbeRen.PresentationLayer.Transmission.Parameters
                 {
                     ConnectionType = ConnectionTypes.TCP,
 
-                    DownloadPath = Configuration.ParametersContainer.Instance.DownloadPath.Value.ToString(),
+                    DownloadPath = PelbeRen.Configuration.ParametersContainer.Instance.DownloadPath.Value.ToString(),
 
-                    Port = int.Parse(Configuration.ParametersContainer.Instance.PortNumber.Value.ToString()),
+                    Port = int.Parse(PelbeRen.Configuration.ParametersContainer.Instance.PortNumber.Value.ToString()),
 
-                    RemoteDeviceIP = System.Net.IPAddress.Parse(Configuration.ParametersContainer.Instance.ServerName.Value.ToString()),
+                    RemoteDeviceIP = System.Net.IPAddress.Parse(PelbeRen.Configuration.ParametersContainer.Instance.ServerName.Value.ToString()),
 
                     Timeout = 20
                 };

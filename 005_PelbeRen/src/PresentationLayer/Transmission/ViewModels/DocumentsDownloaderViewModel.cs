@@ -130,7 +130,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
             var profil = (int)ParametersContainer.Instance.Profile.Value;
             // Ids in the profile list are one higher than the stored profile value, hence the -1.
             // If no profile has that name, FirstOrDefault returns null and reading Id throws.
-            var profilMdk = Configuration.Profiles.ProfilesList.FirstOrDefault(x => x.Name == "KC Firma").Id - 1;
+            var profilMdk = PelbeRen.Configuration.Profiles.ProfilesList.FirstOrDefault(x => x.Name == "KC Firma").Id - 1;
             if (profil == profilMdk)
             {
                 foreach (var doc in documents)
