@@ -1,6 +1,8 @@
 // Stand-in for Xamarin.Forms.Platform.Android: the app's activity (FormsAppCompatActivity), the renderer
 // base classes and ColorExtensions. Renderers keep their element and native view; nothing is drawn.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Forms.Internals;
 using AContext = global::Android.Content.Context;
 using AView = global::Android.Views.View;
@@ -16,11 +18,12 @@ namespace Xamarin.Forms.Platform.Android
         public static int TabLayoutResource { get; set; }
         public static int ToolbarResource { get; set; }
 
-        /// <summary>Makes the app current; its MainPage is what the screen shows.</summary>
+        /// <summary>Makes the app current; its MainPage is what the screen shows (see Screen).</summary>
         protected void LoadApplication(Application application)
         {
             this.application = application ?? throw new ArgumentNullException(nameof(application));
             Application.SetCurrentApplication(application);
+            new Screen(application);
         }
 
         protected override void OnResume()
@@ -37,6 +40,50 @@ namespace Xamarin.Forms.Platform.Android
             if (application?.MainPage != null && application.MainPage.SendBackButtonPressed())
                 return;
             base.OnBackPressed();
+        }
+    }
+
+    /// <summary>
+    /// The page on screen: the current page of the app's MainPage (or top modal page), through
+    /// navigation and tabbed pages. As the page renderers do when attached to and detached from the
+    /// window, the page that leaves the screen gets Disappearing and the one that comes gets Appearing.
+    /// </summary>
+    sealed class Screen
+    {
+        readonly Application application;
+        readonly HashSet<Page> hooked = new HashSet<Page>();
+        Page shown;
+
+        public Screen(Application application)
+        {
+            this.application = application;
+            application.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Application.MainPage)) Refresh(); };
+            application.ModalPushed += (s, e) => Refresh();
+            application.ModalPopped += (s, e) => Refresh();
+            Refresh();
+        }
+
+        void Refresh()
+        {
+            var page = application.MainPage?.Navigation.ModalStack.LastOrDefault() ?? application.MainPage;
+            while (true)
+            {
+                if (page is NavigationPage navigation && hooked.Add(page))
+                {
+                    navigation.Pushed += (s, e) => Refresh();
+                    navigation.Popped += (s, e) => Refresh();
+                    navigation.PoppedToRoot += (s, e) => Refresh();
+                }
+                else if (page is TabbedPage tabs && hooked.Add(page))
+                    tabs.CurrentPageChanged += (s, e) => Refresh();
+                var inner = (page as NavigationPage)?.CurrentPage ?? (page as TabbedPage)?.CurrentPage;
+                if (inner == null) break;
+                page = inner;
+            }
+            if (page == shown) return;
+            shown?.SendDisappearing();
+            shown = page;
+            shown?.SendAppearing();
         }
     }
 
