@@ -109,10 +109,11 @@ namespace PelbeRen.Configuration
             return new ParameterObject { Id = (int)id, Value = new List<DataStructureParameter>((List<DataStructureParameter>)profileLayout.Value) };
         }
 
-        /// <summary>A file of the transmission link in the app's folder on the external storage.</summary>
+        /// <summary>A file of the transmission link in the app's folder on the external storage (the folder is made here).</summary>
         static string StorageFile(string name)
         {
-            return Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "PelbeRen", name);
+            var folder = Directory.CreateDirectory(Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "PelbeRen"));
+            return Path.Combine(folder.FullName, name);
         }
     }
 }

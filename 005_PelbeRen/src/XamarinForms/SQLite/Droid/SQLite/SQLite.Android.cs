@@ -23,7 +23,7 @@ namespace XamarinForms.SQLite.Droid.SQLite
             try
             {
                 var sqliteFilename = "PelbeRenDB.db3";
-                string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
+                string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData, System.Environment.SpecialFolderOption.Create);
                 var path = Path.Combine(documentsPath, sqliteFilename);
 
                 if (!System.IO.Directory.Exists(documentsPath))
