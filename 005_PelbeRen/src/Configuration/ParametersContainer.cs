@@ -43,7 +43,7 @@ namespace PelbeRen.Configuration
         public ParameterObject ChangeBetweenOnlineAndOffline { get; set; } = Setting(40, true, "Bez połączenia pracuj na bazie lokalnej", ConfigurationViews.Transmission, visible: false);
         public ParameterObject IsContractorsOffline { get; set; } = Setting(41, false, "Kontrahenci zawsze z bazy lokalnej", ConfigurationViews.Transmission);
         public ParameterObject ServerName { get; set; } = Setting(42, "127.0.0.1", "Adres serwera (IP)", ConfigurationViews.Transmission, ParameterTemplate.TextInput);
-        public ParameterObject PortNumber { get; set; } = Setting(43, "8080", "Numer portu", ConfigurationViews.Transmission, ParameterTemplate.TextInputOnlyNumbers);
+        public ParameterObject PortNumber { get; set; } = Setting(43, "5080", "Numer portu", ConfigurationViews.Transmission, ParameterTemplate.TextInputOnlyNumbers);
         public ParameterObject DownloadPath { get; set; } = Setting(44, StorageFile("odbior.txt"), "Plik odbierany", ConfigurationViews.Transmission, ParameterTemplate.TextInput);
         public ParameterObject UploadPath { get; set; } = Setting(45, StorageFile("wysylka.txt"), "Plik wysyłany", ConfigurationViews.Transmission, ParameterTemplate.TextInput);
 

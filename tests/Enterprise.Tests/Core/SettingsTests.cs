@@ -17,7 +17,7 @@ namespace Enterprise.Tests.Core
             new LoadingParameters().Execute();
             var settings = ParametersContainer.Instance;
             settings.TransmissionThroughHttp.Value = true;
-            settings.PortNumber.Value = "5080";
+            settings.PortNumber.Value = "5081";
             settings.Profile.Value = 1;
             settings.ProductsDownloadSeparator.Value = 0;
             settings.DocumentsReceivedData.Value = Profiles.ProfilesList[1].DocumentReceivedData.Value;
@@ -31,7 +31,7 @@ namespace Enterprise.Tests.Core
             var loaded = ParametersContainer.Instance;
             Assert.NotSame(settings, loaded);
             Assert.True((bool)loaded.TransmissionThroughHttp.Value);
-            Assert.Equal("5080", loaded.PortNumber.Value);
+            Assert.Equal("5081", loaded.PortNumber.Value);
             Assert.Equal(1, loaded.Profile.Value);
             Assert.Equal(0, loaded.ProductsDownloadSeparator.Value);
             Assert.Equal("127.0.0.1", loaded.ServerName.Value);
