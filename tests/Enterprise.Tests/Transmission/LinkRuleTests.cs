@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using PcPeer;
 using TransmissionFiles.Common;
 using Xunit;
@@ -122,7 +123,8 @@ namespace Enterprise.Tests.Transmission
                 {
                     Assert.True(d.Done.Wait(5000));
                 }
-                lock (lines) Assert.Contains("TransmissionTimeout", lines);
+                // StopWork closes the socket, so the reader's error may end the work first; the timeout still shows
+                Assert.True(SpinWait.SpinUntil(() => { lock (lines) return lines.Contains("TransmissionTimeout"); }, 5000));
             }
         }
 
