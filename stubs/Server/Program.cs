@@ -278,7 +278,7 @@ class Store
                 case "commonparams":
                     return SetFlags("commonparams", "Key", "IsActive", body);
                 case "device":
-                    return SetFlags("devices", "SN", "UserLoginRequired", body);
+                    return body is JsonArray ? SetFlags("devices", "SN", "UserLoginRequired", body) : AddDevice(body);
                 case "user":
                     return body is JsonArray ? SetFlags("users", "Symbol", "IsActive", body) : AddUser(body);
                 case "restrictions":
@@ -404,6 +404,18 @@ class Store
         users.Add(user);
         Save("users", users);
         return Results.Text($"Dodano użytkownika {symbol}");
+    }
+
+    IResult AddDevice(JsonNode device)
+    {
+        var devices = Arr("devices");
+        var sn = S(device, "SN");
+        if (sn == "" || devices.Any(d => S(d, "SN") == sn))
+            return Error(sn == "" ? "Brak numeru seryjnego urządzenia" : $"Urządzenie {sn} już istnieje");
+        device["Id"] = devices.Select(d => (int)D(d, "Id")).DefaultIfEmpty().Max() + 1;
+        devices.Add(device);
+        Save("devices", devices);
+        return Results.Text($"Zarejestrowano urządzenie {sn}");
     }
 
     /// <summary>PRODUCT keeps the product to print; AMOUNT queues a print job of it on the default printer.</summary>
