@@ -1,5 +1,4 @@
 using PelbeRen.Configuration;
-using PelbeRen.PresentationLayer.AutoresponderSettings;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
 using System;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PelbeRen.PresentationLayer.Licensing
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class LicensePage : ContentPage
 	{
 		private static DataTemplate CreateModuleTemplate()

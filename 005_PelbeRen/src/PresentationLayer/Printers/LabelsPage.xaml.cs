@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using PelbeRen.Configuration;
-using PelbeRen.PresentationLayer.HTTPComunication.Models;
 using PelbeRen.PresentationLayer.HTTPComunication.Services;
 using PelbeRen.Repository.Helpers;
 using PelbeRen.Repository.Models;

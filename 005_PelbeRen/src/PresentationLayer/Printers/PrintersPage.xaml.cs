@@ -1,8 +1,5 @@
 using Android.Bluetooth;
 using PelbeRen.Configuration;
-using PelbeRen.Droid.Device;
-using PelbeRen.PresentationLayer.Routes;
-using PelbeRen.Repository.Interfaces;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
 using Plugin.BLE;
@@ -62,7 +59,7 @@ namespace PelbeRen.PresentationLayer.Printers
             // transmission through HTTP is off.
             var r = RB.rads.FirstOrDefault(x => x.Id == 2);
 
-            if (!ParametersContainer.Instance.TransmissionThroughHttp.Value)
+            if (!(bool)ParametersContainer.Instance.TransmissionThroughHttp.Value)
             {
                 r.Checked = false;
                 r.IsEnabled = false;

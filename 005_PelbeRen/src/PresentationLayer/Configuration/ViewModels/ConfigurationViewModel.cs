@@ -45,9 +45,9 @@ namespace PelbeRen.PresentationLayer.Configuration.ViewModels
 
                 foreach (var item in Parameters)
                 {
-                    // Only TemplateTwo rows raise ItemClicked, so only they can change other rows'
+                    // Only switch rows raise ItemClicked, so only they can change other rows'
                     // visibility.
-                    if (item.ParameterViewConfiguration.ParameterTemplate == ConfigurationParameters.ParameterTemplateView.TemplateTwo)
+                    if (item.ParameterViewConfiguration.ParameterTemplate == ParameterTemplate.Switch)
                     {
                         // The handler is attached on every load; the same row object loaded again
                         // gets it once more and runs it more than once per click.

@@ -1,7 +1,6 @@
 using PelbeRen.PresentationLayer.Configuration.ViewModels;
 using System;
 using System.Timers;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using System;
-using BottomBar.XamarinForms;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.Colors;
 using PelbeRen.PresentationLayer.Configuration.ViewModels;
@@ -12,7 +11,6 @@ using PelbeRen.PresentationLayer.Licensing;
 
 namespace PelbeRen.PresentationLayer.Configuration.Views
 {
-    using PelbeRen.BusinessLayer.NFCTags.Helpers;
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ConfigurationMainPage : TabbedPage
     {

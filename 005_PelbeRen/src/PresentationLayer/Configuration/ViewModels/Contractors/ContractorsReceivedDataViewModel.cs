@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PelbeRen.Configuration;
-using PelbeRen.Localization;
 using Xamarin.Forms;
 using static PelbeRen.Configuration.ConstantParametersService;
 

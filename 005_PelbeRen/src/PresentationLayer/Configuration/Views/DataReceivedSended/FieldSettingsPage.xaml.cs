@@ -23,7 +23,7 @@ namespace PelbeRen.PresentationLayer.Configuration.Views.DataReceivedSended
             BindingContext = this.viewModel = viewModel;
         }
 
-        private async void DeleteItemClicked(object sender, SelectedItemChangedEventArgs args)
+        private async void DeleteItemClicked(object sender, EventArgs args)
         {
             viewModel.DeleteItemCommand.Execute(null);
             // Leaves the page only after the field is deleted.
