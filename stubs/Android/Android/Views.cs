@@ -40,9 +40,15 @@ namespace Android.Views
         public void SetBackgroundColor(Color color) => BackgroundColor = color;
         public void SetOnDragListener(IOnDragListener listener) => DragListener = listener;
 
+        /// <summary>The local state of the drag under way (what a drop hands to the view it lands on).</summary>
+        public static Java.Lang.Object DragState { get; private set; }
+
         /// <summary>Starts a drag: the listeners of this view get Started with the local state (a drop needs a touch screen).</summary>
         public bool StartDragAndDrop(ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags)
-            => DragListener == null || DragListener.OnDrag(this, new DragEvent(DragAction.Started, myLocalState));
+        {
+            DragState = myLocalState;
+            return DragListener == null || DragListener.OnDrag(this, new DragEvent(DragAction.Started, myLocalState));
+        }
 
         public bool StartDrag(ClipData data, DragShadowBuilder shadowBuilder, Java.Lang.Object myLocalState, int flags)
             => StartDragAndDrop(data, shadowBuilder, myLocalState, flags);

@@ -165,6 +165,8 @@ namespace Xamarin.Forms.Platform.Android
             base.OnElementChanged(e);
             if (Control == null && e.NewElement != null)
                 SetNativeControl(new global::Android.Widget.ListView(Context));
+            if (e.NewElement != null)
+                Control.Adapter = new ItemsAdapter(e.NewElement);
         }
     }
 

@@ -12,6 +12,8 @@ using Xamarin.Forms.Platform.Android;
 using ListView = Android.Widget.ListView;
 using View = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(PelbeRen.UI.Controls.DraggableListView), typeof(PelbeRen.Droid.Renderers.DragAndDropListViewRenderer))]
+
 namespace PelbeRen.Droid.Renderers
 {
     public class DragAndDropListViewRenderer : ListViewRenderer, AdapterView.IOnItemLongClickListener, View.IOnDragListener

@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using View = Android.Views.View;
 
+[assembly: ExportCell(typeof(PelbeRen.UI.Controls.DraggableViewCell), typeof(PelbeRen.Droid.Renderers.DragAndDropViewCellRenderer))]
+
 namespace PelbeRen.Droid.Renderers
 {
     public class DragAndDropViewCellRenderer : ViewCellRenderer
