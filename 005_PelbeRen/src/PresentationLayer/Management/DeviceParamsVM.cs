@@ -1,15 +1,11 @@
 using Acr.UserDialogs;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.HTTPComunication.Services;
-using PelbeRen.PresentationLayer.RepositoryModels.Common;
-using PelbeRen.PresentationLayer.RepositoryModels.Master;
 using PelbeRen.PresentationLayer.Transmission.HTTPComunication;
 using PelbeRen.PresentationLayer.ViewModels;
-using PelbeRen.PresentationLayer.Views.Login;
 using PelbeRen.Repository.Models;
 using Plugin.Connectivity;
 using SQLite;
-using Splat;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -22,28 +22,28 @@ namespace PelbeRen.PresentationLayer.Management
             MessagingCenter.Send(this, "Management");
         }
 
-        async void CommonParams(object sender, TextChangedEventArgs e)
+        async void CommonParams(object sender, EventArgs e)
         {
             await Navigation.PushAsync(new CommonParamsPage());
         }
 
-        async void DeviceParams(object sender, TextChangedEventArgs e)
+        async void DeviceParams(object sender, EventArgs e)
         {
             await Navigation.PushAsync(new DeviceParamsPage());
         }
 
-        async void UserList(object sender, TextChangedEventArgs e)
+        async void UserList(object sender, EventArgs e)
         {
             await Navigation.PushAsync(new UsersPage());
         }
 
-        async void UserRestriction(object sender, TextChangedEventArgs e)
+        async void UserRestriction(object sender, EventArgs e)
         {
             // Both restriction cards open the same page type; only this string differs.
             await Navigation.PushAsync(new RestrictionPage("user"));
         }
 
-        async void DeviceRestriction(object sender, TextChangedEventArgs e)
+        async void DeviceRestriction(object sender, EventArgs e)
         {
             await Navigation.PushAsync(new RestrictionPage("device"));
         }

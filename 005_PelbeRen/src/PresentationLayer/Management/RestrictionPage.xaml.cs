@@ -2,9 +2,6 @@ using PelbeRen.PresentationLayer.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PelbeRen.Repository.Models;
-using PelbeRen.Repository.Classes;
-using PelbeRen.PresentationLayer.ViewModels.Management;
-using PelbeRen.PresentationLayer.SharedResources;
 
 namespace PelbeRen.PresentationLayer.Management
 {

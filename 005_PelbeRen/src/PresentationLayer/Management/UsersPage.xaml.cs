@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PelbeRen.PresentationLayer.Sale;
-using PelbeRen.PresentationLayer.Touch;
 
 namespace PelbeRen.PresentationLayer.Management
 {

@@ -50,7 +50,7 @@ namespace PelbeRen.PresentationLayer.Media.ViewModels
                 {
                     CompressionQuality = 92,
                     DefaultCamera = CameraDevice.Rear,
-                    Name = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ".jpg",
+                    Name = DateTime.Now.ToString("dd-MM-yyyy HH-mm-ss") + ".jpg",
                     PhotoSize = PhotoSize.Full,
                     SaveToAlbum = true
                 });
@@ -91,7 +91,7 @@ namespace PelbeRen.PresentationLayer.Media.ViewModels
                 {
                     CompressionQuality = 92,
                     DefaultCamera = CameraDevice.Rear,
-                    Name = DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss") + ".mp4",
+                    Name = DateTime.Now.ToString("dd-MM-yyyy HH-mm-ss") + ".mp4",
                     DesiredSize = 100000000,
                     Quality = VideoQuality.High,
                     SaveToAlbum = true

@@ -1,5 +1,4 @@
 using PelbeRen.PresentationLayer.Media.ViewModels;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
