@@ -289,6 +289,7 @@ class Store
                     var restrictions = Load("restrictions", "{}");
                     if (F(restrictions, "Active") is not JsonObject active)
                         restrictions["Active"] = active = new JsonObject();
+                    active.Remove(active.FirstOrDefault(a => string.Equals(a.Key, keys.Last(), StringComparison.OrdinalIgnoreCase)).Key ?? "");
                     active[keys.Last()] = new JsonArray(keys.Take(keys.Count - 1).Select(k => (JsonNode)k).ToArray());
                     Save("restrictions", restrictions);
                     return Results.Text($"Zapisano ograniczenia {keys.Last()}");
