@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using Enterprise.Tests.Core;
+using PelbeRen.PresentationLayer.Media.ViewModels;
+using PelbeRen.PresentationLayer.Media.Views;
+using Plugin.MediaManager;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Enterprise.Tests.Media
+{
+    /// <summary>
+    /// The media section from its root page: the camera stand-in "takes" the files the settings name, the
+    /// pictures folder (where the code keeps them) is a temp folder.
+    /// </summary>
+    [Collection("Core")]
+    public class MediaTests : IDisposable
+    {
+        readonly string dir = Directory.CreateTempSubdirectory("media").FullName;
+        readonly TextReader input = Console.In;
+        readonly TextWriter output = Console.Out;
+        readonly NavigationPage screen;
+        string Pictures => Path.Combine(dir, "pictures");
+
+        public MediaTests()
+        {
+            App.Start();
+            File.WriteAllText(Path.Combine(dir, "photo.jpg"), "zdjecie");
+            File.WriteAllText(Path.Combine(dir, "clip.mp4"), "film");
+            Environment.SetEnvironmentVariable("PELBEREN_CAMERA_PHOTO", Path.Combine(dir, "photo.jpg"));
+            Environment.SetEnvironmentVariable("PELBEREN_CAMERA_VIDEO", Path.Combine(dir, "clip.mp4"));
+            Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", Directory.CreateDirectory(Pictures).FullName);
+            Console.SetOut(new StringWriter());
+            var app = new Application();
+            app.Resources["BackgroundColor"] = Color.White;
+            app.Resources["TextColor"] = Color.Black;
+            app.Resources["FrameStyle"] = new Style(typeof(Frame));
+            app.MainPage = screen = new NavigationPage(new MediaPage());
+            new Host(app);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("PELBEREN_CAMERA_PHOTO", null);
+            Environment.SetEnvironmentVariable("PELBEREN_CAMERA_VIDEO", null);
+            Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", null);
+            Console.SetIn(input);
+            Console.SetOut(output);
+        }
+
+        /// <summary>The app on the device's screen: the page shown gets Appearing.</summary>
+        class Host : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
+        {
+            public Host(Application app) => LoadApplication(app);
+        }
+
+        GalleryPage TakeBothAndOpenGallery()
+        {
+            var media = (MediaViewModel)screen.CurrentPage.BindingContext;
+            media.TakePhoto.Execute(null);
+            media.TakeVideo.Execute(null);
+            media.GoToGallery.Execute(null);
+            return Assert.IsType<GalleryPage>(screen.CurrentPage);
+        }
+
+        static void Tap(GalleryPage gallery, string type)
+        {
+            var list = (ListView)gallery.Content;
+            list.SelectedItem = ((GalleryViewModel)gallery.BindingContext).Items.Single(i => i.Type == type);
+            ((GalleryViewModel)gallery.BindingContext).ShowItemPage(list);
+        }
+
+        [Fact]
+        public void PhotoAndVideoAreStoredAndListedInTheGallery()
+        {
+            var gallery = TakeBothAndOpenGallery();
+
+            Assert.Equal("zdjecie", File.ReadAllText(Directory.GetFiles(Pictures, "*.jpg").Single()));
+            Assert.Equal("film", File.ReadAllText(Directory.GetFiles(Pictures, "*.mp4").Single()));
+            var items = ((GalleryViewModel)gallery.BindingContext).Items;
+            Assert.Equal(new[] { "camera.png", "video.png" }, items.Select(i => i.Type).OrderBy(t => t));
+            Assert.DoesNotContain(items, i => i.Name.Contains('/') || i.Name.Contains(':'));
+        }
+
+        [Fact]
+        public void PhotoIsPreviewedAndDeletedVideoPlayedAndDeleted()
+        {
+            var gallery = TakeBothAndOpenGallery();
+
+            Tap(gallery, "camera.png");
+            var photo = (PhotoPreviewViewModel)Assert.IsType<PhotoPreviewPage>(screen.CurrentPage).BindingContext;
+            Assert.EndsWith(".jpg", photo.PhotoName);
+            Console.SetIn(new StringReader("Anuluj\nOK\n"));
+            photo.DeletePhoto.Execute(null);
+            Assert.IsType<PhotoPreviewPage>(screen.CurrentPage);
+            photo.DeletePhoto.Execute(null);
+            Assert.Same(gallery, screen.CurrentPage);
+            Assert.Empty(Directory.GetFiles(Pictures, "*.jpg"));
+
+            Tap(gallery, "video.png");
+            var movie = Assert.IsType<MoviePreviewPage>(screen.CurrentPage);
+            var path = Directory.GetFiles(Pictures, "*.mp4").Single();
+            Assert.Equal(path, CrossMediaManager.Current.Playing);
+            Console.SetIn(new StringReader("OK\n"));
+            ((MoviePreviewViewModel)movie.BindingContext).DeleteMovie.Execute(null);
+            Assert.False(File.Exists(path));
+            Assert.Same(gallery, screen.CurrentPage);
+        }
+    }
+}
