@@ -4,6 +4,9 @@ namespace PelbeRen.PresentationLayer.Contractors
 {
     public partial class ChooseContractorPage : ContentPage
     {
+        Entry EntrySearchByName, EntrySearchBySymbol, EntrySearchByNip;
+        PelbeRen.UI.Controls.SoftkeyboardDisabledEntry EntrySearchByNameNK, EntrySearchBySymbolNK, EntrySearchByNipNK;
+
         /// <summary>
         /// Builds the whole page in code. Each search row holds two entries bound to the same text:
         /// the plain one shows when CanDisplayKeyboard is true, the keyboard-free one when it is
@@ -71,7 +74,7 @@ namespace PelbeRen.PresentationLayer.Contractors
                 FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label))
             };
             documentTitle.SetValue(Grid.RowProperty, 0);
-            documentTitle.SetBinding(Label.TextProperty, (Binding)"DocumentTitle");
+            documentTitle.SetBinding(Label.TextProperty, new Binding("DocumentTitle"));
             documentTitle.HorizontalOptions = LayoutOptions.End;
             innerContainerBox.Children.Add(documentTitle);
             #endregion
@@ -83,7 +86,7 @@ namespace PelbeRen.PresentationLayer.Contractors
                 FontAttributes = FontAttributes.Bold,
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label))
             };
-            contractor.SetBinding(Label.TextProperty, (Binding)"DocumentContractor");
+            contractor.SetBinding(Label.TextProperty, new Binding("DocumentContractor"));
             contractor.SetValue(Grid.RowProperty, 1);
             contractor.HorizontalOptions = LayoutOptions.Start;
             innerContainerBox.Children.Add(contractor);
@@ -101,7 +104,7 @@ namespace PelbeRen.PresentationLayer.Contractors
             {
                 Style = (Style)Application.Current.Resources["FrameStyle"]
             };
-            contractorTypeBox.SetBinding(VisualElement.IsVisibleProperty, (Binding)"IsSearchByName");
+            contractorTypeBox.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSearchByName"));
 
             contractorTypeBox.BackgroundColor = (Color)Application.Current.Resources["SearchBoxColor"];
             contractorTypeBox.Margin = new Thickness(0.0);
@@ -227,7 +230,7 @@ namespace PelbeRen.PresentationLayer.Contractors
             {
                 Style = (Style)Application.Current.Resources["FrameStyle"]
             };
-            contractorTypeBoxSymbol.SetBinding(VisualElement.IsVisibleProperty, (Binding)"IsSearchBySymbol");
+            contractorTypeBoxSymbol.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSearchBySymbol"));
 
             contractorTypeBoxSymbol.BackgroundColor = (Color)Application.Current.Resources["SearchBoxColor"];
             contractorTypeBoxSymbol.Margin = new Thickness(0.0);
@@ -353,7 +356,7 @@ namespace PelbeRen.PresentationLayer.Contractors
             {
                 Style = (Style)Application.Current.Resources["FrameStyle"]
             };
-            contractorTypeBoxNip.SetBinding(VisualElement.IsVisibleProperty, (Binding)"IsSearchByNip");
+            contractorTypeBoxNip.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsSearchByNip"));
 
             contractorTypeBoxNip.BackgroundColor = (Color)Application.Current.Resources["SearchBoxColor"];
             contractorTypeBoxNip.Margin = new Thickness(0.0);
@@ -475,14 +478,14 @@ namespace PelbeRen.PresentationLayer.Contractors
             #endregion
 
             ActivityIndicator indicator = new ActivityIndicator() { Color = (Color)Application.Current.Resources["MenuColor"] };
-            indicator.SetBinding(ActivityIndicator.IsRunningProperty, (Binding)"IsBusy");
+            indicator.SetBinding(ActivityIndicator.IsRunningProperty, new Binding("IsBusy"));
             indicator.VerticalOptions = LayoutOptions.Center;
-            indicator.SetBinding(VisualElement.IsVisibleProperty, (Binding)"IsBusy");
+            indicator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy"));
             stackLayout.Children.Add(indicator);
 
             ListView contractorListBox = new ListView(ListViewCachingStrategy.RecycleElementAndDataTemplate);
-            contractorListBox.SetBinding(ItemsView<Cell>.ItemsSourceProperty, (Binding)"Contractors");
-            contractorListBox.SetBinding(ListView.SelectedItemProperty, (Binding)"SelectedContractor");
+            contractorListBox.SetBinding(ItemsView<Cell>.ItemsSourceProperty, new Binding("Contractors"));
+            contractorListBox.SetBinding(ListView.SelectedItemProperty, new Binding("SelectedContractor"));
             contractorListBox.ItemSelected += OnContractorSelected;
             contractorListBox.VerticalOptions = LayoutOptions.FillAndExpand;
             contractorListBox.HasUnevenRows = true;
@@ -490,11 +493,11 @@ namespace PelbeRen.PresentationLayer.Contractors
             contractorListBox.ItemTemplate = new DataTemplate(() =>
             {
                 var nameLabel = new Label { FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)) };
-                nameLabel.SetBinding(Label.TextProperty, new Binding(path: "DisplayName"));
+                nameLabel.SetBinding(Label.TextProperty, new MultiBinding { Bindings = { new Binding("Name1"), new Binding("Name2"), new Binding("Name3") }, StringFormat = "{0}{1}{2}" });
                 var simple1Label = new Label { FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) };
-                simple1Label.SetBinding(Label.TextProperty, new Binding(path: "Simple1"));
+                simple1Label.SetBinding(Label.TextProperty, new MultiBinding { Bindings = { new Binding("Symbol1"), new Binding("Symbol2"), new Binding("Symbol3") }, StringFormat = "{0}{1}{2}" });
                 var simple2Label = new Label { FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)) };
-                simple2Label.SetBinding(Label.TextProperty, new Binding(path: "Simple2"));
+                simple2Label.SetBinding(Label.TextProperty, new Binding(path: "NIP"));
 
                 var innerGrid = new Grid
                 {

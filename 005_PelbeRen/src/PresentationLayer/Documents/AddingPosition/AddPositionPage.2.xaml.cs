@@ -1,29 +1,25 @@
-using PelbeRen.Logic;
-using PelbeRen.Model;
-using PelbeRen.PresentationLayer.Documents.Templates;
 using PelbeRen.UI.Controls;
-using PelbeRen.UI.Converters;
-using PelbeRen.UI.Controls.Renderers;
-using PelbeRen.Utils;
 using System;
+using PelbeRen.Repository.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PelbeRen.PresentationLayer.Documents.AddingPosition
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddPositionPage : ContentPage
     {
         /// <summary>
         /// Page for adding a position to a document. Search mode is one of barcode, product symbol
         /// or name, each with a keyboard (K) and a no-keyboard (NK) entry.
         /// </summary>
-        public AddPositionPage()
+        public AddPositionPage(Document document)
         {
             InitializeComponent();
+            _document = document;
             // The view model is kept in a field as well as the binding context, so the focus
             // handlers can set its flags directly.
-            BindingContext = _viewModel = new AddPositionPageViewModel();
+            BindingContext = _viewModel = new AddPositionPageViewModel(document, Navigation);
+            _viewModel.SaveSign = onSignatueSaveCommand;
             WarehouseOrContractorToolbarItem.Command = new Command(() => getToWarehouse());
             lblMag2.GestureRecognizers.Add(new TapGestureRecognizer
             {
@@ -38,14 +34,6 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             // The save command runs after every completed stroke, not once when the signature is
             // finished.
             PadView.StrokeCompletedCommand = new Command(() => onSignatueSaveCommand());
-        }
-        protected override bool OnBackButtonPressed()
-        {
-            // Back is handled by running the search click on the main thread, posted so it runs
-            // after this handler returns.
-            Device.BeginInvokeOnMainThread(() => OnSearchClick(this, EventArgs.Empty));
-            // Returning false lets the platform still carry out its default back navigation.
-            return false;
         }
         /// <summary>
         /// The six focus handlers share one rule: exactly one of IsBarcode, IsProductSymbol and

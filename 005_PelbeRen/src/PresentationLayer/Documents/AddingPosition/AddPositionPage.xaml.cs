@@ -36,8 +36,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             EntryBarcodeK.Text = string.Empty;
             EntryBarcodeNK.Text = string.Empty;
 
-            var magWymagane = Configuration.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.Description;
-            _viewModel.Magazyny = new PocoWarehouses().GetPocoWarehouses(Configuration.TempSettings.Warehouses, magWymagane);
+            var magWymagane = PelbeRen.Configuration.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.Description;
+            _viewModel.Magazyny = new PocoWarehouses().GetPocoWarehouses(PelbeRen.Configuration.TempSettings.Warehouses, magWymagane);
 
             await _viewModel.ReLoadDocument();
 
@@ -255,6 +255,32 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             {
                 await _viewModel.UpdateDocumentWarehouseTo(magazyn.Number, magazyn.Name);
             });
+        }
+
+        void DodajButton_OnClicked(object sender, EventArgs e)
+        {
+            if (((Button)sender).BindingContext is Product product)
+                _ = _viewModel.OpenProduct(product);
+        }
+
+        void onSignClicked(object sender, EventArgs e)
+        {
+            onSignatueSaveCommand();
+        }
+
+        /// <summary>Pole, w które się pisze, wybiera rodzaj wyszukiwania (kod, indeks, nazwa).</summary>
+        void CustomEntry_OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(e.NewTextValue))
+                return;
+            _viewModel.IsBarcode = sender == EntryBarcodeK;
+            _viewModel.IsProductSymbol = sender == EntryProductSymbol;
+            _viewModel.IsProductName = sender == EntryProductName;
+        }
+
+        void Button_OnClicked(object sender, EventArgs e)
+        {
+            _viewModel.EditUwagi();
         }
     }
 }

@@ -21,6 +21,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
         public AddQuantityPage(Product product, Document document)
         {
             InitializeComponent();
+            AttrList.ItemTemplate = ttt.ItemTemplate = new DataTemplate(CreateBatchItemCell);
+            InfoList.ItemTemplate = new DataTemplate(CreateItemCell);
 
             _document = document;
 

@@ -1,13 +1,8 @@
-using PelbeRen.ViewModels.Documents;
-using Xamarin.Essentials;
-using PelbeRen.Data.Devices.Interfaces;
-using PelbeRen.Data.Devices.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PelbeRen.PresentationLayer.Documents.AddingPosition
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class AddQuantitycaltezaPage : ContentPage
 	{
 		private const string FrameStyleKey = "FrameStyle";

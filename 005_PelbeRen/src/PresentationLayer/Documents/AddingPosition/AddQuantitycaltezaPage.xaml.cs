@@ -19,6 +19,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
         public AddQuantitycaltezaPage(Product product, Document document)
         {
             InitializeComponent();
+            InfoList.ItemTemplate = CreateWarehouseStateTemplate();
+            HistList.ItemTemplate = new DataTemplate(new DocumentItemTemplate().LoadDataTemplate);
 
             _document = document;
             _documentId = document.Id;

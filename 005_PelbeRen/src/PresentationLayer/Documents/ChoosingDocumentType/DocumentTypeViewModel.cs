@@ -33,11 +33,11 @@ namespace PelbeRen.PresentationLayer.Documents.ChoosingDocumentType
         /// </summary>
         public async void PopulateList()
         {
-            if (ParametersContainer.Instance.TransmissionThroughHttp.Value)
+            if ((bool)ParametersContainer.Instance.TransmissionThroughHttp.Value)
             {
                 // The service is used whenever the device is online, and also when offline if
                 // switching between online and offline is turned off.
-                if (CrossConnectivity.Current.IsConnected || !ParametersContainer.Instance.ChangeBetweenOnlineAndOffline.Value)
+                if (CrossConnectivity.Current.IsConnected || !(bool)ParametersContainer.Instance.ChangeBetweenOnlineAndOffline.Value)
                     await GetDocumentTypesFromService();
                 else
                     GetDocumentTypesFromDatabase();

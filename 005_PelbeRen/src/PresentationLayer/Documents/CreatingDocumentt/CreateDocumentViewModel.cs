@@ -43,8 +43,8 @@ namespace PelbeRen.PresentationLayer.Documents.CreatingDocumentt
             {
                 // Both parameters must be on: the one-location-per-batch setting and the
                 // location-visible setting. The same applies to the comment on the next line.
-                IsOneLocationInDoc = ParametersContainer.Instance.IsOneLocationAllBatch.Value && ParametersContainer.Instance.IsLocationVisible.Value ? true : false;
-                IsOneCommentInDoc = ParametersContainer.Instance.IsOneCommentAllBatch.Value && ParametersContainer.Instance.IsCommentVisible.Value ? true : false;
+                IsOneLocationInDoc = (bool)ParametersContainer.Instance.IsOneLocationAllBatch.Value && (bool)ParametersContainer.Instance.IsLocationVisible.Value ? true : false;
+                IsOneCommentInDoc = (bool)ParametersContainer.Instance.IsOneCommentAllBatch.Value && (bool)ParametersContainer.Instance.IsCommentVisible.Value ? true : false;
             }
         }
         GetDocumentsCountByDate getDocumentsCountByDate = new GetDocumentsCountByDate();
@@ -218,7 +218,7 @@ namespace PelbeRen.PresentationLayer.Documents.CreatingDocumentt
         /// <summary>
         /// Read once from the parameters when the view model is created.
         /// </summary>
-        private bool _canCreateDocumentWithTheSameNumber = ParametersContainer.Instance.CanAddDocumentsWithTheSameNumber.Value;
+        private bool _canCreateDocumentWithTheSameNumber = (bool)ParametersContainer.Instance.CanAddDocumentsWithTheSameNumber.Value;
         public bool CanCreateDocumentWithTheSameNumber
         {
             get { return _canCreateDocumentWithTheSameNumber; }

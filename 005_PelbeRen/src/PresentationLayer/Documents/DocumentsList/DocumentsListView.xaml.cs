@@ -62,7 +62,7 @@ namespace PelbeRen.PresentationLayer.Documents.DocumentsList
                     Message = "Brak uprawnień."
                 });
             }
-            else if (TempSettings.NoviLic == Enums.NoviLic.Trial && _viewModel.Documents.Count >= 2)
+            else if (TempSettings.NoviLic == NoviLicense.DEMO && _viewModel.Documents.Count >= 2)
             {
                 await _viewModel.WarninigMessage("W wersji demonstracyjnej można stworzyć maksymalnie 2 dokumenty", "Uwaga");
             }

@@ -8,7 +8,6 @@ using PelbeRen.Data.Enums;
 using PelbeRen.PresentationLayer.Documents.ChoosingDocumentType;
 using PelbeRen.PresentationLayer.Documents.DocumentsList;
 using PelbeRen.PresentationLayer.Licensing;
-using PelbeRen.PresentationLayer.Printing;
 using PelbeRen.PresentationLayer.ViewModels;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
@@ -17,10 +16,7 @@ using Xamarin.Forms;
 using Document = PelbeRen.Repository.Models.Document;
 using Acr.UserDialogs;
 using System.Net.Http;
-using Novimag_Mobile;
-using System.Net.Http.Formatting;
 using System.Linq.Expressions;
-using PelbeRen.Devices;
 
 namespace PelbeRen.PresentationLayer.Documents.DocumentsList
 {
@@ -130,7 +126,7 @@ namespace PelbeRen.PresentationLayer.Documents.DocumentsList
         {
             var result = true;
 
-            if (TempSettings.NoviLic == NoviLic.DemoT)
+            if (TempSettings.NoviLic == NoviLicense.DEMO)
             {
                 var documents = await Xamarin.Forms.DependencyService.Get<DocumentRepository>().GetItemsAsync();
 

@@ -1,6 +1,6 @@
-using PelbeRen.PresentationLayer.Completion.Views;
+//using PelbeRen.PresentationLayer.Completion.Views;
 using PelbeRen.PresentationLayer.Documents.DocumentsList;
-using PelbeRen.PresentationLayer.Documents.GetDocuments;
+//using PelbeRen.PresentationLayer.Documents.GetDocuments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PelbeRen.Configuration;
@@ -8,12 +8,13 @@ using PelbeRen.Configuration;
 namespace PelbeRen.PresentationLayer.Documents.DocumentsMainView
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
+    // Kompletacja i wyszukiwanie dokumentów (issue 9) nie są jeszcze w budowie: ich zakładki wyłączone komentarzem.
     public partial class DocumentsMainPage : TabbedPage
     {
         DocumentsListView documentsList = new DocumentsListView();
-        CompletionListPage completionListPage = new CompletionListPage();
-        CompletionNoPermissionsPage completionNoPermissionsPage = new CompletionNoPermissionsPage();
-        GetDocumentsPage getDocumentsPage = new GetDocumentsPage();
+        //CompletionListPage completionListPage = new CompletionListPage();
+        //CompletionNoPermissionsPage completionNoPermissionsPage = new CompletionNoPermissionsPage();
+        //GetDocumentsPage getDocumentsPage = new GetDocumentsPage();
         public DocumentsMainPage()
         {
             InitializeComponent();
@@ -29,13 +30,13 @@ namespace PelbeRen.PresentationLayer.Documents.DocumentsMainView
             // Only one of the two completion pages is ever added, chosen by licence.
             if (TempSettings.NoviLic == NoviLicense.BASIC)
             {
-                Children.Add(completionNoPermissionsPage);
+                //Children.Add(completionNoPermissionsPage);
             }
             else
             {
-                Children.Add(completionListPage); 
+                //Children.Add(completionListPage); 
             }
-            Children.Add(getDocumentsPage);
+            //Children.Add(getDocumentsPage);
         }
 
         protected override void OnAppearing()
@@ -53,10 +54,10 @@ namespace PelbeRen.PresentationLayer.Documents.DocumentsMainView
                     case 2:
                         // The cast gives both branches a common type, which the conditional
                         // operator needs.
-                        CurrentPage = (NoviLicense.BASIC == TempSettings.NoviLic) ? (ContentPage) completionNoPermissionsPage : completionListPage;
+                        //CurrentPage = (NoviLicense.BASIC == TempSettings.NoviLic) ? (ContentPage) completionNoPermissionsPage : completionListPage;
                         break;
                     case 3:
-                        CurrentPage = (NoviLicense.BASIC == TempSettings.NoviLic) ? (ContentPage) completionNoPermissionsPage : completionListPage;
+                        //CurrentPage = (NoviLicense.BASIC == TempSettings.NoviLic) ? (ContentPage) completionNoPermissionsPage : completionListPage;
                         break;
                     default:
                         CurrentPage = documentsList;

@@ -118,12 +118,12 @@ namespace PelbeRen.PresentationLayer.Documents.PositionAdditives
         /// </summary>
         void displayKeyboard()
         {
-            vm.CanDisplayKeyboard = ParametersContainer.Instance.CanDisplayKeyboard.Value;
-            vm.IsSerialCode = ParametersContainer.Instance.IsSerialCodeVisible.Value;
+            vm.CanDisplayKeyboard = (bool)ParametersContainer.Instance.CanDisplayKeyboard.Value;
+            vm.IsSerialCode = (bool)ParametersContainer.Instance.IsSerialCodeVisible.Value;
             // Location is hidden when one location applies to the whole batch; line 110 does the
             // same for the comment.
-            vm.IsLocation = ParametersContainer.Instance.IsLocationVisible.Value && !ParametersContainer.Instance.IsOneLocationAllBatch.Value;
-            vm.IsComment = ParametersContainer.Instance.IsCommentVisible.Value && !ParametersContainer.Instance.IsOneCommentAllBatch.Value;
+            vm.IsLocation = (bool)ParametersContainer.Instance.IsLocationVisible.Value && !(bool)ParametersContainer.Instance.IsOneLocationAllBatch.Value;
+            vm.IsComment = (bool)ParametersContainer.Instance.IsCommentVisible.Value && !(bool)ParametersContainer.Instance.IsOneCommentAllBatch.Value;
 
             if (vm.CanDisplayKeyboard)
             {
