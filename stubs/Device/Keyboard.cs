@@ -42,41 +42,54 @@ namespace DeviceHost
             }
         }
 
-        /// <summary>Waits until the main-thread loop runs, runs start there and shows the screen, then feeds each
+        Action<Action> post;
+        ManualResetEventSlim pending;
+        bool going = true;
+
+        /// <summary>Runs start on the main thread (post puts work on its loop) and shows the screen, then feeds each
         /// line of input to a waiting dialog or to the screen (on the main thread) until `quit`, the end of the
         /// input or back closes the app; then stop.</summary>
-        public void Run(TextReader input, Screen screen, Action start, Action stop)
+        public void Run(TextReader input, Screen screen, Action start, Action stop, Action<Action> post)
         {
-            while (!Device.IsInvokeRequired)
-                Thread.Sleep(10);
-            bool go = OnMainThread(() => { start(); return true; }) && OnMainThread(() => { screen.Refresh(); return true; }, false);
-            Device.StartTimer(TimeSpan.FromMilliseconds(200), () => { screen.Sync(); return true; });
-            string line;
-            while (go && (line = input.ReadLine()) != null)
+            this.post = post;
+            pending = Post(() =>
             {
-                if (Give(line))
-                    continue;
-                go = OnMainThread(() => screen.Handle(line)) && OnMainThread(() => { screen.Refresh(); return true; }, false);
+                start();
+                Device.StartTimer(TimeSpan.FromMilliseconds(200), () => { screen.Sync(); return true; });
+                return true;
+            });
+            while (true)
+            {
+                // The line's work is done (not waiting in a dialog): let the app settle, then print the screen.
+                if (WaitHandle.WaitAny(new[] { pending.WaitHandle, waiting.WaitHandle }) == 0)
+                {
+                    Thread.Sleep(Settle);
+                    if (!going)
+                        break;
+                    if (!waiting.IsSet)
+                        WaitHandle.WaitAny(new[] { Post(() => { screen.Refresh(); return true; }).WaitHandle, waiting.WaitHandle });
+                }
+                var line = input.ReadLine();
+                if (line == null)
+                    break;
+                if (!Give(line))
+                    pending = Post(() => screen.Handle(line));
             }
             Give(null);
             stop();
         }
 
-        /// <summary>Runs work on the main thread and waits for it, or until a dialog there waits for a line; then lets the app settle.</summary>
-        bool OnMainThread(Func<bool> work, bool settle = true)
+        /// <summary>Puts work on the main thread; the event is set when it is done. False from the work ends the run.</summary>
+        ManualResetEventSlim Post(Func<bool> work)
         {
-            bool result = true;
             var done = new ManualResetEventSlim();
-            Device.BeginInvokeOnMainThread(() =>
+            post(() =>
             {
-                try { result = work(); }
+                try { going &= work(); }
                 catch (Exception e) { Console.Error.WriteLine(e); }
                 finally { done.Set(); }
             });
-            WaitHandle.WaitAny(new[] { done.WaitHandle, waiting.WaitHandle });
-            if (done.IsSet && settle)
-                Thread.Sleep(Settle);
-            return result;
+            return done;
         }
     }
 }
