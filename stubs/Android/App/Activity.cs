@@ -1,7 +1,0 @@
-// Stand-in for Android's Android.App.Activity (minimal: only the type, as Acr.UserDialogs.Init takes it).
-namespace Android.App
-{
-    public class Activity
-    {
-    }
-}
