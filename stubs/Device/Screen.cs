@@ -103,8 +103,10 @@ namespace DeviceHost
         }
 
         /// <summary>Does for the pages what the platform's renderers do when pages come on and leave the screen: a page
-        /// leaving disappears, a page coming is enabled (its waiting alerts go out) and appears. When the pages changed
-        /// by themselves (not in answer to a line), the screen is printed. True when they changed.</summary>
+        /// leaving disappears, a page coming is enabled (its waiting alerts go out) and appears. The Android stand-in
+        /// does this for the innermost page; here the pages holding it (navigation, tabbed pages) get it too, which is
+        /// a no-op for pages that already appeared. When the pages changed by themselves (not in answer to a line), the
+        /// screen is printed. True when they changed.</summary>
         public bool Sync()
         {
             var chain = Chain();

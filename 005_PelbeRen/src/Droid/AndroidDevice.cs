@@ -1,6 +1,8 @@
 using PelbeRen.Data;
 using Android.Provider;
 
+[assembly: Xamarin.Forms.Dependency(typeof(PelbeRen.Droid.AndroidDevice))]
+
 namespace PelbeRen.Droid
 {
     /// <summary>

@@ -18,6 +18,8 @@ using Java.Lang.Reflect;
 using Java.Lang;
 using Java.IO;
 
+[assembly: Dependency(typeof(PelbeRen.Droid.MainActivity))]
+
 namespace PelbeRen.Droid
 {
     /// <summary>

@@ -1,6 +1,8 @@
 using Android.Content;
 using PelbeRen.Data;
 
+[assembly: Xamarin.Forms.Dependency(typeof(PelbeRen.Droid.Custom.AppVersionProvider))]
+
 namespace PelbeRen.Droid.Custom
 {
     public class AppVersionProvider : IAppVersionProvider

@@ -4,6 +4,8 @@ using System.Net;
 using System.Net.NetworkInformation;
 using Java.Util.Regex;
 
+[assembly: Xamarin.Forms.Dependency(typeof(PelbeRen.Droid.Device.IpAddressManager))]
+
 namespace PelbeRen.Droid.Device
 {
     internal class IpAddressManager : IIpAddressManager

@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using FrameRenderer = Xamarin.Forms.Platform.Android.FrameRenderer;
 
+[assembly: ExportRenderer(typeof(GradientColorFrame), typeof(FrameGradientRenderer))]
+
 namespace PelbeRen.Droid.Renderers
 {
     public class FrameGradientRenderer : FrameRenderer

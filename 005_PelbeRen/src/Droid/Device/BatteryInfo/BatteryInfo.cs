@@ -1,5 +1,7 @@
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(PelbeRen.Droid.Device.BatteryInfo.BatteryInfo))]
+
 namespace PelbeRen.Droid.Device.BatteryInfo
 {
     /// <summary>
