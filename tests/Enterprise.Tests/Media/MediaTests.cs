@@ -25,19 +25,13 @@ namespace Enterprise.Tests.Media
 
         public MediaTests()
         {
-            App.Start();
             File.WriteAllText(Path.Combine(dir, "photo.jpg"), "zdjecie");
             File.WriteAllText(Path.Combine(dir, "clip.mp4"), "film");
             Environment.SetEnvironmentVariable("PELBEREN_CAMERA_PHOTO", Path.Combine(dir, "photo.jpg"));
             Environment.SetEnvironmentVariable("PELBEREN_CAMERA_VIDEO", Path.Combine(dir, "clip.mp4"));
             Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", Directory.CreateDirectory(Pictures).FullName);
             Console.SetOut(new StringWriter());
-            var app = new Application();
-            app.Resources["BackgroundColor"] = Color.White;
-            app.Resources["TextColor"] = Color.Black;
-            app.Resources["FrameStyle"] = new Style(typeof(Frame));
-            app.MainPage = screen = new NavigationPage(new MediaPage());
-            new Host(app);
+            screen = OnScreen.Open(() => new MediaPage());
         }
 
         public void Dispose()
@@ -47,12 +41,6 @@ namespace Enterprise.Tests.Media
             Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", null);
             Console.SetIn(input);
             Console.SetOut(output);
-        }
-
-        /// <summary>The app on the device's screen: the page shown gets Appearing.</summary>
-        class Host : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
-        {
-            public Host(Application app) => LoadApplication(app);
         }
 
         GalleryPage TakeBothAndOpenGallery()

@@ -20,6 +20,9 @@ namespace PelbeRen.PresentationLayer.MainMenu
             InitializeComponent();
             // Sekcje, których strony są w budowie, dopisują się tu, np.:
             // AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
+            AddSection<Management.ManagementMainPage>("ZARZĄDZANIE", "Management");
+            AddSection<Media.Views.MediaPage>("MEDIA", "Media");
+            AddSection<PriceCheckerPage.Views.PriceCheckerMainPage>("SPRAWDZANIE CEN", "PriceChecker");
         }
 
         /// <summary>

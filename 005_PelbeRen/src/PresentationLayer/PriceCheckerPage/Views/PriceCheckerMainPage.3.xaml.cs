@@ -18,8 +18,7 @@ namespace PelbeRen.PresentationLayer.PriceCheckerPage.Views
             var itemsLayout = new StackLayout
             {
                 Spacing = -2d,
-                Margin = new Thickness(0d),
-                Style = FindFrameStyle()
+                Margin = new Thickness(0d)
             };
 
             // Only the first row gets the medium font; rows 2 to 6 are small. The binding paths

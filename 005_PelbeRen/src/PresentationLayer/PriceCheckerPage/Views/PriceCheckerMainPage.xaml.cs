@@ -1,10 +1,8 @@
-using PelbeRen.Data.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PelbeRen.PresentationLayer.PriceCheckerPage.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PriceCheckerMainPage : CarouselPage
     {
         private sealed partial class ItemRowsTemplate
