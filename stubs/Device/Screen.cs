@@ -155,9 +155,11 @@ namespace DeviceHost
         {
             if (page == null)
                 return;
+            adding = null;
             if (!(page is NavigationPage))
                 title = page.Title;
-            foreach (var tool in page.ToolbarItems)
+            // A toolbar item may be hidden (the app's BetterToolbarItem has IsVisible).
+            foreach (var tool in page.ToolbarItems.Where(t => !(t.GetType().GetProperty("IsVisible")?.GetValue(t) is false)))
                 Add("(menu) " + tool.Text, tool.Text, () => ((IMenuItemController)tool).Activate());
             switch (page)
             {
@@ -182,9 +184,12 @@ namespace DeviceHost
             }
         }
 
+        /// <summary>The view being added: when it is disabled, its line says so.</summary>
+        VisualElement adding;
+
         Item Add(string text, string name, Action tap = null, Action<string> type = null)
         {
-            var item = new Item { Text = text, Name = name, Tap = tap, Type = type };
+            var item = new Item { Text = text + (adding != null && !adding.IsEnabled ? " (off)" : ""), Name = name, Tap = tap, Type = type };
             items.Add(item);
             return item;
         }
@@ -214,6 +219,7 @@ namespace DeviceHost
         {
             if (element == null || element is VisualElement hidden && !hidden.IsVisible)
                 return;
+            adding = element as VisualElement;
             switch (element)
             {
                 case Label label:
@@ -303,6 +309,7 @@ namespace DeviceHost
             {
                 var cell = cells[i];
                 int index = i;
+                adding = list;
                 string text = cell is TextCell textCell ? string.Join(" | ", new[] { textCell.Text, textCell.Detail }.Where(t => !string.IsNullOrEmpty(t)))
                     : cell is ViewCell viewCell && viewCell.View != null ? Texts(viewCell.View) : cell.ToString();
                 if (cell is SwitchCell switchCell)
