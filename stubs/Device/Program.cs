@@ -14,6 +14,8 @@ namespace DeviceHost
     {
         public static void Main()
         {
+            // The app's data folder (settings file, database) is there on a device before the app starts.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify));
             var input = Console.In;
             var keyboard = new Keyboard();
             // Acr.UserDialogs' stand-in reads its answers from Console.In: from here on that is the keyboard.
