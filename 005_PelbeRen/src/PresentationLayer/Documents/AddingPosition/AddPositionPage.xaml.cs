@@ -265,7 +265,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
 
         void onSignClicked(object sender, EventArgs e)
         {
-            onSignatueSaveCommand();
+            if (_viewModel.IsSignPad)
+                onSignatueSaveCommand();
         }
 
         /// <summary>Pole, w które się pisze, wybiera rodzaj wyszukiwania (kod, indeks, nazwa).</summary>
