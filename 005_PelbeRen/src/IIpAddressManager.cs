@@ -1,6 +1,8 @@
 namespace PelbeRen
 {
-    /// <summary>The device's own IP address (the printers page searches its network for TCP printers).</summary>
+    /// <summary>
+    /// The device's own IP address (implemented by the platform part, Droid/Device/IpAddressManager).
+    /// </summary>
     public interface IIpAddressManager
     {
         string GetIpAddress();

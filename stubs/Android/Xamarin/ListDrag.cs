@@ -1,31 +1,11 @@
 // Stand-in for the part of Xamarin.Forms' Android platform that makes renderers for the elements on screen
-// (ExportRenderer/ExportCell registrations) and for the touch screen's long press and drag on a list row.
+// (those the app exports, else the platform's own) and for the touch screen's long press and drag on a list row.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Xamarin.Forms.Internals;
 using AView = global::Android.Views.View;
 using AViewGroup = global::Android.Views.ViewGroup;
-
-namespace Xamarin.Forms
-{
-    /// <summary>Names the renderer of an element type (assembly attribute of the app).</summary>
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class ExportRendererAttribute : Attribute
-    {
-        public ExportRendererAttribute(Type element, Type renderer) { Element = element; Renderer = renderer; }
-        public Type Element { get; }
-        public Type Renderer { get; }
-    }
-
-    /// <summary>Names the renderer of a cell type (assembly attribute of the app).</summary>
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class ExportCellAttribute : Attribute
-    {
-        public ExportCellAttribute(Type element, Type renderer) { Element = element; Renderer = renderer; }
-        public Type Element { get; }
-        public Type Renderer { get; }
-    }
-}
 
 namespace Xamarin.Forms.Platform.Android
 {
@@ -37,17 +17,16 @@ namespace Xamarin.Forms.Platform.Android
     /// </summary>
     public static class ListDrag
     {
-        static Dictionary<Type, Type> handlers;
+        static bool registered;
 
         static Type Handler(Type element, Type fallback)
         {
-            handlers ??= AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetCustomAttributes(false))
-                .Select(a => a is ExportRendererAttribute r ? (r.Element, r.Renderer) : a is ExportCellAttribute c ? (c.Element, c.Renderer) : (null, null))
-                .Where(p => p.Item1 != null).GroupBy(p => p.Item1).ToDictionary(g => g.Key, g => g.Last().Item2);
-            for (var type = element; type != null; type = type.BaseType)
-                if (handlers.TryGetValue(type, out var handler))
-                    return handler;
-            return fallback;
+            if (!registered)
+            {
+                Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute), typeof(ExportCellAttribute) });
+                registered = true;
+            }
+            return Registrar.Registered.GetHandlerType(element) ?? fallback;
         }
 
         public static void Drag(ListView list, int from, int to)

@@ -20,8 +20,6 @@ namespace Enterprise.Tests.Configuration
         static readonly JsonSerializerSettings Typed = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
         readonly string profiles = JsonConvert.SerializeObject(Profiles.ProfilesList, Typed);
 
-        public LayoutTests() => Section.Start();
-
         public void Dispose()
         {
             var saved = JsonConvert.DeserializeObject<List<Profile>>(profiles, Typed);
@@ -36,9 +34,8 @@ namespace Enterprise.Tests.Configuration
         [Fact]
         public void ProfileChosenAndItsProductsLayoutEditedIsWhatTheNextFileIsReadWith()
         {
-            var page = new DataConfigurationPage();
-            var nav = new NavigationPage(page);
-            page.SendAppearing();
+            var nav = Section.Open(() => new DataConfigurationPage());
+            var page = (DataConfigurationPage)nav.RootPage;
             var profiles = (ContentView)page.Content;
             profiles.FindByName<BindableRadioGroup>("ProfileRadioButton").rads[1].Checked = true;
             Assert.Equal(1, ParametersContainer.Instance.Profile.Value);
@@ -46,16 +43,16 @@ namespace Enterprise.Tests.Configuration
 
             ((DataConfigurationViewModel)profiles.BindingContext).GetProductsCommand.Execute(null);
             var layout = Assert.IsType<ReceivedSendedDataConfigurationPage>(nav.CurrentPage);
-            layout.SendAppearing();
             var fields = layout.FindByName<DraggableListView>("ItemsListView");
             layout.FindByName<BindableRadioGroup>("SeparatorRadioButton").rads[1].Checked = true;
             ListDrag.Drag(fields, 1, 0);
             fields.SelectedItem = ((IEnumerable<DataStructureParameter>)fields.ItemsSource).Single(f => f.Value == "WarehouseState");
             var field = Assert.IsType<FieldSettingsPage>(nav.CurrentPage);
             ((IMenuItemController)field.ToolbarItems.Single()).Activate();
+            Assert.Same(layout, nav.CurrentPage);
             var menu = layout.FindByName<ListView>("MenuItemsListView");
             menu.SelectedItem = ((IEnumerable<DataStructureParameter>)menu.ItemsSource).Single(f => f.Value == "Description");
-            layout.SendDisappearing();
+            nav.PopAsync();
 
             Assert.Equal(new[] { "Barcode", "Name", "Price", "Description" }, Fields(ParametersContainer.Instance.ProductsReceivedData));
             Assert.Equal(1, ParametersContainer.Instance.ProductsDownloadSeparator.Value);

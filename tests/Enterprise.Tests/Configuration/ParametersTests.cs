@@ -10,7 +10,6 @@ namespace Enterprise.Tests.Configuration
     [Collection("Core")]
     public class ParametersTests
     {
-        public ParametersTests() => Section.Start();
 
         static ConfigurationBasePage Tab(ConfigurationMainPage main, string title)
             => main.Children.OfType<ConfigurationBasePage>().Single(p => p.Title == title);
@@ -21,22 +20,20 @@ namespace Enterprise.Tests.Configuration
         [Fact]
         public void ChangedParametersStayAfterRestartAndASwitchShowsItsDependent()
         {
-            var main = new ConfigurationMainPage();
-            main.SendAppearing();
+            var main = (ConfigurationMainPage)Section.Open(() => new ConfigurationMainPage()).RootPage;
             var documents = Tab(main, "Ustawienia");
-            documents.SendAppearing();
+            Assert.Same(documents, main.CurrentPage);
             Assert.DoesNotContain(Section.Cells<Cell>(documents.FindByName<ListView>("ItemsListView")), c => ((ParameterObject)c.BindingContext).Id == 3);
 
             var newProducts = (SwitchTemplate)Row(documents, "Dodawaj nowe towary do bazy");
             ((Grid)((Frame)newProducts.View).Content).Children.OfType<Switch>().Single().IsToggled = true;
             var vat = (TextInputOnlyNumbersTemplate)Row(documents, "Domyślna stawka VAT nowego towaru");
             vat.FindByName<Entry>("NumberEntry").Text = "8";
-            documents.SendDisappearing();
 
             var transmission = Tab(main, "Transmisja");
-            transmission.SendAppearing();
+            main.CurrentPage = transmission;
             ((TextInputTemplate)Row(transmission, "Adres serwera (IP)")).FindByName<Entry>("TextEntry").Text = "127.0.0.2";
-            transmission.SendDisappearing();
+            main.CurrentPage = documents;
 
             ParametersContainer.Instance = new ParametersContainer();
             new LoadingParameters().Execute();

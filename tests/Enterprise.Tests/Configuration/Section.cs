@@ -1,49 +1,30 @@
+using System;
 using System.Linq;
+using PelbeRen;
 using PelbeRen.Configuration;
 using PelbeRen.Data;
-using PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels;
-using PelbeRen.Repository.Repositories;
+using PelbeRen.Droid.Custom;
+using PelbeRen.Droid.Device;
 using Xamarin.Forms;
 
 namespace Enterprise.Tests.Configuration
 {
-    /// <summary>
-    /// The configuration section as the app shows it: the core started (Core.App), the app's shared
-    /// resources, a main page, the services the section's pages ask DependencyService for.
-    /// </summary>
+    /// <summary>A page of the configuration section on the app's screen (Media.OnScreen), the settings file holding the defaults.</summary>
     public static class Section
     {
-        static Section()
+        public static NavigationPage Open(Func<Page> root)
         {
-            Core.App.Start();
-            DependencyService.Register<SettingsRepository>();
-            DependencyService.Register<ColorsRepository>();
-            DependencyService.Register<IConstantParametersService, ConstantParametersService>();
-            DependencyService.Register<HttpWarehousesViewModel>();
-            DependencyService.Register<IAppVersionProvider, Version>();
-            var app = new Application();
-            foreach (var key in new[] { "BackgroundColor", "TextColor", "PlaceholderColor", "SearchBoxColor", "MenuColor" })
-                app.Resources[key] = Color.Gray;
-            app.Resources["FrameStyle"] = new Style(typeof(Frame));
-            app.Resources["ButtonStyle"] = new Style(typeof(Button));
-            Application.Current = app;
-            app.MainPage = new NavigationPage(new ContentPage());
-        }
-
-        /// <summary>Fresh default settings and session.</summary>
-        public static void Start()
-        {
-            new LoadingParameters().Execute();
-            Core.App.Start();
+            Console.SetIn(new System.IO.StringReader(""));
+            // The platform part's services (its Dependency attributes are read only by the first lookup, which may
+            // have come before the platform started).
+            DependencyService.Register<IAppVersionProvider, AppVersionProvider>();
+            DependencyService.Register<IIpAddressManager, IpAddressManager>();
+            var screen = Media.OnScreen.Open(root);
             new SavingParameters().Execute();
+            return screen;
         }
 
         /// <summary>The cells a list shows (made from its template as the screen makes them).</summary>
         public static T[] Cells<T>(ListView list) where T : Cell => list.TemplatedItems.OfType<T>().ToArray();
-
-        class Version : IAppVersionProvider
-        {
-            public string AppVersion => "1.0";
-        }
     }
 }

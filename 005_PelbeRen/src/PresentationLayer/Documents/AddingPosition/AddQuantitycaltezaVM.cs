@@ -150,7 +150,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 // Both dictionaries start with only the "OFFLINE" key, so the offline messages
                 // below appear unless HTTP transmission is enabled and the device is connected, in
                 // which case the server replies replace them.
-                if ((bool)Configuration.ParametersContainer.Instance.TransmissionThroughHttp.Value && CrossConnectivity.Current.IsConnected)
+                if ((bool)PelbeRen.Configuration.ParametersContainer.Instance.TransmissionThroughHttp.Value && CrossConnectivity.Current.IsConnected)
                 {
                     dHist = Task.Run(async () => await getInfoFromNoviSerwer.GetInfo(_product.Barcode)).Result;
                     dDelHist = Task.Run(async () => await getInfoFromNoviSerwer.GetHistDostaw(_product.Barcode, _document.ContrId)).Result;
@@ -265,11 +265,11 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 LvHight = rowCount;
             }
 
-            if ((bool)Configuration.ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value)
+            if ((bool)PelbeRen.Configuration.ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value)
             {
                 // Parsing uses the current culture, so the stored default must use that culture's
                 // decimal separator.
-                Quantity = decimal.Parse(Configuration.ParametersContainer.Instance.DefaulQuantityOfProduct.Value.ToString());
+                Quantity = decimal.Parse(PelbeRen.Configuration.ParametersContainer.Instance.DefaulQuantityOfProduct.Value.ToString());
             }
 
 
@@ -307,7 +307,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             // When the setting is on, a duplicate barcode is not merged into the existing line but
             // added as a new line; a price change always goes through the merge check so that a
             // second markdown is refused.
-            bool addPosition = (bool)Configuration.ParametersContainer.Instance.DontAddTheSameDocumentItems.Value;
+            bool addPosition = (bool)PelbeRen.Configuration.ParametersContainer.Instance.DontAddTheSameDocumentItems.Value;
 
             if (this.IsChangePriceType)
             {
@@ -319,7 +319,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 var pos = document.Positions.FirstOrDefault(p => p.Barcode == _product.Barcode);
                 if (pos != null)
                 {
-                    if ((bool)Configuration.ParametersContainer.Instance.BlockTheSamePosition.Value)
+                    if ((bool)PelbeRen.Configuration.ParametersContainer.Instance.BlockTheSamePosition.Value)
                     {
                         await WarninigMessage("Istnieje już taka pozycja.", "Blokada");
                         return;
@@ -357,7 +357,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             {
                 // A second check for duplicates, needed when the setting allowed adding the same
                 // item; the block setting still refuses it.
-                if ((bool)Configuration.ParametersContainer.Instance.BlockTheSamePosition.Value && document.Positions.FirstOrDefault(p => p.Barcode == _product.Barcode) != null)
+                if ((bool)PelbeRen.Configuration.ParametersContainer.Instance.BlockTheSamePosition.Value && document.Positions.FirstOrDefault(p => p.Barcode == _product.Barcode) != null)
                 {
                     await WarninigMessage("Istnieje już taka pozycja.", "Blokada");
                     return;
