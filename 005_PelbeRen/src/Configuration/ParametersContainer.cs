@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Lorrerio.SettingsOrganizer.Data.Enums;
+using PelbeRen.Droid.Device.DeviceInfo;
+using Xamarin.Forms;
 
 namespace PelbeRen.Configuration
 {
@@ -80,9 +82,17 @@ namespace PelbeRen.Configuration
             return (await GetAll()).FirstOrDefault(p => p.Id == id);
         }
 
+        /// <summary>The diagnostic settings, then the device's facts (the platform part's IDeviceInfo; id 0, not saved).</summary>
         public async Task<List<ParameterObject>> GetDiagnosticParameters()
         {
-            return (await GetAll()).Where(p => p.ParameterViewConfiguration.PlacedOnView == ConfigurationViews.Diagnostic).ToList();
+            var parameters = (await GetAll()).Where(p => p.ParameterViewConfiguration.PlacedOnView == ConfigurationViews.Diagnostic).ToList();
+            var device = DependencyService.Get<IDeviceInfo>();
+            if (device != null)
+                foreach (var (text, value) in new[] { ("Producent", device.Producent()), ("Jądro", device.Kernel()), ("Pamięć RAM", device.Ram()),
+                    ("Pamięć", device.AllMemory()), ("Wolna pamięć", device.FreeMemory()), ("Numer seryjny", device.SerialNumber()),
+                    ("Aplikacja", device.AppInfo()), ("Napięcie baterii", device.BatteryVoltage()) })
+                    parameters.Add(Setting(0, value, text, ConfigurationViews.Diagnostic, ParameterTemplate.DisplayText));
+            return parameters;
         }
 
         static ParameterObject Setting(int id, object value, string text, ConfigurationViews view, ParameterTemplate template = ParameterTemplate.Switch,

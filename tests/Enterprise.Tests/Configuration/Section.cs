@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using PelbeRen;
 using PelbeRen.Configuration;
@@ -19,9 +20,25 @@ namespace Enterprise.Tests.Configuration
             // have come before the platform started).
             DependencyService.Register<IAppVersionProvider, AppVersionProvider>();
             DependencyService.Register<IIpAddressManager, IpAddressManager>();
+            DependencyService.Register<PelbeRen.Droid.Device.DeviceInfo.IDeviceInfo, PelbeRen.Droid.MainActivity>();
             var screen = Media.OnScreen.Open(root);
             new SavingParameters().Execute();
             return screen;
+        }
+
+        /// <summary>The element and all elements inside it.</summary>
+        public static IEnumerable<Element> All(Element element)
+            => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
+
+        /// <summary>A tap on the button with the text.</summary>
+        public static void Tap(Page page, string text) => ((IButtonController)All(page).OfType<Button>().First(b => b.Text == text)).SendClicked();
+
+        /// <summary>Waits (up to 10 s) for what the app finishes off the test's thread.</summary>
+        public static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+                System.Threading.Thread.Sleep(50);
+            Xunit.Assert.True(done());
         }
 
         /// <summary>The cells a list shows (made from its template as the screen makes them).</summary>

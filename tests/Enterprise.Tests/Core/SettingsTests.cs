@@ -52,7 +52,7 @@ namespace Enterprise.Tests.Core
             Assert.Same(ParametersContainer.Instance.TransmissionThroughHttp, await ParametersContainer.Instance.GetById(39));
             foreach (var id in new[] { 2, 39, 54, 55, 56, 57 })
                 Assert.True((await ParametersContainer.Instance.GetById(id)).ParameterViewConfiguration.HasDependencies);
-            Assert.Equal(2, (await ParametersContainer.Instance.GetDiagnosticParameters()).Count);
+            Assert.Equal(2, (await ParametersContainer.Instance.GetDiagnosticParameters()).Count(p => p.Id != 0));
         }
     }
 }
