@@ -21,6 +21,8 @@ namespace DeviceHost
             public string Name;
             public Action Tap;
             public Action<string> Type;
+            public ListView List;
+            public int Row;
         }
 
         /// <summary>A question on the screen (alert, action sheet, prompt, picker list) waiting for its answer.</summary>
@@ -317,13 +319,15 @@ namespace DeviceHost
                     Add((switchCell.On ? "[x] " : "[ ] ") + switchCell.Text, switchCell.Text, () => switchCell.On = !switchCell.On);
                     continue;
                 }
-                Add((list.SelectedItem != null && list.SelectedItem == cell.BindingContext ? "=> " : "- ") + text, text, () => list.NotifyRowTapped(index, cell));
+                var row = Add((list.SelectedItem != null && list.SelectedItem == cell.BindingContext ? "=> " : "- ") + text, text, () => list.NotifyRowTapped(index, cell));
+                row.List = list;
+                row.Row = index;
                 if (cell is ViewCell withView)
                     AddView(withView.View, true);
             }
         }
 
-        /// <summary>Handles one line: an answer to the question shown, or `N`, `N text`, `TEXT`, `TEXT text`, `back`, `show`.
+        /// <summary>Handles one line: an answer to the question shown, or `N`, `N text`, `TEXT`, `TEXT text`, `drag N M`, `back`, `show`.
         /// False when the app is to end (`quit`, or back closed it).</summary>
         public bool Handle(string line)
         {
@@ -348,6 +352,18 @@ namespace DeviceHost
 
                 case "back":
                     return Back();
+            }
+            var drag = Regex.Match(line, @"^drag\s+(\d+)\s+(\d+)$", RegexOptions.IgnoreCase);
+            if (drag.Success)
+            {
+                // Long press on row N and drop on row M of the same list.
+                var from = items.ElementAtOrDefault(int.Parse(drag.Groups[1].Value) - 1);
+                var to = items.ElementAtOrDefault(int.Parse(drag.Groups[2].Value) - 1);
+                if (from?.List != null && from.List == to?.List)
+                    Xamarin.Forms.Platform.Android.ListDrag.Drag(from.List, from.Row, to.Row);
+                else
+                    output.WriteLine("(drag: two rows of one list)");
+                return true;
             }
             Item item = null;
             string text = null;
