@@ -119,11 +119,10 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
             long.TryParse(fileParameters.Size, out long fileSize);
         }
 
-        public override void StartTransmission()
+        public override async void StartTransmission()
         {
-            // SaveDocumentsToFile is async void and is not awaited, so the controller below may
-            // start before the file has been written.
-            SaveDocumentsToFile();
+            // The file is written before the controller below starts sending it.
+            await SaveDocumentsToFile();
 
             this.ProgressPercent = 0;
 
@@ -135,7 +134,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
 
             var uploaderController = new UploaderController(this);
         }
-        private async void SaveDocumentsToFile()
+        private async Task SaveDocumentsToFile()
         {
             this.IsBusy = true;
             this.IsDisplayed = false;

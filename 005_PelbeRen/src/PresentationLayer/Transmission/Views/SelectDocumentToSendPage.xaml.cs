@@ -57,7 +57,7 @@ namespace PelbeRen.PresentationLayer.Transmission.Views
             // transmission.
             _viewModel.LoadDocuments();
             // Reread each time so a changed setting applies without recreating the page.
-            _transmissionType = ParametersContainer.Instance.TransmissionThroughHttp.Value;
+            _transmissionType = (bool)ParametersContainer.Instance.TransmissionThroughHttp.Value;
             base.OnAppearing();
         }
     }
