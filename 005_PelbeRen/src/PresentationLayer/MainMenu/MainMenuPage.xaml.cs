@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using PelbeRen.BussinessLayer.BackButtonHandler;
+using PelbeRen.PresentationLayer.Transmission.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -20,6 +21,7 @@ namespace PelbeRen.PresentationLayer.MainMenu
             InitializeComponent();
             // Sekcje, których strony są w budowie, dopisują się tu, np.:
             // AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
+            AddSection<TransmissionMainPage>("TRANSMISJA", "TransmissionPage");
         }
 
         /// <summary>

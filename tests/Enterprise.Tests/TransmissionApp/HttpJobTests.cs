@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using PelbeRen.Configuration;
+using PelbeRen.Data.Enums;
+using PelbeRen.Repository.Models;
+using PelbeRen.Repository.Repositories;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Enterprise.Tests.TransmissionApp
+{
+    /// <summary>The section's jobs over HTTP, against stubs/Server with its sample data.</summary>
+    [Collection("Core")]
+    public class HttpJobTests : IClassFixture<StubServer>
+    {
+        readonly StubServer server;
+
+        public HttpJobTests(StubServer server)
+        {
+            this.server = server;
+            Core.App.Start();
+            ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+        }
+
+        [Fact]
+        public async Task ProductsReplaceTheLocalBaseAndTheInfoLineShowsTheDate()
+        {
+            await new ProductRepository().AddItemsAsync(new List<Product> { new Product { Barcode = "111", Name = "Stary" } });
+            using var section = new Section("Tak\n");
+
+            section.Tap("POBIERZ", "TOWARY");
+            section.Counted();
+
+            Assert.Equal("4", section.Process.ImportedRecords);
+            var products = await new ProductRepository().GetAllAsync();
+            Assert.Equal(new[] { "2900001000007", "5901234123457", "5901234123464", "5901234123471" }, products.Select(p => p.Barcode).OrderBy(b => b));
+            await section.Navigation.PopAsync();
+            Assert.Contains(DateTime.Now.ToShortDateString(), section.ViewModel.PobierzTowaryInfo);
+        }
+
+        [Fact]
+        public async Task ContractorsReplaceTheLocalOnes()
+        {
+            using var section = new Section("Tak\n");
+
+            section.Tap("POBIERZ", "KONTRAHENTÓW");
+            section.Counted();
+
+            var contractors = await new ContractorRepository().GetAllAsync();
+            Assert.Equal(new[] { "JANTAR", "KLOS", "LIPA" }, contractors.Select(c => c.Symbol).OrderBy(s => s));
+            await section.Navigation.PopAsync();
+            Assert.Contains(DateTime.Now.ToShortDateString(), section.ViewModel.PobierzKontrahentowInfo);
+        }
+
+        [Fact]
+        public async Task WorkContextStoresTheContractorGroups()
+        {
+            using var section = new Section();
+
+            section.Tap("POBIERZ", "UKŁAD PRACY");
+            Section.Until(() => section.Printed.Contains("Pobrano definicję grup kontrahenta."));
+
+            Assert.Equal(new[] { "All", "Dostawcy", "Odbiorcy" }, TempSettings.ContractorsType.Select(t => t.Item1));
+            var rows = await new SettingsRepository().GetAllAsync();
+            Assert.Equal(new[] { "All", "Dostawcy", "Odbiorcy" }, rows.Where(r => r.Property == "ContractorType").Select(r => r.Value1));
+            Assert.Equal("1", rows.Single(r => r.Property == "ShowContractorTypeOffline").Value1);
+        }
+
+        [Fact]
+        public async Task SentDocumentIsStoredByTheServerAndMarkedSent()
+        {
+            var document = new Document { Number = "WZ/5/2026", DocumentTypes = DocumentTypes.WZ, Date = "20261213", WarehouseId = 1,
+                Positions = { new Position { Barcode = "5901234123457", Name = "Mleko 3,2% 1L", Quantity = 3, Price = 3.49m } } };
+            await new DocumentRepository().AddItemAsync(document);
+            using var section = new Section();
+
+            section.Tap("WYŚLIJ", "DOKUMENTY");
+            var list = Section.All<ListView>(section.Current).Single();
+            Section.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
+            list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
+            Section.Until(() => new DocumentRepository().GetItemAsync(document.Id).Result.WasSended);
+
+            Assert.Equal("Informacja", section.Process.TransmissionStatus);
+            Assert.StartsWith("Przyjęto dokument WZ/5/2026 jako SRV/", section.Process.TransmissionLog);
+            Assert.Contains("\"TerminalNumber\": \"WZ/5/2026\"", File.ReadAllText(Path.Combine(server.Data, "documents.json")));
+        }
+
+        [Fact]
+        public void AdminLoginAsksForAUserEvenWhenTheDeviceNeedsNone()
+        {
+            using var section = new Section("AN\n1234\n");
+
+            section.Tap("LOGOWANIE ADMINISTRATORA");
+
+            Assert.Equal("Anna Nowak", TempSettings.UserLoggedName);
+            Assert.Equal(new[] { "BezWZ" }, TempSettings.UserRestriction);
+            Assert.False(TempSettings.IsBlockedWork);
+        }
+
+        [Fact]
+        public async Task ServerThatIsDownEndsEachJobWithTheCodesMessage()
+        {
+            ParametersContainer.Instance.PortNumber.Value = Transmission.Link.FreePort().ToString();
+            var document = new Document { Number = "WZ/7/2026", DocumentTypes = DocumentTypes.WZ, Positions = { new Position { Barcode = "111", Quantity = 1 } } };
+            await new DocumentRepository().AddItemAsync(document);
+            await new ProductRepository().AddItemsAsync(new List<Product> { new Product { Barcode = "998", Name = "Zostaje" } });
+            // Enter closes the alert, then the download is confirmed.
+            using var section = new Section("\nTak\n");
+
+            section.Tap("POBIERZ", "UKŁAD PRACY");
+            Section.Until(() => section.Printed.Contains("Brak odpowiedzi z NoviSerwisu."));
+
+            section.Tap("POBIERZ", "TOWARY");
+            section.Counted();
+            Assert.Equal("0", section.Process.ImportedRecords);
+            Assert.NotNull(await new ProductRepository().GetProductByBarcodeAsync("998"));
+            await section.Navigation.PopAsync();
+
+            section.Tap("WYŚLIJ", "DOKUMENTY");
+            var list = Section.All<ListView>(section.Current).Single();
+            Section.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
+            list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
+            section.Status("Transmisja zakończona niepowodzeniem");
+            Assert.False((await new DocumentRepository().GetItemAsync(document.Id)).WasSended);
+        }
+
+        [Fact]
+        public void DownloadsTheUserMayNotDoAreRefused()
+        {
+            TempSettings.UserRestriction = new List<string> { "PobierzTowary", "PobierzKontrah" };
+            try
+            {
+                using var section = new Section();
+
+                section.Tap("POBIERZ", "TOWARY");
+                section.Tap("POBIERZ", "KONTRAHENTÓW");
+
+                Section.Until(() => section.Printed.Split("Brak uprawnień.").Length == 3);
+                Assert.Same(section.Navigation.RootPage, section.Current);
+            }
+            finally
+            {
+                TempSettings.UserRestriction = new List<string>();
+            }
+        }
+    }
+}
