@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using PelbeRen.BussinessLayer.BackButtonHandler;
-using PelbeRen.PresentationLayer.Transmission.Views;
+using PelbeRen.PresentationLayer.Documents.DocumentsMainView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -21,7 +21,11 @@ namespace PelbeRen.PresentationLayer.MainMenu
             InitializeComponent();
             // Sekcje, których strony są w budowie, dopisują się tu, np.:
             // AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
-            AddSection<TransmissionMainPage>("TRANSMISJA", "TransmissionPage");
+            AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
+            AddSection<Transmission.Views.TransmissionMainPage>("TRANSMISJA", "TransmissionPage");
+            AddSection<Management.ManagementMainPage>("ZARZĄDZANIE", "Management");
+            AddSection<Media.Views.MediaPage>("MEDIA", "Media");
+            AddSection<PriceCheckerPage.Views.PriceCheckerMainPage>("SPRAWDZANIE CEN", "PriceChecker");
         }
 
         /// <summary>
