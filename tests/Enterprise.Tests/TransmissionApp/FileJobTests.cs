@@ -28,6 +28,7 @@ namespace Enterprise.Tests.TransmissionApp
 
         public FileJobTests()
         {
+            Section.Load();
             Core.App.Start();
             ParametersContainer.Instance.PortNumber.Value = link.Port.ToString();
             ParametersContainer.Instance.ServerName.Value = "::1";

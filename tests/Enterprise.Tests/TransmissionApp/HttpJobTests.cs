@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using PelbeRen.Configuration;
@@ -14,17 +13,19 @@ namespace Enterprise.Tests.TransmissionApp
 {
     /// <summary>The section's jobs over HTTP, against stubs/Server with its sample data.</summary>
     [Collection("Core")]
-    public class HttpJobTests : IClassFixture<StubServer>
+    public class HttpJobTests : IDisposable
     {
-        readonly StubServer server;
+        readonly Management.ServerRun server;
 
-        public HttpJobTests(StubServer server)
+        public HttpJobTests()
         {
-            this.server = server;
+            Section.Load();
             Core.App.Start();
+            server = new Management.ServerRun();
             ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
-            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
         }
+
+        public void Dispose() => server.Dispose();
 
         [Fact]
         public async Task ProductsReplaceTheLocalBaseAndTheInfoLineShowsTheDate()
@@ -86,16 +87,17 @@ namespace Enterprise.Tests.TransmissionApp
 
             Assert.Equal("Informacja", section.Process.TransmissionStatus);
             Assert.StartsWith("Przyjęto dokument WZ/5/2026 jako SRV/", section.Process.TransmissionLog);
-            Assert.Contains("\"TerminalNumber\": \"WZ/5/2026\"", File.ReadAllText(Path.Combine(server.Data, "documents.json")));
+            Assert.Contains("\"TerminalNumber\": \"WZ/5/2026\"", server.Read("documents"));
         }
 
         [Fact]
-        public void AdminLoginAsksForAUserEvenWhenTheDeviceNeedsNone()
+        public void AdminLoginAsksForAUserEvenWhenTheDeviceNeedsNoneAndOpensManagement()
         {
             using var section = new Section("AN\n1234\n");
 
             section.Tap("LOGOWANIE ADMINISTRATORA");
 
+            Section.Until(() => section.Current is PelbeRen.PresentationLayer.Management.ManagementMainPage);
             Assert.Equal("Anna Nowak", TempSettings.UserLoggedName);
             Assert.Equal(new[] { "BezWZ" }, TempSettings.UserRestriction);
             Assert.False(TempSettings.IsBlockedWork);

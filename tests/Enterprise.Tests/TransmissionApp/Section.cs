@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading;
 using PelbeRen.PresentationLayer.MainMenu;
 using PelbeRen.PresentationLayer.Transmission.ViewModels;
@@ -38,6 +36,11 @@ namespace Enterprise.Tests.TransmissionApp
             _ = Core.App.Dir;
             app = new PelbeRen.App();
             new Host(app);
+        }
+
+        /// <summary>Call before a test sets its settings: the app's start loads the settings file over them.</summary>
+        public static void Load()
+        {
         }
 
         public Section(string answers = "")
@@ -99,39 +102,6 @@ namespace Enterprise.Tests.TransmissionApp
             app.MainPage.Navigation.PopModalAsync(false).Wait();
             Console.SetIn(input);
             Console.SetOut(output);
-        }
-    }
-
-    /// <summary>stubs/Server as a process on 127.0.0.1 (free port) with a temp copy of its sample data.</summary>
-    public sealed class StubServer : IDisposable
-    {
-        public readonly int Port = Transmission.Link.FreePort();
-        public readonly string Data = Directory.CreateTempSubdirectory("srv").FullName;
-        readonly Process process;
-
-        public StubServer()
-        {
-            var root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "stubs", "Server", "data")))
-                root = Path.GetDirectoryName(root);
-            foreach (var file in Directory.GetFiles(Path.Combine(root, "stubs", "Server", "data"), "*.json"))
-                File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
-            var info = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { RedirectStandardOutput = true };
-            foreach (var arg in new[] { Path.Combine(AppContext.BaseDirectory, "Server.dll"), "--urls", $"http://127.0.0.1:{Port}", "--data", Data })
-                info.ArgumentList.Add(arg);
-            process = Process.Start(info);
-            process.OutputDataReceived += (s, e) => { };
-            process.BeginOutputReadLine();
-            using var http = new HttpClient();
-            Section.Until(() => { try { return http.GetAsync($"http://127.0.0.1:{Port}/novi/warehouses").Result.IsSuccessStatusCode; } catch (Exception) { return false; } }, 20000);
-        }
-
-        public void Dispose()
-        {
-
-            process.Kill();
-            process.WaitForExit();
-            Directory.Delete(Data, true);
         }
     }
 }
