@@ -385,6 +385,12 @@ namespace DeviceHost
         /// <summary>The hardware back key: a modal page takes it first, else it goes to the app (BackPressed).</summary>
         bool Back()
         {
+            // A system screen the app opened over itself (e.g. the tethering settings) takes it first.
+            if (Android.App.Activity.Current != null && !(Android.App.Activity.Current is Xamarin.Forms.Platform.Android.FormsAppCompatActivity))
+            {
+                Android.App.Activity.Current.OnBackPressed();
+                return true;
+            }
             var main = Application.Current?.MainPage;
             var modal = main?.Navigation.ModalStack.LastOrDefault();
             if (modal != null)
