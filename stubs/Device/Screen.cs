@@ -382,7 +382,7 @@ namespace DeviceHost
             return true;
         }
 
-        /// <summary>The hardware back key: a modal page takes it first, else it goes to the app (BackPressed).</summary>
+        /// <summary>The hardware back key: a system screen over the app, then a modal page takes it first, else it goes to the app (BackPressed).</summary>
         bool Back()
         {
             // A system screen the app opened over itself (e.g. the tethering settings) takes it first.
