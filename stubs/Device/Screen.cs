@@ -398,9 +398,15 @@ namespace DeviceHost
             return true;
         }
 
-        /// <summary>The hardware back key: a modal page takes it first, else it goes to the app (BackPressed).</summary>
+        /// <summary>The hardware back key: a system screen over the app, then a modal page takes it first, else it goes to the app (BackPressed).</summary>
         bool Back()
         {
+            // A system screen the app opened over itself (e.g. the tethering settings) takes it first.
+            if (Android.App.Activity.Current != null && !(Android.App.Activity.Current is Xamarin.Forms.Platform.Android.FormsAppCompatActivity))
+            {
+                Android.App.Activity.Current.OnBackPressed();
+                return true;
+            }
             var main = Application.Current?.MainPage;
             var modal = main?.Navigation.ModalStack.LastOrDefault();
             if (modal != null)

@@ -22,6 +22,7 @@ namespace PelbeRen.PresentationLayer.MainMenu
             // Sekcje, których strony są w budowie, dopisują się tu, np.:
             // AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
             AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
+            AddSection<Transmission.Views.TransmissionMainPage>("TRANSMISJA", "TransmissionPage");
             AddSection<Configuration.Views.ConfigurationMainPage>("USTAWIENIA", "Configuration");
             AddSection<Management.ManagementMainPage>("ZARZĄDZANIE", "Management");
             AddSection<Media.Views.MediaPage>("MEDIA", "Media");
