@@ -11,6 +11,7 @@ using PelbeRen.PresentationLayer.Diagnostic.Views;
 using PelbeRen.PresentationLayer.Licensing;
 using PelbeRen.PresentationLayer.Printers;
 using PelbeRen.Repository.Models;
+using PelbeRen.Repository.Repositories;
 using PelbeRen.UI.Controls;
 using Xamarin.Forms;
 using Xunit;
@@ -22,17 +23,14 @@ namespace Enterprise.Tests.Configuration
     public class PagesTests
     {
         /// <summary>The app started again: settings file and the settings rows the pages wrote read back.</summary>
-        static void Restart()
+        static void Restart(Func<bool> loaded)
         {
             TempSettings.LabelName = "";
             TempSettings.ColorSettings = new System.Collections.Generic.List<Colors>();
             var app = new PelbeRen.App();
             app.SendStart();
-            Section.Until(() => TempSettings.ColorSettings.Count > 0 || TempSettings.LabelName != "");
-            Thread();
+            Section.Until(loaded);
         }
-
-        static void Thread() => System.Threading.Thread.Sleep(200);
 
         [Fact]
         public void WarehouseIsChosenFromTheServersList()
@@ -83,10 +81,9 @@ namespace Enterprise.Tests.Configuration
             list.SelectedItem = model.LLabels.Single(l => l.Text == "zle.txt");
             Section.Until(() => TempSettings.LabelName != "zle.txt" && model.ActiveLabel == "wzór 02,32x20 CODE128 ZPL unicode");
             list.SelectedItem = model.LLabels.Single(l => l.Text == "cena.zpl");
-            Section.Until(() => model.ActiveLabel == "cena.zpl");
-            Thread();
+            Section.Until(() => new SettingsRepository().GetAllAsync().Result.Where(r => r.Property == "Label").Select(r => r.Value1).SequenceEqual(new[] { "cena.zpl" }));
 
-            Restart();
+            Restart(() => TempSettings.LabelName != "");
             Assert.Equal(("cena.zpl", "^XA^FD{0} {2}^FS^XZ", "ZPL"), (TempSettings.LabelName, TempSettings.LabelCode, TempSettings.LabelType));
         }
 
@@ -133,9 +130,8 @@ namespace Enterprise.Tests.Configuration
             Section.Until(() => diagnostics.Parameters.Count > 2);
             Assert.Contains(diagnostics.Parameters, p => p.ParameterViewConfiguration.Text == "Producent" && (string)p.Value == Android.OS.Build.Manufacturer.ToUpper());
             Assert.Contains(diagnostics.Parameters, p => p.ParameterViewConfiguration.Text == "Numer seryjny");
-            Thread();
 
-            Restart();
+            Restart(() => TempSettings.ColorSettings.Count > 0);
             Assert.Equal(green.ColorHex, TempSettings.ColorSettings.Single(c => c.Property == "Produkt.Lokalizacja").ColorHex);
             Assert.Equal("#FF000000", TempSettings.ColorSettings.Single(c => c.Property == "Produkt.CenaZakupu").ColorHex);
         }
