@@ -52,7 +52,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 // The file name is the document number with '/' replaced by '-', since '/' would
                 // be read as a directory separator. For example, "PZ/12/2020" loads
                 // "PZ-12-2020.png" from MyPictures, the same name the save path writes.
-                var pathToNewFolder = Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), _document.Number.Replace('/', '-') + ".png");
+                var pathToNewFolder = Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.DoNotVerify), _document.Number.Replace('/', '-') + ".png");
                 ImageSource imgSource = ImageSource.FromFile(pathToNewFolder);
                 PadView.BackgroundImage = imgSource;
                 _viewModel.ContrName = _document.ContrName;
@@ -179,7 +179,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             if (image == null)
                 return;
 
-            var pathToNewFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+            var pathToNewFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.DoNotVerify);
             if (!Directory.Exists(pathToNewFolder))
             {
                 Directory.CreateDirectory(pathToNewFolder);
