@@ -22,7 +22,7 @@ namespace Enterprise.Tests.Documents
 {
     /// <summary>
     /// Documents, part 1: the list, a new document (type, number, contractor) and adding positions,
-    /// through the pages and view models as the app joins them, on the app's resources and a temp database.
+    /// through the pages and view models as the app joins them, on a temp database.
     /// </summary>
     [Collection("Core")]
     public class DocumentsTests : IDisposable
@@ -35,9 +35,9 @@ namespace Enterprise.Tests.Documents
 
         public DocumentsTests()
         {
+            // The app as the device starts it (MainActivity loads App; the page on screen gets Appearing).
             Core.App.Start();
-            if (!(Application.Current is PelbeRen.App))
-                Application.Current = new PelbeRen.App();
+            Android.App.Activity.Start(typeof(PelbeRen.Droid.MainActivity), null);
             Core.App.Start();
             TempSettings.NoviLic = NoviLicense.DEMO;
             TempSettings.UserRestriction.Clear();
@@ -110,7 +110,6 @@ namespace Enterprise.Tests.Documents
             var list = new DocumentsListView();
             await nav.PushAsync(list);
             var model = (DocumentsListViewModel)list.BindingContext;
-            list.SendAppearing();
             await Until(() => model.Documents.Count == 2);
 
             var rows = (ListView)((StackLayout)list.Content).Children[0];
@@ -139,7 +138,6 @@ namespace Enterprise.Tests.Documents
             var list = new DocumentsListView();
             await nav.PushAsync(list);
             var model = (DocumentsListViewModel)list.BindingContext;
-            list.SendAppearing();
             await Until(() => model.Documents.Count == 2);
 
             list.OnAddPosition(null, EventArgs.Empty);
@@ -223,6 +221,7 @@ namespace Enterprise.Tests.Documents
             var page = new ChooseContractorPage(document);
             await nav.PushAsync(page);
             var model = (ChooseContractorPageViewModel)page.BindingContext;
+            await Until(() => model.Contractors?.Count == 2 && !model.IsBusy);
 
             model.SearchByName = "kowal";
             await model.LoadContractors();
@@ -243,6 +242,7 @@ namespace Enterprise.Tests.Documents
             Assert.Equal("11", stored.ContrId);
 
             // "Pomiń" opens the positions without a contractor.
+            TempSettings.AddPositionPageByContractorPage = false;
             var other = await StoreDocument("2/KONTR");
             var skipPage = new ChooseContractorPage(other);
             await nav.PushAsync(skipPage);
@@ -276,7 +276,8 @@ namespace Enterprise.Tests.Documents
             Assert.Equal(2.5m, position.Quantity);
             Assert.Equal(2.5m, position.Price);
 
-            // The same product again: merged into the position by default ...
+            // The same product again (scanned again: the field is cleared on return): merged into the position by default ...
+            model.Barcode = "5907000000011";
             await model.SearchProducts("barcode");
             EnterQuantity(Top, "1");
             await Until(() => Top == add);
@@ -284,6 +285,7 @@ namespace Enterprise.Tests.Documents
 
             // ... refused when the setting blocks the same position.
             ParametersContainer.Instance.BlockTheSamePosition.Value = true;
+            model.Barcode = "5907000000011";
             await model.SearchProducts("barcode");
             EnterQuantity(Top, "1");
             await Until(() => screen.ToString().Contains("Istnieje już taka pozycja."));
@@ -335,6 +337,7 @@ namespace Enterprise.Tests.Documents
             Assert.Same(add, Top);
 
             ParametersContainer.Instance.CanAddedNewProductToDatabase.Value = true;
+            model.Barcode = "2000000000999";
             await model.SearchProducts("barcode");
             var create = Assert.IsType<CreateProductPage>(Top);
             var product = (CreateProductViewModel)create.BindingContext;
@@ -366,7 +369,6 @@ namespace Enterprise.Tests.Documents
             var document = await StoreDocument(number, DocumentTypes.PZ);
             var add = await OpenAddPosition(document);
             var model = (AddPositionPageViewModel)add.BindingContext;
-            add.SendAppearing();
             await Until(() => model.IsSignPad);
             try
             {
@@ -381,7 +383,6 @@ namespace Enterprise.Tests.Documents
             }
 
             var issue = await OpenAddPosition(await StoreDocument("1/BEZPODPISU", DocumentTypes.WZ));
-            issue.SendAppearing();
             await Task.Delay(300);
             Assert.False(((AddPositionPageViewModel)issue.BindingContext).IsSignPad);
         }
