@@ -192,6 +192,18 @@ namespace Enterprise.Tests.Documents
         }
 
         [Fact]
+        public async Task WithHttpTheTypesComeFromTheServer()
+        {
+            using var server = new Core.TestServer();
+            server.Routes["novi/documenttypes"] = (200, "[\"WZ\",\"MM\"]");
+            ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            var model = new DocumentTypeViewModel(nav.Navigation);
+            await Until(() => model.DocumentsTypeList.Count == 2);
+            Assert.Equal(new[] { "WZ - Wydanie Zewnętrzne", "MM - Przesunięcie międzymagazyn." }, model.DocumentsTypeList.Values);
+        }
+
+        [Fact]
         public async Task OneLocationAndCommentPerDocumentAreAskedWhenConfigured()
         {
             ParametersContainer.Instance.IsOneLocationAllBatch.Value = true;
