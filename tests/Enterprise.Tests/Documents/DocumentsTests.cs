@@ -35,19 +35,27 @@ namespace Enterprise.Tests.Documents
 
         public DocumentsTests()
         {
-            // The app as the device starts it (MainActivity loads App; the page on screen gets Appearing).
+            // The app loaded as MainActivity loads it (the page on screen gets Appearing), without its start-up
+            // reading the settings rows other tests left.
             Core.App.Start();
-            Android.App.Activity.Start(typeof(PelbeRen.Droid.MainActivity), null);
+            new Host().Load(new PelbeRen.App());
             Core.App.Start();
             TempSettings.NoviLic = NoviLicense.DEMO;
             TempSettings.UserRestriction.Clear();
             TempSettings.DeviceRestriction.Clear();
             TempSettings.AddPositionPageByContractorPage = false;
+            TempSettings.ContractorsType.Clear();
+            TempSettings.isShowContractorsGroupOfline = false;
             Console.SetOut(screen);
             Answer("");
             documents.DeleteAllAsync().Wait();
             nav = new NavigationPage(new ContentPage());
             Application.Current.MainPage = nav;
+        }
+
+        class Host : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
+        {
+            public void Load(Application app) => LoadApplication(app);
         }
 
         public void Dispose()
