@@ -270,6 +270,10 @@ namespace Enterprise.Tests.Documents
             ((IButtonController)skip).SendClicked();
             await Until(() => Top is AddPositionPage);
             Assert.True(TempSettings.AddPositionPageByContractorPage);
+
+            // Back on the positions goes to the section's root once (the section stays open).
+            Assert.True(nav.SendBackButtonPressed());
+            await Until(() => nav.Navigation.NavigationStack.Count == 1);
         }
 
         [Fact]

@@ -224,7 +224,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 Navigation.PopAsync();
             }
 
-            return base.OnBackButtonPressed();
+            // Back is handled here; the navigation page must not pop once more.
+            return true;
         }
 
         void Picker_SelectedIndexChanged(object sender, System.EventArgs e)

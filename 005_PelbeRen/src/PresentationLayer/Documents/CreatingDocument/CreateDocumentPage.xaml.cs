@@ -72,11 +72,11 @@ namespace PelbeRen.PresentationLayer.Documents.CreatingDocument
 
         protected override bool OnBackButtonPressed()
         {
-            // The view model handles the return to the documents list before the default back
-            // behaviour runs.
+            // The view model handles the return to the documents list; the navigation page must not
+            // pop once more.
             _viewModel.ReturnToSelectedPage(typeof(DocumentsListView), Navigation);
 
-            return base.OnBackButtonPressed();
+            return true;
         }
 
         public async void OnCreateClick(object sender, EventArgs e)
