@@ -88,9 +88,9 @@ namespace Enterprise.Tests.Documents
             return document;
         }
 
-        static async Task<Product> StoreProduct(string barcode, string symbol, string name)
+        static async Task<Product> StoreProduct(string barcode, string symbol, string name, decimal stock = 0)
         {
-            var product = new Product { Barcode = barcode, Symbol = symbol, Name = name, PriceZak = 2.5m, PriceSp = 4m, QuantityTimes = 1, Jm = "szt." };
+            var product = new Product { Barcode = barcode, Symbol = symbol, Name = name, PriceZak = 2.5m, PriceSp = 4m, QuantityTimes = 1, Jm = "szt.", WarehouseState = stock };
             await new ProductRepository().AddItemAsync(product);
             return product;
         }
@@ -347,6 +347,50 @@ namespace Enterprise.Tests.Documents
             var positions = (await documents.GetItemAsync(document.Id)).Positions;
             Assert.Equal(2, positions.Count);
             Assert.All(positions, p => Assert.Equal(4m, p.Price));
+        }
+
+        [Fact]
+        public async Task PriceDocumentTakesTheNewPriceOncePerProduct()
+        {
+            await StoreProduct("5907000000035", "PRZ-1", "Herbata", stock: 7);
+            var document = await StoreDocument("1/PRZECENA", DocumentTypes.ChangingPrice);
+            var add = await OpenAddPosition(document);
+            var model = (AddPositionPageViewModel)add.BindingContext;
+            for (int i = 0; i < 2; i++)
+            {
+                model.Barcode = "5907000000035";
+                await model.SearchProducts("barcode");
+                var price = Top.FindByName<Entry>("EntryNewPrice");
+                price.Text = "5,5";
+                price.SendCompleted();
+                await Until(() => Top == add || screen.ToString().Contains("Istnieje już przecena"));
+            }
+            var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
+            Assert.Equal(5.5m, position.NewPrice);
+            Assert.Equal(7m, position.Quantity);
+        }
+
+        [Fact]
+        public async Task SerialNumberIsAskedOnItsOwnPageWhenTheQuantityIsDefault()
+        {
+            await StoreProduct("5907000000042", "SER-1", "Wiertarka");
+            ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value = true;
+            ParametersContainer.Instance.IsSerialCodeVisible.Value = true;
+            var document = await StoreDocument("1/SERIA");
+            var add = await OpenAddPosition(document);
+            var model = (AddPositionPageViewModel)add.BindingContext;
+            model.Barcode = "5907000000042";
+            await model.SearchProducts("barcode");
+            var serial = Assert.IsType<PelbeRen.PresentationLayer.Documents.PositionAdditives.AddPositionAdditivesPage>(Top).FindByName<Entry>("SerialCodeK");
+
+            serial.SendCompleted();
+            await Until(() => screen.ToString().Contains("Wprowadź daną właściwość do pozycji"));
+            serial.Text = "SN-0001";
+            serial.SendCompleted();
+            await Until(() => Top == add);
+            var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
+            Assert.Equal("SN-0001", position.SerialCode);
+            Assert.Equal(1m, position.Quantity);
         }
 
         [Fact]
