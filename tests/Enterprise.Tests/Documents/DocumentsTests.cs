@@ -235,7 +235,7 @@ namespace Enterprise.Tests.Documents
             await contractors.AddItemsAsync(new List<Contractor>
             {
                 new Contractor { Name = "Hurtownia Kowalski", Symbol = "KOW", NIP = "5250001111", ContractorIdInWarehouse = "11" },
-                new Contractor { Name = "Sklep Nowak", Symbol = "NOW", NIP = "5250002222", ContractorIdInWarehouse = "12" },
+                new Contractor { Name = "Sklep Nowak", Symbol = "NOW", NIP = "5250002222", ContractorIdInWarehouse = "12", IsFiltrIdx1 = true },
             });
             var document = await StoreDocument("1/KONTR");
             var page = new ChooseContractorPage(document);
@@ -260,6 +260,18 @@ namespace Enterprise.Tests.Documents
             var stored = await documents.GetItemAsync(document.Id);
             Assert.Equal("Hurtownia Kowalski", stored.ContrName);
             Assert.Equal("11", stored.ContrId);
+
+            // Contractor groups (offline when so configured): the next group filters the list.
+            TempSettings.ContractorsType.AddRange(new[] { Tuple.Create("All", "", ""), Tuple.Create("Dostawcy", "D", "1") });
+            TempSettings.contractorTypeGetFirstIdx = 0;
+            TempSettings.isShowContractorsGroupOfline = true;
+            var groups = (ChooseContractorPageViewModel)new ChooseContractorPage(document).BindingContext;
+            await groups.LoadContractors();
+            Assert.True(groups.IsContractorTypes);
+            Assert.Equal(2, groups.Contractors.Count);
+            groups.ContractorChangeTypeCommand.Execute(null);
+            await Until(() => groups.ContractorTypeTitle == "Dostawcy" && groups.Contractors.Count == 1);
+            Assert.Equal("12", groups.Contractors[0].ContractorIdInWarehouse);
 
             // "Pomiń" opens the positions without a contractor.
             TempSettings.AddPositionPageByContractorPage = false;
