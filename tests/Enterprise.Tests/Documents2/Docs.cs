@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using NoviVelvet.Droid.Device;
+using PelbeRen.Configuration;
+using PelbeRen.Data.Enums;
+using PelbeRen.Repository.Models;
+using PelbeRen.Repository.Repositories;
+using Xamarin.Forms;
+
+namespace Enterprise.Tests.Documents2
+{
+    /// <summary>The documents part 2 tests: the core started as in Core, plus positions, sounds, console dialogs.</summary>
+    static class Docs
+    {
+        static Docs()
+        {
+            _ = Core.App.Dir;
+            DependencyService.Register<PositionRepository>();
+            DependencyService.Register<ISoundService, BussinessLayer.Sounds.SoundService>();
+        }
+
+        /// <summary>Fresh settings and session; voice messages on; what the console prints is returned as it grows.</summary>
+        public static StringWriter Start(string answers = "")
+        {
+            Core.App.Start();
+            ParametersContainer.Instance.IsVoiceMessage.Value = true;
+            TempSettings.UserRestriction.Clear();
+            TempSettings.DeviceRestriction.Clear();
+            var output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            Console.SetIn(new StringReader(answers));
+            return output;
+        }
+
+        /// <summary>A document with the given (barcode, quantity, to complete) positions, stored.</summary>
+        public static async Task<Document> Stored(DocumentTypes type, bool forCompletion, params (string Barcode, decimal Quantity, decimal ToComplete)[] lines)
+        {
+            var document = new Document { DocumentTypes = type, Number = "D/" + Guid.NewGuid().ToString("N").Substring(0, 6), Date = "20261213",
+                WarehouseId = 1, IsForCompletion = forCompletion, PositionsNumber = lines.Length, AllowIncomplete = true };
+            int id = 1;
+            foreach (var (barcode, quantity, toComplete) in lines)
+                document.Positions.Add(new Position { Barcode = barcode, Name = "Towar " + barcode, ProductId = id++, Quantity = quantity,
+                    QuantityToCompletion = toComplete, Price = 2.5m, IsEnabled = true });
+            await new DocumentRepository().AddItemAsync(document);
+            return await new DocumentRepository().GetItemAsync(document.Id);
+        }
+
+        public static async Task<Document> Load(int id) => await new DocumentRepository().GetItemAsync(id);
+
+        /// <summary>Waits (up to 5 s) for a condition that an unawaited command or async void makes true.</summary>
+        public static async Task Until(Func<bool> done)
+        {
+            for (int i = 0; i < 250 && !done(); i++)
+                await Task.Delay(20);
+            if (!done())
+                throw new TimeoutException();
+        }
+
+        /// <summary>A navigation stack with a page on it, as the page under test would have.</summary>
+        public static INavigation Navigation()
+        {
+            var root = new NavigationPage(new ContentPage());
+            root.PushAsync(new ContentPage()).Wait();
+            return root.Navigation;
+        }
+    }
+}
