@@ -49,6 +49,13 @@ namespace Enterprise.Tests.Documents2
 
         public static async Task<Document> Load(int id) => await new DocumentRepository().GetItemAsync(id);
 
+        /// <summary>The stored document of that number (with its positions), or null.</summary>
+        public static Document Stored(string number)
+        {
+            var found = new DocumentRepository().GetItemsAsync().Result.FirstOrDefault(d => d.Number == number);
+            return found == null ? null : Load(found.Id).Result;
+        }
+
         /// <summary>Waits (up to 5 s) for a condition that an unawaited command or async void makes true.</summary>
         public static async Task Until(Func<bool> done)
         {
@@ -56,6 +63,30 @@ namespace Enterprise.Tests.Documents2
                 await Task.Delay(20);
             if (!done())
                 throw new TimeoutException();
+        }
+
+        /// <summary>The app-wide resources the pages name (App.xaml's keys), when no App is running.</summary>
+        public static void Resources()
+        {
+            if (Application.Current != null)
+                return;
+            var app = new Application();
+            foreach (var key in new[] { "BackgroundColor", "TextColor", "PlaceholderColor", "SearchBoxColor", "MenuColor" })
+                app.Resources[key] = Color.White;
+            app.Resources["FrameStyle"] = new Style(typeof(Frame));
+            app.Resources["SmallFrameStyle"] = new Style(typeof(Frame));
+            Application.Current = app;
+        }
+
+        /// <summary>The first element of type T on a page (or in a view) that matches.</summary>
+        public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element
+        {
+            if (root is T t && (match == null || match(t)))
+                return t;
+            foreach (var child in ((IElementController)root).LogicalChildren)
+                if (Find(child, match) is T found)
+                    return found;
+            return null;
         }
 
         /// <summary>A navigation stack with a page on it, as the page under test would have.</summary>

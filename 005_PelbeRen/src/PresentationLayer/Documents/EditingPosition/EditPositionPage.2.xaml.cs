@@ -1,25 +1,10 @@
 using System;
-using SignaturePad.Forms;
 using PelbeRen.Converters;
-using Xamarin.Essentials;
 using PelbeRen.Data;
-using PelbeRen.Models;
-using PelbeRen.Localize;
-using PelbeRen.UI.Cells;
 using PelbeRen.UI.Controls;
-using Plugin.BLE;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using PelbeRen.Repository;
-using PelbeRen.UI.Dialog;
-using PelbeRen.UI.Signature;
-using PelbeRen.UI.ViewModels;
-using PelbeRen.Bluetooth;
-using Plugin.BLE.Abstractions;
-using Plugin.BLE.Abstractions.EventArgs;
-using Plugin.BLE.Abstractions.Exceptions;
-using Plugin.BLE.Abstractions.Extensions;
-using Plugin.BLE.Abstractions.Contracts;
 using Xamarin.Forms;
 
 namespace PelbeRen.PresentationLayer.Documents.EditingPosition

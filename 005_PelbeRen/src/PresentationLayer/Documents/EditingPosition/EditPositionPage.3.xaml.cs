@@ -6,6 +6,8 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
     {
         private sealed partial class BatchItemTemplate
         {
+            internal EditPositionPage root;
+
             /// <summary>
             /// Builds one batch row: three read-only labels bound to Val1, Val2 and Val2b, then an
             /// entry bound to Val3 for the quantity taken from that batch.

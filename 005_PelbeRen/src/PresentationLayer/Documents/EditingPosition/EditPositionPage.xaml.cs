@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using NoviVelvet.Droid.Device;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Position = PelbeRen.Repository.Models.Position;
 using Document = PelbeRen.Repository.Models.Document;
@@ -133,7 +132,7 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
         {
             // Chooses between the entries with and without the on-screen keyboard; price documents
             // focus the price entry, all others the quantity entry.
-            if (ParametersContainer.Instance.CanDisplayKeyboard.Value)
+            if ((bool)ParametersContainer.Instance.CanDisplayKeyboard.Value)
             {
                 if (isChangePriceType)
                 {

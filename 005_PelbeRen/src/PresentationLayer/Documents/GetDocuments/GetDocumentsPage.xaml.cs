@@ -3,7 +3,6 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PelbeRen.PresentationLayer.Base.BaseModel;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
 using PelbeRen.Configuration;
@@ -27,6 +26,7 @@ namespace PelbeRen.PresentationLayer.Documents.GetDocuments
             _addDocumentService = new AddDocumentService();
 
             BindingContext = _viewModel = new GetDocumentsViewModel();
+            DocumentsList.ItemTemplate = new DataTemplate(CreateDocumentCell);
         }
 
         protected override void OnAppearing()

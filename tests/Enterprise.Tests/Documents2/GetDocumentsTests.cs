@@ -1,0 +1,52 @@
+using System.Linq;
+using System.Threading.Tasks;
+using PelbeRen.Configuration;
+using PelbeRen.PresentationLayer.Completion.ViewModels;
+using PelbeRen.PresentationLayer.Documents.GetDocuments;
+using PelbeRen.UI.Controls;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Enterprise.Tests.Documents2
+{
+    [Collection("Core")]
+    public class GetDocumentsTests
+    {
+        const string Doc = "{\"Number\":\"ZAM/1/2026\",\"Date\":\"20261201\",\"DocType\":\"Order\",\"WarehouseId\":1,\"ContractorName\":\"Sklep Pod Lipą\",\"ShopNumber\":\"T-7\",\"ProductsCount\":2,"
+            + "\"NoviProducts\":[{\"Id\":1,\"Barcode\":\"5901234123457\",\"Name\":\"Mleko\",\"Quantity\":10},{\"Id\":2,\"Barcode\":\"5901234123464\",\"Name\":\"Masło\",\"Quantity\":4}]}";
+
+        [Fact]
+        public async Task DocumentsAreFoundByEachCriterionAndOneIsTakenIntoCompletion()
+        {
+            Docs.Start("Tak\n");
+            Docs.Resources();
+            using var server = new Core.TestServer();
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            foreach (var route in new[] { "NUMBER/0/ZAM", "DATE/0/20261201", "CONTRACTOR/0/Sklep", "ORIGINALNUMBER/0/T-7" })
+                server.Routes["novi/documents/" + route] = (200, "{\"NoviDocumentItems\":[" + Doc + "]}");
+            server.Routes["novi/documents/SHOW/1/ZAM/1/2026"] = (200, Doc);
+
+            var page = new GetDocumentsPage();
+            page.SendAppearing();
+            var vm = (GetDocumentsViewModel)page.BindingContext;
+            var radios = Docs.Find<BindableRadioGroup>(page);
+            var search = Docs.Find<Button>(page, b => b.Text == "Szukaj");
+            int i = 0;
+            foreach (var text in new[] { "ZAM", "20261201", "Sklep", "T-7" })
+            {
+                radios.rads[i++].Checked = true;
+                vm.SearchedText = text;
+                ((IButtonController)search).SendClicked();
+                await Docs.Until(() => !vm.IsBusy && vm.Documents.Count == 1);
+            }
+            Assert.Equal("Wpisz numer oryg.dokum.", vm.SelectedItem);
+
+            Docs.Find<ListView>(page).SelectedItem = vm.Documents[0];
+            var completion = new CompletionListViewModel();
+            await Docs.Until(() => Docs.Stored("ZAM/1/2026") != null);
+            completion.LoadDocuments();
+            await Docs.Until(() => completion.Documents.Any(d => d.Number == "ZAM/1/2026"));
+            Assert.Equal(2, Docs.Stored("ZAM/1/2026").Positions.Count);
+        }
+    }
+}
