@@ -68,13 +68,13 @@ namespace Enterprise.Tests.Documents2
         /// <summary>The app-wide resources the pages name (App.xaml's keys), when no App is running.</summary>
         public static void Resources()
         {
-            if (Application.Current != null)
-                return;
-            var app = new Application();
+            var app = Application.Current ?? new Application();
             foreach (var key in new[] { "BackgroundColor", "TextColor", "PlaceholderColor", "SearchBoxColor", "MenuColor" })
-                app.Resources[key] = Color.White;
-            app.Resources["FrameStyle"] = new Style(typeof(Frame));
-            app.Resources["SmallFrameStyle"] = new Style(typeof(Frame));
+                if (!app.Resources.ContainsKey(key))
+                    app.Resources[key] = Color.White;
+            foreach (var key in new[] { "FrameStyle", "SmallFrameStyle", "ButtonStyle" })
+                if (!app.Resources.ContainsKey(key))
+                    app.Resources[key] = new Style(key == "ButtonStyle" ? typeof(Button) : typeof(Frame));
             Application.Current = app;
         }
 

@@ -181,7 +181,7 @@ namespace PelbeRen.PresentationLayer.Documents.Completion
                 }
             }
 
-            if (TempSettings.NoviLic == NoviLic.DEMO)
+            if (TempSettings.NoviLic == NoviLicense.DEMO)
             {
                 await WarninigMessage("Ograniczenia dla wersji demonstracyjnej: Brak uprawnień.", "Uwaga");
                 return;
