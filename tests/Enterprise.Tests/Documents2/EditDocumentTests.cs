@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using PelbeRen.Configuration;
 using PelbeRen.Data.Enums;
 using PelbeRen.PresentationLayer.Documents.EditingDocument;
 using PelbeRen.PresentationLayer.Documents.EditingPosition;
@@ -32,6 +33,30 @@ namespace Enterprise.Tests.Documents2
             var left = Assert.Single(list.Positions);
             Assert.Equal(3.5m, left.Quantity);
             Assert.Equal(4.20m, left.NewPrice);
+        }
+
+        [Fact]
+        public async Task BatchCountsGiveThePositionsQuantityUpToWhatEachBatchHolds()
+        {
+            var output = Docs.Start();
+            using var server = new Core.TestServer();
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            server.Routes["novi/ProductBatchAttr/1"] = (200, "{\"BatchItems\":[{\"Val1\":\"Partia\",\"Val2\":\"\",\"Val2b\":\"\",\"Val3\":\"\"}]}");
+            server.Routes["novi/ProductBatch/1/1;1"] = (200, "{\"BatchItems\":[{\"Val1\":\"P-01\",\"Val2\":\"2\",\"Val2b\":\"\",\"Val3\":\"\"},{\"Val1\":\"P-02\",\"Val2\":\"10\",\"Val2b\":\"\",\"Val3\":\"\"}]}");
+            var document = await Docs.Stored(DocumentTypes.WydanieMM, false, ("5901234123457", 0, 0));
+            var edit = new EditPositionViewModel(document.Positions[0], document, Docs.Navigation(), false);
+            edit.SetBatchSearchFocus = edit.SetQuantityFocus = () => { };
+
+            await edit.ExecuteOnBatchClick();
+            Assert.True(edit.IsProductBatchList);
+            Assert.Equal(new[] { "P-01", "P-02" }, edit.ProductBatches.Skip(1).Select(b => b.Val1));
+            foreach (var row in new[] { 1, 1, 1, 2 })
+                await edit.RefreshBatchs(row, true);
+            Assert.Equal(new[] { "____2", "____1" }, edit.ProductBatches.Skip(1).Select(b => b.Val3));
+            Assert.Equal("3", edit.tempQuantity);
+            Assert.Contains("[dźwięk] btn_brak", output.ToString());
+            await edit.OnAdd();
+            Assert.Equal(3m, (await Docs.Load(document.Id)).Positions[0].Quantity);
         }
     }
 }
