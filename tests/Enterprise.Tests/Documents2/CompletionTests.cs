@@ -3,7 +3,9 @@ using System.Threading.Tasks;
 using PelbeRen.Configuration;
 using PelbeRen.Data.Enums;
 using PelbeRen.Licensing;
+using PelbeRen.PresentationLayer.Completion.Views;
 using PelbeRen.PresentationLayer.Documents.Completion;
+using PelbeRen.PresentationLayer.Documents.DocumentsMainView;
 using PelbeRen.PresentationLayer.Documents.EditingPosition;
 using PelbeRen.PresentationLayer.Transmission.Views;
 using PelbeRen.Repository.Repositories;
@@ -90,6 +92,22 @@ namespace Enterprise.Tests.Documents2
             Assert.Contains("[dźwięk] btn_produkt_brakdanych", output.ToString());
             Assert.All((await Docs.Load(vm._document.Id)).Positions, p => Assert.Equal(0, p.Quantity));
             Assert.Same(page, root.CurrentPage);
+        }
+
+        [Fact]
+        public void TheBasicLicenceShowsTheNoPermissionsPageInPlaceOfTheCompletionList()
+        {
+            Docs.Start();
+            Docs.Resources();
+            TempSettings.NoviLic = NoviLicense.BASIC; // as License.IsBasic sets it for a basic activation code
+            TempSettings.DocumentTabPage = 2;
+            var page = new DocumentsMainPage();
+            page.SendAppearing();
+            Assert.IsType<CompletionNoPermissionsPage>(page.CurrentPage);
+            Assert.DoesNotContain(page.Children, c => c is CompletionListPage);
+
+            new License().GetLicenseType();
+            Assert.IsType<CompletionListPage>(new DocumentsMainPage().Children[1]);
         }
     }
 }

@@ -65,17 +65,11 @@ namespace Enterprise.Tests.Documents2
                 throw new TimeoutException();
         }
 
-        /// <summary>The app-wide resources the pages name (App.xaml's keys), when no App is running.</summary>
+        /// <summary>The app's resources (App.xaml) for the pages.</summary>
         public static void Resources()
         {
-            var app = Application.Current ?? new Application();
-            foreach (var key in new[] { "BackgroundColor", "TextColor", "PlaceholderColor", "SearchBoxColor", "MenuColor" })
-                if (!app.Resources.ContainsKey(key))
-                    app.Resources[key] = Color.White;
-            foreach (var key in new[] { "FrameStyle", "SmallFrameStyle", "ButtonStyle" })
-                if (!app.Resources.ContainsKey(key))
-                    app.Resources[key] = new Style(key == "ButtonStyle" ? typeof(Button) : typeof(Frame));
-            Application.Current = app;
+            if (!(Application.Current is PelbeRen.App))
+                Application.Current = new PelbeRen.App();
         }
 
         /// <summary>The first element of type T on a page (or in a view) that matches.</summary>

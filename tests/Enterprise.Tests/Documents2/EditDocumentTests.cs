@@ -4,6 +4,7 @@ using PelbeRen.Configuration;
 using PelbeRen.Data.Enums;
 using PelbeRen.PresentationLayer.Documents.EditingDocument;
 using PelbeRen.PresentationLayer.Documents.EditingPosition;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Enterprise.Tests.Documents2
@@ -16,20 +17,32 @@ namespace Enterprise.Tests.Documents2
         {
             Docs.Start("Tak\n");
             var document = await Docs.Stored(DocumentTypes.WZ, false, ("5901234123457", 2, 0), ("5901234123464", 1, 0));
-            var first = document.Positions.First(p => p.Barcode == "5901234123457");
+            Docs.Resources();
+            var root = new NavigationPage(new ContentPage());
+            var page = new EditDocumentPage(document);
+            await root.PushAsync(page);
+            page.SendAppearing();
+            var list = (EditDocumentViewModel)page.BindingContext;
+            await Docs.Until(() => list.Positions?.Count() == 2);
 
-            var edit = new EditPositionViewModel(first, document, Docs.Navigation(), false);
+            // A tap on a row opens the position; quantity and price are typed and confirmed.
+            Docs.Find<ListView>(page, l => l.IsVisible).SelectedItem = list.Positions.First(p => p.Barcode == "5901234123457");
+            var edit = (EditPositionViewModel)root.CurrentPage.BindingContext;
             edit.tempQuantity = "3,5";
             edit.tmpNewPrice = "4.20";
             await edit.OnAdd();
+            Assert.Same(page, root.CurrentPage);
 
-            var second = document.Positions.First(p => p.Barcode == "5901234123464");
-            var delete = new EditPositionViewModel(second, document, Docs.Navigation(), false);
-            delete.GoToDeletePositionCommand.Execute(null);
-            await Docs.Until(() => Docs.Load(document.Id).Result.Positions.Count == 1);
+            page.SendDisappearing();
+            page.SendAppearing();
+            await Docs.Until(() => list.Positions?.Count() == 2);
+            Docs.Find<ListView>(page, l => l.IsVisible).SelectedItem = list.Positions.First(p => p.Barcode == "5901234123464");
+            ((EditPositionViewModel)root.CurrentPage.BindingContext).GoToDeletePositionCommand.Execute(null);
+            await Docs.Until(() => root.CurrentPage == page);
 
-            var list = new EditDocumentViewModel(await Docs.Load(document.Id));
-            await Docs.Until(() => list.Positions != null);
+            page.SendDisappearing();
+            page.SendAppearing();
+            await Docs.Until(() => list.Positions?.Count() == 1);
             var left = Assert.Single(list.Positions);
             Assert.Equal(3.5m, left.Quantity);
             Assert.Equal(4.20m, left.NewPrice);

@@ -36,8 +36,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             EntryBarcodeK.Text = string.Empty;
             EntryBarcodeNK.Text = string.Empty;
 
-            var magWymagane = Configuration.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.Description;
-            _viewModel.Magazyny = new PocoWarehouses().GetPocoWarehouses(Configuration.TempSettings.Warehouses, magWymagane);
+            var magWymagane = PelbeRen.Configuration.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.Description;
+            _viewModel.Magazyny = new PocoWarehouses().GetPocoWarehouses(PelbeRen.Configuration.TempSettings.Warehouses, magWymagane);
 
             await _viewModel.ReLoadDocument();
 
@@ -52,7 +52,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 // The file name is the document number with '/' replaced by '-', since '/' would
                 // be read as a directory separator. For example, "PZ/12/2020" loads
                 // "PZ-12-2020.png" from MyPictures, the same name the save path writes.
-                var pathToNewFolder = Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), _document.Number.Replace('/', '-') + ".png");
+                var pathToNewFolder = Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.DoNotVerify), _document.Number.Replace('/', '-') + ".png");
                 ImageSource imgSource = ImageSource.FromFile(pathToNewFolder);
                 PadView.BackgroundImage = imgSource;
                 _viewModel.ContrName = _document.ContrName;
@@ -179,7 +179,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             if (image == null)
                 return;
 
-            var pathToNewFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+            var pathToNewFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures, Environment.SpecialFolderOption.DoNotVerify);
             if (!Directory.Exists(pathToNewFolder))
             {
                 Directory.CreateDirectory(pathToNewFolder);
@@ -255,6 +255,33 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             {
                 await _viewModel.UpdateDocumentWarehouseTo(magazyn.Number, magazyn.Name);
             });
+        }
+
+        void DodajButton_OnClicked(object sender, EventArgs e)
+        {
+            if (((Button)sender).BindingContext is Product product)
+                _ = _viewModel.OpenProduct(product);
+        }
+
+        void onSignClicked(object sender, EventArgs e)
+        {
+            if (_viewModel.IsSignPad)
+                onSignatueSaveCommand();
+        }
+
+        /// <summary>Pole, w które się pisze, wybiera rodzaj wyszukiwania (kod, indeks, nazwa).</summary>
+        void CustomEntry_OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(e.NewTextValue))
+                return;
+            _viewModel.IsBarcode = sender == EntryBarcodeK;
+            _viewModel.IsProductSymbol = sender == EntryProductSymbol;
+            _viewModel.IsProductName = sender == EntryProductName;
+        }
+
+        void Button_OnClicked(object sender, EventArgs e)
+        {
+            _viewModel.EditUwagi();
         }
     }
 }
