@@ -22,7 +22,7 @@ namespace Enterprise.Tests.Documents
 {
     /// <summary>
     /// Documents, part 1: the list, a new document (type, number, contractor) and adding positions,
-    /// through the pages and view models as the app joins them, on the app's resources and a temp database.
+    /// through the pages and view models as the app joins them, on a temp database.
     /// </summary>
     [Collection("Core")]
     public class DocumentsTests : IDisposable
@@ -35,19 +35,27 @@ namespace Enterprise.Tests.Documents
 
         public DocumentsTests()
         {
+            // The app loaded as MainActivity loads it (the page on screen gets Appearing), without its start-up
+            // reading the settings rows other tests left.
             Core.App.Start();
-            if (!(Application.Current is PelbeRen.App))
-                Application.Current = new PelbeRen.App();
+            new Host().Load(new PelbeRen.App());
             Core.App.Start();
             TempSettings.NoviLic = NoviLicense.DEMO;
             TempSettings.UserRestriction.Clear();
             TempSettings.DeviceRestriction.Clear();
             TempSettings.AddPositionPageByContractorPage = false;
+            TempSettings.ContractorsType.Clear();
+            TempSettings.isShowContractorsGroupOfline = false;
             Console.SetOut(screen);
             Answer("");
             documents.DeleteAllAsync().Wait();
             nav = new NavigationPage(new ContentPage());
             Application.Current.MainPage = nav;
+        }
+
+        class Host : Xamarin.Forms.Platform.Android.FormsAppCompatActivity
+        {
+            public void Load(Application app) => LoadApplication(app);
         }
 
         public void Dispose()
@@ -110,7 +118,6 @@ namespace Enterprise.Tests.Documents
             var list = new DocumentsListView();
             await nav.PushAsync(list);
             var model = (DocumentsListViewModel)list.BindingContext;
-            list.SendAppearing();
             await Until(() => model.Documents.Count == 2);
 
             var rows = (ListView)((StackLayout)list.Content).Children[0];
@@ -139,7 +146,6 @@ namespace Enterprise.Tests.Documents
             var list = new DocumentsListView();
             await nav.PushAsync(list);
             var model = (DocumentsListViewModel)list.BindingContext;
-            list.SendAppearing();
             await Until(() => model.Documents.Count == 2);
 
             list.OnAddPosition(null, EventArgs.Empty);
@@ -194,6 +200,18 @@ namespace Enterprise.Tests.Documents
         }
 
         [Fact]
+        public async Task WithHttpTheTypesComeFromTheServer()
+        {
+            using var server = new Core.TestServer();
+            server.Routes["novi/documenttypes"] = (200, "[\"WZ\",\"MM\"]");
+            ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            var model = new DocumentTypeViewModel(nav.Navigation);
+            await Until(() => model.DocumentsTypeList.Count == 2);
+            Assert.Equal(new[] { "WZ - Wydanie Zewnętrzne", "MM - Przesunięcie międzymagazyn." }, model.DocumentsTypeList.Values);
+        }
+
+        [Fact]
         public async Task OneLocationAndCommentPerDocumentAreAskedWhenConfigured()
         {
             ParametersContainer.Instance.IsOneLocationAllBatch.Value = true;
@@ -223,6 +241,7 @@ namespace Enterprise.Tests.Documents
             var page = new ChooseContractorPage(document);
             await nav.PushAsync(page);
             var model = (ChooseContractorPageViewModel)page.BindingContext;
+            await Until(() => model.Contractors?.Count == 2 && !model.IsBusy);
 
             model.SearchByName = "kowal";
             await model.LoadContractors();
@@ -243,6 +262,7 @@ namespace Enterprise.Tests.Documents
             Assert.Equal("11", stored.ContrId);
 
             // "Pomiń" opens the positions without a contractor.
+            TempSettings.AddPositionPageByContractorPage = false;
             var other = await StoreDocument("2/KONTR");
             var skipPage = new ChooseContractorPage(other);
             await nav.PushAsync(skipPage);
@@ -276,7 +296,8 @@ namespace Enterprise.Tests.Documents
             Assert.Equal(2.5m, position.Quantity);
             Assert.Equal(2.5m, position.Price);
 
-            // The same product again: merged into the position by default ...
+            // The same product again (scanned again: the field is cleared on return): merged into the position by default ...
+            model.Barcode = "5907000000011";
             await model.SearchProducts("barcode");
             EnterQuantity(Top, "1");
             await Until(() => Top == add);
@@ -284,6 +305,7 @@ namespace Enterprise.Tests.Documents
 
             // ... refused when the setting blocks the same position.
             ParametersContainer.Instance.BlockTheSamePosition.Value = true;
+            model.Barcode = "5907000000011";
             await model.SearchProducts("barcode");
             EnterQuantity(Top, "1");
             await Until(() => screen.ToString().Contains("Istnieje już taka pozycja."));
@@ -335,6 +357,7 @@ namespace Enterprise.Tests.Documents
             Assert.Same(add, Top);
 
             ParametersContainer.Instance.CanAddedNewProductToDatabase.Value = true;
+            model.Barcode = "2000000000999";
             await model.SearchProducts("barcode");
             var create = Assert.IsType<CreateProductPage>(Top);
             var product = (CreateProductViewModel)create.BindingContext;
@@ -366,7 +389,6 @@ namespace Enterprise.Tests.Documents
             var document = await StoreDocument(number, DocumentTypes.PZ);
             var add = await OpenAddPosition(document);
             var model = (AddPositionPageViewModel)add.BindingContext;
-            add.SendAppearing();
             await Until(() => model.IsSignPad);
             try
             {
@@ -381,7 +403,6 @@ namespace Enterprise.Tests.Documents
             }
 
             var issue = await OpenAddPosition(await StoreDocument("1/BEZPODPISU", DocumentTypes.WZ));
-            issue.SendAppearing();
             await Task.Delay(300);
             Assert.False(((AddPositionPageViewModel)issue.BindingContext).IsSignPad);
         }
