@@ -95,6 +95,38 @@ namespace Enterprise.Tests.Documents2
         }
 
         [Fact]
+        public async Task ScansPastTheQuantityAndSendsOfNothingOfAnIncompleteDocumentOrOnTheDemoAreRefused()
+        {
+            var output = Docs.Start();
+            ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
+            ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value = true;
+            var (page, vm, root) = await Open("ZAM/11/2026");
+            async Task Scan(string barcode)
+            {
+                vm.SearchedBarcode = barcode;
+                await vm.ExecuteOnSearchClickCommand();
+            }
+            async Task Refused(string message)
+            {
+                vm.SendDocumentCommand.Execute(null);
+                await Docs.Until(() => output.ToString().Contains(message));
+            }
+
+            await Refused("Żadnej pozycji nie skompletowano.");
+            await Scan("5901234123464");
+            await Scan("5901234123464");
+            Assert.Contains("[dźwięk] btn_error", output.ToString());
+            Assert.Equal(1, vm._document.Positions.Single(p => p.Barcode == "5901234123464").Quantity);
+            vm._document.AllowIncomplete = false;
+            await Refused("Dokument nieskompletowany.");
+            await Scan("5901234123457");
+            await Scan("5901234123457");
+            TempSettings.NoviLic = NoviLicense.DEMO;
+            await Refused("Ograniczenia dla wersji demonstracyjnej");
+            Assert.Same(page, root.CurrentPage);
+        }
+
+        [Fact]
         public void TheBasicLicenceShowsTheNoPermissionsPageInPlaceOfTheCompletionList()
         {
             Docs.Start();

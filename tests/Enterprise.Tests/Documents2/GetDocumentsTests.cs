@@ -48,5 +48,23 @@ namespace Enterprise.Tests.Documents2
             await Docs.Until(() => completion.Documents.Any(d => d.Number == "ZAM/1/2026"));
             Assert.Equal(2, Docs.Stored("ZAM/1/2026").Positions.Count);
         }
+
+        [Fact]
+        public async Task NothingFoundShowsTheServersReasonElseTheNotFoundText()
+        {
+            Docs.Start();
+            using var server = new Core.TestServer();
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            server.Routes["novi/documents/NUMBER/0/X"] = (200, "{\"isError\":true,\"Error\":\"Brak dostępu do magazynu\"}");
+            server.Routes["novi/documents/NUMBER/0/Y"] = (200, "{\"NoviDocumentItems\":[]}");
+            var vm = new GetDocumentsViewModel();
+            vm.SearchedText = "X";
+            await vm.SearchDocuments(0);
+            Assert.True(vm.NoResults);
+            Assert.Equal("Brak dostępu do magazynu", vm.Info);
+            vm.SearchedText = "Y";
+            await vm.SearchDocuments(0);
+            Assert.Equal("Nie znaleziono dokumentu spełniającego kryteria wyszukiwania", vm.Info);
+        }
     }
 }
