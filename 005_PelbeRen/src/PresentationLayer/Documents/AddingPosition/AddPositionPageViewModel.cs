@@ -36,6 +36,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             UwagiArch = Uwagi;
             ReturnCommand = new Command(() => ReturnToSelectedPage(typeof(DocumentsListView), _navigation));
             SaveSignProductPositonCommand = new Command(() => SaveSign?.Invoke());
+            ShowDeletedCommand = new Command(async () => await _navigation.PushAsync(new EditingDocument.EditDocumentPage(_document)));
         }
 
         /// <summary>Zapis podpisu z pola podpisu strony (ustawia strona).</summary>
