@@ -326,6 +326,12 @@ namespace Enterprise.Tests.Documents
             EnterQuantity(Top, "1");
             await Until(() => screen.ToString().Contains("Istnieje już taka pozycja."));
             Assert.Equal(3.5m, Assert.Single((await documents.GetItemAsync(document.Id)).Positions).Quantity);
+
+            // The toolbar opens the document's positions.
+            await nav.PopToRootAsync();
+            await nav.PushAsync(add);
+            model.ShowDeletedCommand.Execute(null);
+            await Until(() => Top is PelbeRen.PresentationLayer.Documents.EditingDocument.EditDocumentPage);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using PelbeRen.BussinessLayer.Documents;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.Documents.CreatingProduct;
 using PelbeRen.PresentationLayer.Documents.DocumentsList;
+using PelbeRen.PresentationLayer.Documents.EditingDocument;
 using PelbeRen.PresentationLayer.Documents.PositionAdditives;
 using PelbeRen.PresentationLayer.Licensing;
 using PelbeRen.PresentationLayer.ViewModels;
@@ -36,6 +37,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             UwagiArch = Uwagi;
             ReturnCommand = new Command(() => ReturnToSelectedPage(typeof(DocumentsListView), _navigation));
             SaveSignProductPositonCommand = new Command(() => SaveSign?.Invoke());
+            // Pozycje dokumentu (podgląd, zmiana, usuwanie).
+            ShowDeletedCommand = new Command(async () => await _navigation.PushAsync(new EditDocumentPage(await DependencyService.Get<DocumentRepository>().GetItemAsync(_document.Id))));
             ShowDeletedCommand = new Command(async () => await _navigation.PushAsync(new EditingDocument.EditDocumentPage(_document)));
         }
 
