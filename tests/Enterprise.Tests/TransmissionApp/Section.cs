@@ -81,7 +81,8 @@ namespace Enterprise.Tests.TransmissionApp
 
         public static void Until(Func<bool> condition, int milliseconds = 10000)
         {
-            Assert.True(SpinWait.SpinUntil(condition, milliseconds), "timed out");
+            // The app's thread may be changing a list while the test reads it: read again.
+            Assert.True(SpinWait.SpinUntil(() => { try { return condition(); } catch (InvalidOperationException) { return false; } }, milliseconds), "timed out");
         }
 
         /// <summary>Waits until the transmission page shows the status.</summary>
