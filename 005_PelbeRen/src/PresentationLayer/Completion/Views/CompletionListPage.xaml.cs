@@ -27,12 +27,12 @@ namespace PelbeRen.PresentationLayer.Completion.Views
             if (_viewModel.IsLoading)
             {
                 base.OnAppearing();
-                _viewModel.IsVisiblee = !Configuration.TempSettings.IsBlockedWork;
-                Configuration.TempSettings.GetLoginPopup(false);
-                Configuration.TempSettings.DocumentTabPage = 2;
+                _viewModel.IsVisiblee = !PelbeRen.Configuration.TempSettings.IsBlockedWork;
+                PelbeRen.Configuration.TempSettings.GetLoginPopup(false);
+                PelbeRen.Configuration.TempSettings.DocumentTabPage = 2;
                 _viewModel.IsLoading = false;
                 _viewModel.IsBusyValueChanger();
-                _viewModel.CanDisplayKeyboard = (bool)Configuration.ParametersContainer.Instance.CanDisplayKeyboard.Value;
+                _viewModel.CanDisplayKeyboard = (bool)PelbeRen.Configuration.ParametersContainer.Instance.CanDisplayKeyboard.Value;
                 _viewModel.LoadDocuments();
             }
 
@@ -53,10 +53,10 @@ namespace PelbeRen.PresentationLayer.Completion.Views
 
             // Either the user or the device list can deny. The general picking key blocks every
             // document, while the "Bez" key blocks only this document type.
-            if (Configuration.TempSettings.UserRestriction.Contains("KompletacjaKompletuj")
-                || Configuration.TempSettings.DeviceRestriction.Contains("KompletacjaKompletuj")
-                || Configuration.TempSettings.UserRestriction.Contains(DocumentType)
-                || Configuration.TempSettings.DeviceRestriction.Contains(DocumentType))
+            if (PelbeRen.Configuration.TempSettings.UserRestriction.Contains("KompletacjaKompletuj")
+                || PelbeRen.Configuration.TempSettings.DeviceRestriction.Contains("KompletacjaKompletuj")
+                || PelbeRen.Configuration.TempSettings.UserRestriction.Contains(DocumentType)
+                || PelbeRen.Configuration.TempSettings.DeviceRestriction.Contains(DocumentType))
             {
                 Acr.UserDialogs.UserDialogs.Instance.Alert(new Acr.UserDialogs.AlertConfig()
                 {

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using NoviVelvet.Droid.Device;
+using PelbeRen.Configuration;
+using PelbeRen.Data.Enums;
+using PelbeRen.Repository.Models;
+using PelbeRen.Repository.Repositories;
+using Xamarin.Forms;
+
+namespace Enterprise.Tests.Documents2
+{
+    /// <summary>The documents part 2 tests: the core started as in Core, plus positions, sounds, console dialogs.</summary>
+    static class Docs
+    {
+        static Docs()
+        {
+            _ = Core.App.Dir;
+            DependencyService.Register<PositionRepository>();
+            DependencyService.Register<ISoundService, BussinessLayer.Sounds.SoundService>();
+        }
+
+        /// <summary>Fresh settings and session; voice messages on; what the console prints is returned as it grows.</summary>
+        public static StringWriter Start(string answers = "")
+        {
+            Core.App.Start();
+            ParametersContainer.Instance.IsVoiceMessage.Value = true;
+            TempSettings.UserRestriction.Clear();
+            TempSettings.DeviceRestriction.Clear();
+            var output = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(output));
+            Console.SetIn(new StringReader(answers));
+            return output;
+        }
+
+        /// <summary>A document with the given (barcode, quantity, to complete) positions, stored.</summary>
+        public static async Task<Document> Stored(DocumentTypes type, bool forCompletion, params (string Barcode, decimal Quantity, decimal ToComplete)[] lines)
+        {
+            var document = new Document { DocumentTypes = type, Number = "D/" + Guid.NewGuid().ToString("N").Substring(0, 6), Date = "20261213",
+                WarehouseId = 1, IsForCompletion = forCompletion, PositionsNumber = lines.Length, AllowIncomplete = true };
+            int id = 1;
+            foreach (var (barcode, quantity, toComplete) in lines)
+                document.Positions.Add(new Position { Barcode = barcode, Name = "Towar " + barcode, ProductId = id++, Quantity = quantity,
+                    QuantityToCompletion = toComplete, Price = 2.5m, IsEnabled = true });
+            await new DocumentRepository().AddItemAsync(document);
+            return await new DocumentRepository().GetItemAsync(document.Id);
+        }
+
+        public static async Task<Document> Load(int id) => await new DocumentRepository().GetItemAsync(id);
+
+        /// <summary>The stored document of that number (with its positions), or null.</summary>
+        public static Document Stored(string number)
+        {
+            var found = new DocumentRepository().GetItemsAsync().Result.FirstOrDefault(d => d.Number == number);
+            return found == null ? null : Load(found.Id).Result;
+        }
+
+        /// <summary>Waits (up to 5 s) for a condition that an unawaited command or async void makes true.</summary>
+        public static async Task Until(Func<bool> done)
+        {
+            for (int i = 0; i < 250 && !done(); i++)
+                await Task.Delay(20);
+            if (!done())
+                throw new TimeoutException();
+        }
+
+        /// <summary>The app's resources (App.xaml) for the pages.</summary>
+        public static void Resources()
+        {
+            if (!(Application.Current is PelbeRen.App))
+                Application.Current = new PelbeRen.App();
+        }
+
+        /// <summary>The first element of type T on a page (or in a view) that matches.</summary>
+        public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element
+        {
+            if (root is T t && (match == null || match(t)))
+                return t;
+            foreach (var child in ((IElementController)root).LogicalChildren)
+                if (Find(child, match) is T found)
+                    return found;
+            return null;
+        }
+
+        /// <summary>A navigation stack with a page on it, as the page under test would have.</summary>
+        public static INavigation Navigation()
+        {
+            var root = new NavigationPage(new ContentPage());
+            root.PushAsync(new ContentPage()).Wait();
+            return root.Navigation;
+        }
+    }
+}
