@@ -45,6 +45,8 @@ namespace PelbeRen
 
         protected override async void OnStart()
         {
+            // Licencja urządzenia (na nowym urządzeniu okres testowy) ustalana przy starcie.
+            DependencyService.Get<License>().GetLicenseType();
             await LoadSettings();
         }
 

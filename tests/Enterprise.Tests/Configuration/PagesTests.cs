@@ -46,11 +46,17 @@ namespace Enterprise.Tests.Configuration
             var view = (ContentView)page.Content;
             var model = (WarehouseSelectionViewModel)view.BindingContext;
             Section.Tap(page, "Pobierz dostępne magazyny");
-            Section.Until(() => model.SelectedWarehouses.Count == 2);
-            ((BindableRadioGroup)view.FindByName("WarehouseRadioButton")).rads[1].Checked = true;
+            var radios = (BindableRadioGroup)view.FindByName("WarehouseRadioButton");
+            Section.Until(() => model.SelectedWarehouses.Count == 2 && radios.rads.Count == 2);
+            radios.rads[1].Checked = true;
 
-            ParametersContainer.Instance = new ParametersContainer();
-            new LoadingParameters().Execute();
+            // the choice is saved on the app's thread: read the settings again until it is there
+            Section.Until(() =>
+            {
+                ParametersContainer.Instance = new ParametersContainer();
+                new LoadingParameters().Execute();
+                return Equals(1, ParametersContainer.Instance.SelectWarehose.Value);
+            });
             var warehouse = ParametersContainer.Instance.SelectWarehose;
             Assert.Equal(1, warehouse.Value);
             Assert.Equal("Sklep", warehouse.ParameterViewConfiguration.Description);
