@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using PelbeRen.BussinessLayer.Documents;
 using System.Threading.Tasks;
 using PelbeRen.Configuration;
 using PelbeRen.Data.Enums;
@@ -21,7 +23,6 @@ namespace Enterprise.Tests.Documents2
         static async Task<(CompletionPage Page, CompletionViewModel Vm, NavigationPage Root)> Open(string number)
         {
             new License().GetLicenseType();
-            Docs.Resources();
             var document = await Docs.Stored(DocumentTypes.Order, true, ("5901234123457", 0, 2), ("5901234123464", 0, 1));
             document.Number = number;
             await new DocumentRepository().UpdateItemAsync(document);
@@ -36,49 +37,56 @@ namespace Enterprise.Tests.Documents2
         }
 
         [Fact]
-        public async Task ADocumentIsCompletedSentAndDeleted()
+        public async Task ADocumentIsCompletedSentWithItsHistoryAndDeleted()
         {
-            var output = Docs.Start("Tak\n");
-            using var server = new Core.TestServer();
-            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            var output = Docs.Start("Tak\nTak\n");
+            using var server = new Management.ServerRun(data => File.WriteAllText(Path.Combine(data, "documents.json"),
+                File.ReadAllText(Path.Combine(data, "documents.json")).Replace("\"5901234123464\", ", "\"5901234123464\", \"Additives\": \"R1-01\", ")));
             ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
             ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value = true;
-            server.Routes["novi/documents/"] = (200, "Zrealizowano dokument ZAM/9/2026");
-            server.Routes["novi/CompletionHistory/hist/ZAM/9/2026"] = (200, "{\"CompletionHistoryItems\":[{\"Date\":\"2026-12-13 10:00:00\",\"Number\":\"ZAM/9/2026\",\"Status\":\"zrealizowany\"}]}");
-            var (page, vm, root) = await Open("ZAM/9/2026");
-            Assert.Equal("zrealizowany", Assert.Single(vm.CompletionHistory).Status);
+            new License().GetLicenseType();
+            await new DocumentRepository().AddItemAsync(await new GettingDocuments().GetDocument("ZAM/1/2026", 0, 1, "SHOW", ""));
+            var page = new CompletionPage(Docs.Stored("ZAM/1/2026"));
+            var root = new NavigationPage(new ContentPage());
+            await root.PushAsync(page);
+            page.SendAppearing();
+            var vm = (CompletionViewModel)page.BindingContext;
+            Assert.Empty(vm.CompletionHistory);
 
-            // Two scans of A complete it at the default quantity 1.
+            // Two scans of the milk add the default quantity 1 each.
             foreach (var i in new[] { 1, 2 })
             {
                 vm.SearchedBarcode = "5901234123457";
                 await vm.ExecuteOnSearchClickCommand();
             }
-            // B is found by its location and completed on the position page.
+            // The bread is found by its location and completed on the position page.
             ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value = false;
             vm.ChangeScanTypeCommand.Execute(null);
             await Docs.Until(() => vm.ScanType == "Lokalizacja:");
             vm.SearchedBarcode = "R1-01";
             await vm.ExecuteOnSearchClickCommand();
-            var edit = Assert.IsType<EditPositionPage>(root.CurrentPage);
-            var editVm = (EditPositionViewModel)edit.BindingContext;
-            editVm.tempQuantity = "1";
+            var editVm = (EditPositionViewModel)Assert.IsType<EditPositionPage>(root.CurrentPage).BindingContext;
+            editVm.tempQuantity = "4";
             await editVm.OnAdd();
             Assert.Same(page, root.CurrentPage);
-            Assert.True((await Docs.Load(vm._document.Id)).IsCompleted);
-            foreach (var sound in new[] { "btn_dodano", "btn_position_completed", "btn_document_completed" })
+            Assert.Equal(new[] { 2m, 4m }, Docs.Stored("ZAM/1/2026").Positions.OrderBy(p => p.Barcode).Select(p => p.Quantity));
+            foreach (var sound in new[] { "btn_dodano", "btn_position_completed" })
                 Assert.Contains("[dźwięk] " + sound, output.ToString());
 
+            // Sent incomplete (confirmed): the server takes the quantities off and writes the history.
             vm.SendDocumentCommand.Execute(null);
             await Docs.Until(() => root.CurrentPage is TransmissionProcessPage);
             root.CurrentPage.SendAppearing();
-            await Docs.Until(() => Docs.Load(vm._document.Id).Result.WasSended);
-            var sent = Assert.Single(server.Posted).Body;
-            Assert.Contains("ZAM/9/2026", sent);
+            await Docs.Until(() => Docs.Stored("ZAM/1/2026").WasSended);
+            Assert.Contains("częściowo zrealizowany", server.Read("completionhistory"));
             await root.PopAsync();
+            vm.IsInitializeVM_orSend = true;
+            page.SendDisappearing();
+            page.SendAppearing();
+            await Docs.Until(() => vm.CompletionHistory.Count == 1);
 
             vm.DeleteDocumentCommand.Execute(null);
-            await Docs.Until(() => Docs.Stored("ZAM/9/2026") == null);
+            await Docs.Until(() => Docs.Stored("ZAM/1/2026") == null);
         }
 
         [Fact]
@@ -130,7 +138,6 @@ namespace Enterprise.Tests.Documents2
         public void TheBasicLicenceShowsTheNoPermissionsPageInPlaceOfTheCompletionList()
         {
             Docs.Start();
-            Docs.Resources();
             TempSettings.NoviLic = NoviLicense.BASIC; // as License.IsBasic sets it for a basic activation code
             TempSettings.DocumentTabPage = 2;
             var page = new DocumentsMainPage();

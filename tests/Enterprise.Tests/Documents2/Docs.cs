@@ -21,13 +21,15 @@ namespace Enterprise.Tests.Documents2
             DependencyService.Register<ISoundService, BussinessLayer.Sounds.SoundService>();
         }
 
-        /// <summary>Fresh settings and session; voice messages on; what the console prints is returned as it grows.</summary>
+        /// <summary>The app loaded (its resources), then fresh settings and session; voice messages on; no documents; what the console prints is returned as it grows.</summary>
         public static StringWriter Start(string answers = "")
         {
+            Resources();
             Core.App.Start();
             ParametersContainer.Instance.IsVoiceMessage.Value = true;
             TempSettings.UserRestriction.Clear();
             TempSettings.DeviceRestriction.Clear();
+            new DocumentRepository().DeleteAllAsync().Wait();
             var output = new StringWriter();
             Console.SetOut(TextWriter.Synchronized(output));
             Console.SetIn(new StringReader(answers));

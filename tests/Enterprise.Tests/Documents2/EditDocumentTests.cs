@@ -17,7 +17,6 @@ namespace Enterprise.Tests.Documents2
         {
             Docs.Start("Tak\n");
             var document = await Docs.Stored(DocumentTypes.WZ, false, ("5901234123457", 2, 0), ("5901234123464", 1, 0));
-            Docs.Resources();
             var root = new NavigationPage(new ContentPage());
             var page = new EditDocumentPage(document);
             await root.PushAsync(page);

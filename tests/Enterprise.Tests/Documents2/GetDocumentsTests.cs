@@ -19,7 +19,6 @@ namespace Enterprise.Tests.Documents2
         public async Task DocumentsAreFoundByEachCriterionAndOneIsTakenIntoCompletion()
         {
             Docs.Start("Tak\n");
-            Docs.Resources();
             using var server = new Core.TestServer();
             ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
             foreach (var route in new[] { "NUMBER/0/ZAM", "DATE/0/20261201", "CONTRACTOR/0/Sklep", "ORIGINALNUMBER/0/T-7" })
