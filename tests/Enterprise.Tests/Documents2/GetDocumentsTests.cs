@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using PelbeRen.Configuration;
@@ -12,18 +13,12 @@ namespace Enterprise.Tests.Documents2
     [Collection("Core")]
     public class GetDocumentsTests
     {
-        const string Doc = "{\"Number\":\"ZAM/1/2026\",\"Date\":\"20261201\",\"DocType\":\"Order\",\"WarehouseId\":1,\"ContractorName\":\"Sklep Pod Lipą\",\"ShopNumber\":\"T-7\",\"ProductsCount\":2,"
-            + "\"NoviProducts\":[{\"Id\":1,\"Barcode\":\"5901234123457\",\"Name\":\"Mleko\",\"Quantity\":10},{\"Id\":2,\"Barcode\":\"5901234123464\",\"Name\":\"Masło\",\"Quantity\":4}]}";
-
         [Fact]
         public async Task DocumentsAreFoundByEachCriterionAndOneIsTakenIntoCompletion()
         {
             Docs.Start("Tak\n");
-            using var server = new Core.TestServer();
-            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
-            foreach (var route in new[] { "NUMBER/0/ZAM", "DATE/0/20261201", "CONTRACTOR/0/Sklep", "ORIGINALNUMBER/0/T-7" })
-                server.Routes["novi/documents/" + route] = (200, "{\"NoviDocumentItems\":[" + Doc + "]}");
-            server.Routes["novi/documents/SHOW/1/ZAM/1/2026"] = (200, Doc);
+            using var server = new Management.ServerRun(data => File.WriteAllText(Path.Combine(data, "documents.json"),
+                File.ReadAllText(Path.Combine(data, "documents.json")).Replace("\"Number\": \"ZAM/1/2026\",", "\"Number\": \"ZAM/1/2026\", \"ShopNumber\": \"T-7\",")));
 
             var page = new GetDocumentsPage();
             page.SendAppearing();
@@ -31,12 +26,12 @@ namespace Enterprise.Tests.Documents2
             var radios = Docs.Find<BindableRadioGroup>(page);
             var search = Docs.Find<Button>(page, b => b.Text == "Szukaj");
             int i = 0;
-            foreach (var text in new[] { "ZAM", "20261201", "Sklep", "T-7" })
+            foreach (var text in new[] { "ZAM", "20261201", "Lipą", "T-7" })
             {
                 radios.rads[i++].Checked = true;
                 vm.SearchedText = text;
                 ((IButtonController)search).SendClicked();
-                await Docs.Until(() => !vm.IsBusy && vm.Documents.Count == 1);
+                await Docs.Until(() => !vm.IsBusy && vm.Documents.Count == 1 && vm.Documents[0].Number == "ZAM/1/2026");
             }
             Assert.Equal("Wpisz numer oryg.dokum.", vm.SelectedItem);
 
