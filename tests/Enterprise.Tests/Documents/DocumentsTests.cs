@@ -88,9 +88,9 @@ namespace Enterprise.Tests.Documents
             return document;
         }
 
-        static async Task<Product> StoreProduct(string barcode, string symbol, string name)
+        static async Task<Product> StoreProduct(string barcode, string symbol, string name, decimal stock = 0)
         {
-            var product = new Product { Barcode = barcode, Symbol = symbol, Name = name, PriceZak = 2.5m, PriceSp = 4m, QuantityTimes = 1, Jm = "szt." };
+            var product = new Product { Barcode = barcode, Symbol = symbol, Name = name, PriceZak = 2.5m, PriceSp = 4m, QuantityTimes = 1, Jm = "szt.", WarehouseState = stock };
             await new ProductRepository().AddItemAsync(product);
             return product;
         }
@@ -235,7 +235,7 @@ namespace Enterprise.Tests.Documents
             await contractors.AddItemsAsync(new List<Contractor>
             {
                 new Contractor { Name = "Hurtownia Kowalski", Symbol = "KOW", NIP = "5250001111", ContractorIdInWarehouse = "11" },
-                new Contractor { Name = "Sklep Nowak", Symbol = "NOW", NIP = "5250002222", ContractorIdInWarehouse = "12" },
+                new Contractor { Name = "Sklep Nowak", Symbol = "NOW", NIP = "5250002222", ContractorIdInWarehouse = "12", IsFiltrIdx1 = true },
             });
             var document = await StoreDocument("1/KONTR");
             var page = new ChooseContractorPage(document);
@@ -261,6 +261,18 @@ namespace Enterprise.Tests.Documents
             Assert.Equal("Hurtownia Kowalski", stored.ContrName);
             Assert.Equal("11", stored.ContrId);
 
+            // Contractor groups (offline when so configured): the next group filters the list.
+            TempSettings.ContractorsType.AddRange(new[] { Tuple.Create("All", "", ""), Tuple.Create("Dostawcy", "D", "1") });
+            TempSettings.contractorTypeGetFirstIdx = 0;
+            TempSettings.isShowContractorsGroupOfline = true;
+            var groups = (ChooseContractorPageViewModel)new ChooseContractorPage(document).BindingContext;
+            await groups.LoadContractors();
+            Assert.True(groups.IsContractorTypes);
+            Assert.Equal(2, groups.Contractors.Count);
+            groups.ContractorChangeTypeCommand.Execute(null);
+            await Until(() => groups.ContractorTypeTitle == "Dostawcy" && groups.Contractors.Count == 1);
+            Assert.Equal("12", groups.Contractors[0].ContractorIdInWarehouse);
+
             // "Pomiń" opens the positions without a contractor.
             TempSettings.AddPositionPageByContractorPage = false;
             var other = await StoreDocument("2/KONTR");
@@ -270,6 +282,10 @@ namespace Enterprise.Tests.Documents
             ((IButtonController)skip).SendClicked();
             await Until(() => Top is AddPositionPage);
             Assert.True(TempSettings.AddPositionPageByContractorPage);
+
+            // Back on the positions goes to the section's root once (the section stays open).
+            Assert.True(nav.SendBackButtonPressed());
+            await Until(() => nav.Navigation.NavigationStack.Count == 1);
         }
 
         [Fact]
@@ -310,6 +326,12 @@ namespace Enterprise.Tests.Documents
             EnterQuantity(Top, "1");
             await Until(() => screen.ToString().Contains("Istnieje już taka pozycja."));
             Assert.Equal(3.5m, Assert.Single((await documents.GetItemAsync(document.Id)).Positions).Quantity);
+
+            // The toolbar opens the document's positions.
+            await nav.PopToRootAsync();
+            await nav.PushAsync(add);
+            model.ShowDeletedCommand.Execute(null);
+            await Until(() => Top is PelbeRen.PresentationLayer.Documents.EditingDocument.EditDocumentPage);
         }
 
         [Fact]
@@ -343,6 +365,50 @@ namespace Enterprise.Tests.Documents
             var positions = (await documents.GetItemAsync(document.Id)).Positions;
             Assert.Equal(2, positions.Count);
             Assert.All(positions, p => Assert.Equal(4m, p.Price));
+        }
+
+        [Fact]
+        public async Task PriceDocumentTakesTheNewPriceOncePerProduct()
+        {
+            await StoreProduct("5907000000035", "PRZ-1", "Herbata", stock: 7);
+            var document = await StoreDocument("1/PRZECENA", DocumentTypes.ChangingPrice);
+            var add = await OpenAddPosition(document);
+            var model = (AddPositionPageViewModel)add.BindingContext;
+            for (int i = 0; i < 2; i++)
+            {
+                model.Barcode = "5907000000035";
+                await model.SearchProducts("barcode");
+                var price = Top.FindByName<Entry>("EntryNewPrice");
+                price.Text = "5,5";
+                price.SendCompleted();
+                await Until(() => Top == add || screen.ToString().Contains("Istnieje już przecena"));
+            }
+            var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
+            Assert.Equal(5.5m, position.NewPrice);
+            Assert.Equal(7m, position.Quantity);
+        }
+
+        [Fact]
+        public async Task SerialNumberIsAskedOnItsOwnPageWhenTheQuantityIsDefault()
+        {
+            await StoreProduct("5907000000042", "SER-1", "Wiertarka");
+            ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value = true;
+            ParametersContainer.Instance.IsSerialCodeVisible.Value = true;
+            var document = await StoreDocument("1/SERIA");
+            var add = await OpenAddPosition(document);
+            var model = (AddPositionPageViewModel)add.BindingContext;
+            model.Barcode = "5907000000042";
+            await model.SearchProducts("barcode");
+            var serial = Assert.IsType<PelbeRen.PresentationLayer.Documents.PositionAdditives.AddPositionAdditivesPage>(Top).FindByName<Entry>("SerialCodeK");
+
+            serial.SendCompleted();
+            await Until(() => screen.ToString().Contains("Wprowadź daną właściwość do pozycji"));
+            serial.Text = "SN-0001";
+            serial.SendCompleted();
+            await Until(() => Top == add);
+            var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
+            Assert.Equal("SN-0001", position.SerialCode);
+            Assert.Equal(1m, position.Quantity);
         }
 
         [Fact]
