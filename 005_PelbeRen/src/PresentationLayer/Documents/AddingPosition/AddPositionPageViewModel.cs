@@ -39,7 +39,6 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             SaveSignProductPositonCommand = new Command(() => SaveSign?.Invoke());
             // Pozycje dokumentu (podgląd, zmiana, usuwanie).
             ShowDeletedCommand = new Command(async () => await _navigation.PushAsync(new EditDocumentPage(await DependencyService.Get<DocumentRepository>().GetItemAsync(_document.Id))));
-            ShowDeletedCommand = new Command(async () => await _navigation.PushAsync(new EditingDocument.EditDocumentPage(_document)));
         }
 
         /// <summary>Zapis podpisu z pola podpisu strony (ustawia strona).</summary>
