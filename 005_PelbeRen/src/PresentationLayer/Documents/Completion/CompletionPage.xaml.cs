@@ -5,6 +5,7 @@ using PelbeRen.PresentationLayer.Documents.EditingPosition;
 using PelbeRen.Repository.Models;
 using System;
 using Acr.UserDialogs;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Position = PelbeRen.Repository.Models.Position;

@@ -6,6 +6,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using NoviVelvet.Droid.Device;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Position = PelbeRen.Repository.Models.Position;
 using Document = PelbeRen.Repository.Models.Document;
