@@ -55,7 +55,7 @@ namespace PelbeRen.PresentationLayer.Licensing
 
             SetCustomizationCodeLabel();
             // The cast throws if the parameter value is null or not a bool.
-            _viewModel.CanDisplayKeyboard = (bool)Configuration.ParametersContainer.Instance.CanDisplayKeyboard.Value;
+            _viewModel.CanDisplayKeyboard = (bool)PelbeRen.Configuration.ParametersContainer.Instance.CanDisplayKeyboard.Value;
         }
 
         private void SetCustomizationCodeLabel()

@@ -23,6 +23,7 @@ namespace PelbeRen.PresentationLayer.MainMenu
             // AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
             AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
             AddSection<Transmission.Views.TransmissionMainPage>("TRANSMISJA", "TransmissionPage");
+            AddSection<Configuration.Views.ConfigurationMainPage>("USTAWIENIA", "Configuration");
             AddSection<Management.ManagementMainPage>("ZARZĄDZANIE", "Management");
             AddSection<Media.Views.MediaPage>("MEDIA", "Media");
             AddSection<PriceCheckerPage.Views.PriceCheckerMainPage>("SPRAWDZANIE CEN", "PriceChecker");
