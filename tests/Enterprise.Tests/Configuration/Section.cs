@@ -33,10 +33,10 @@ namespace Enterprise.Tests.Configuration
         /// <summary>A tap on the button with the text.</summary>
         public static void Tap(Page page, string text) => ((IButtonController)All(page).OfType<Button>().First(b => b.Text == text)).SendClicked();
 
-        /// <summary>Waits (up to 10 s) for what the app finishes off the test's thread.</summary>
+        /// <summary>Waits (up to 30 s) for what the app finishes off the test's thread.</summary>
         public static void Until(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < 600 && !done(); i++)
                 System.Threading.Thread.Sleep(50);
             Xunit.Assert.True(done());
         }

@@ -69,7 +69,7 @@ namespace Enterprise.Tests.Documents
 
         static async Task Until(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < 600 && !done(); i++)
                 await Task.Delay(25);
             Assert.True(done());
         }

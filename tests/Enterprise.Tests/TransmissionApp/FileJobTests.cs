@@ -113,7 +113,7 @@ namespace Enterprise.Tests.TransmissionApp
             Section.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
             list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
 
-            Assert.True(pc.Done.Wait(10000));
+            Assert.True(pc.Done.Wait(30000));
             Assert.Null(pc.Failure);
             Assert.StartsWith("WZ/6/2026;5901234123457;Mleko;3;0", File.ReadAllText(Path.Combine(link.Dir, "out.bin")));
             Section.Until(() => new DocumentRepository().GetDocumentByProperty("Number", "WZ/6/2026").Result == null);

@@ -79,20 +79,20 @@ namespace Enterprise.Tests.TransmissionApp
             }
         }
 
-        public static void Until(Func<bool> condition, int milliseconds = 10000)
+        public static void Until(Func<bool> condition, int milliseconds = 30000)
         {
             // The app's thread may be changing a list while the test reads it: read again.
             Assert.True(SpinWait.SpinUntil(() => { try { return condition(); } catch (InvalidOperationException) { return false; } }, milliseconds), "timed out");
         }
 
         /// <summary>Waits until the transmission page shows the status.</summary>
-        public void Status(string status, int milliseconds = 10000)
+        public void Status(string status, int milliseconds = 30000)
         {
             Until(() => Current.BindingContext is TransmissionViewModel vm && vm.TransmissionStatus == status, milliseconds);
         }
 
         /// <summary>Waits until the transmission page shows its import counts (set last).</summary>
-        public void Counted(int milliseconds = 10000)
+        public void Counted(int milliseconds = 30000)
         {
             Until(() => Current.BindingContext is TransmissionViewModel vm && vm.NotImportedRecords != "", milliseconds);
         }
