@@ -34,12 +34,7 @@ namespace Enterprise.Tests.Configuration
         public static void Tap(Page page, string text) => ((IButtonController)All(page).OfType<Button>().First(b => b.Text == text)).SendClicked();
 
         /// <summary>Waits (up to 30 s) for what the app finishes off the test's thread.</summary>
-        public static void Until(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++)
-                System.Threading.Thread.Sleep(50);
-            Xunit.Assert.True(done());
-        }
+        public static void Until(Func<bool> done) => Wait.Until(done, 30000);
 
         /// <summary>The cells a list shows (made from its template as the screen makes them).</summary>
         public static T[] Cells<T>(ListView list) where T : Cell => list.TemplatedItems.OfType<T>().ToArray();

@@ -67,12 +67,7 @@ namespace Enterprise.Tests.Documents
         /// <summary>The lines the user answers the dialogs with.</summary>
         static void Answer(params string[] lines) => Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
 
-        static async Task Until(Func<bool> done)
-        {
-            for (int i = 0; i < 600 && !done(); i++)
-                await Task.Delay(25);
-            Assert.True(done());
-        }
+        static Task Until(Func<bool> done) => Wait.UntilAsync(done, 15000);
 
         Page Top => nav.Navigation.NavigationStack.Last();
 

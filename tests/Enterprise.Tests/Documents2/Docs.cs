@@ -59,13 +59,7 @@ namespace Enterprise.Tests.Documents2
         }
 
         /// <summary>Waits (up to 5 s) for a condition that an unawaited command or async void makes true.</summary>
-        public static async Task Until(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++)
-                await Task.Delay(20);
-            if (!done())
-                throw new TimeoutException();
-        }
+        public static Task Until(Func<bool> done) => Wait.UntilAsync(done, 5000);
 
         /// <summary>The app's resources (App.xaml) for the pages.</summary>
         public static void Resources()

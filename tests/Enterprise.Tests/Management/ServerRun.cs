@@ -45,16 +45,7 @@ namespace Enterprise.Tests.Management
         public string Read(string name) => File.ReadAllText(Path.Combine(Data, name + ".json"));
 
         /// <summary>Waits for what an async-void load or a command started (they give no task).</summary>
-        public static void Until(Func<bool> done, int seconds = 10)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!done())
-            {
-                if (DateTime.Now > end)
-                    throw new TimeoutException();
-                Thread.Sleep(20);
-            }
-        }
+        public static void Until(Func<bool> done, int seconds = 10) => Wait.Until(done, seconds * 1000);
 
         /// <summary>A section page with a settings page pushed on it, as the app has when a save pops back.</summary>
         public static INavigation Pushed()

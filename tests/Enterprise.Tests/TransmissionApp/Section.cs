@@ -79,11 +79,7 @@ namespace Enterprise.Tests.TransmissionApp
             }
         }
 
-        public static void Until(Func<bool> condition, int milliseconds = 30000)
-        {
-            // The app's thread may be changing a list while the test reads it: read again.
-            Assert.True(SpinWait.SpinUntil(() => { try { return condition(); } catch (InvalidOperationException) { return false; } }, milliseconds), "timed out");
-        }
+        public static void Until(Func<bool> condition, int milliseconds = 30000) => Wait.Until(condition, milliseconds);
 
         /// <summary>Waits until the transmission page shows the status.</summary>
         public void Status(string status, int milliseconds = 30000)
