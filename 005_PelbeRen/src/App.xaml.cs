@@ -16,9 +16,9 @@ using Xamarin.Forms.Xaml;
 namespace PelbeRen
 {
     /// <summary>
-    /// Aplikacja: wczytuje parametry, rejestruje usługi i repozytoria, otwiera menu główne;
-    /// przy starcie wczytuje z bazy ustawienia zapisane przez strony (etykieta, moduły, grupy kontrahentów, kolory).
-    /// Usługi urządzenia (IDevice, IAppVersionProvider, IIpAddressManager, ICloseApp) rejestruje część Droid.
+    /// The app: loads the settings, registers the services and repositories, opens the main menu;
+    /// at start it loads from the database the settings the pages save (label, modules, contractor groups, colours).
+    /// The device's services (IDevice, IAppVersionProvider, IIpAddressManager, ICloseApp) are registered by the Droid part.
     /// </summary>
     public partial class App : Application
     {
@@ -45,14 +45,14 @@ namespace PelbeRen
 
         protected override async void OnStart()
         {
-            // Licencja urządzenia (na nowym urządzeniu okres testowy) ustalana przy starcie.
+            // The device's licence (a new device runs its trial) is worked out at start.
             DependencyService.Get<License>().GetLicenseType();
             await LoadSettings();
         }
 
         /// <summary>
-        /// Wczytuje wiersze ustawień, które zapisują strony: etykietę ("Label"), moduły ("Module"),
-        /// grupy kontrahentów ("ContractorType", "ContractorTypeFirstIdx", "ShowContractorTypeOffline") i kolory.
+        /// Loads the settings rows the pages save: the label ("Label"), modules ("Module"),
+        /// contractor groups ("ContractorType", "ContractorTypeFirstIdx", "ShowContractorTypeOffline") and colours.
         /// </summary>
         async Task LoadSettings()
         {

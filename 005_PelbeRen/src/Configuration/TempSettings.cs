@@ -83,7 +83,10 @@ namespace PelbeRen.Configuration
                 return;
             }
             if (!admin && UserLoggedName != "")
+            {
+                IsBlockedWork = false;
                 return;
+            }
             var device = Wait(ThisDevice);
             if (device != null)
                 DeviceRestriction = Wait(() => ActiveRestrictions("device", device.Id));

@@ -4,7 +4,6 @@ using System.Linq;
 using Enterprise.Tests.Core;
 using PelbeRen.Configuration;
 using PelbeRen.PresentationLayer.Management;
-using PelbeRen.PresentationLayer.Transmission.ViewModels;
 using Xamarin.Forms;
 using Xunit;
 
@@ -120,23 +119,6 @@ namespace Enterprise.Tests.Management
             Assert.Equal("Anna Nowak", TempSettings.UserLoggedName);
             Assert.Equal(new[] { "BezPZ", "BezWZ" }, TempSettings.UserRestriction.OrderBy(k => k));
             Assert.Equal(new[] { "BezWZ" }, TempSettings.DeviceRestriction);
-        }
-
-        [Fact]
-        public void AdminLoginOpensManagementAndAWrongPasswordDoesNot()
-        {
-            using var server = new ServerRun();
-            ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
-            var nav = new NavigationPage(new ContentPage()).Navigation;
-            var transmission = new TransmissionMainViewModel(nav);
-
-            Console.SetIn(new StringReader("AN\nzle\n\n"));
-            transmission.GetAdminLogin.Execute(null);
-            Assert.Single(nav.NavigationStack);
-
-            Console.SetIn(new StringReader("AN\n1234\n"));
-            transmission.GetAdminLogin.Execute(null);
-            Assert.IsType<ManagementMainPage>(nav.NavigationStack.Last());
         }
 
         /// <summary>Chooses the user or device on the restriction page and switches one restriction on.</summary>

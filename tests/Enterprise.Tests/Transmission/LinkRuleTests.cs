@@ -85,17 +85,24 @@ namespace Enterprise.Tests.Transmission
             }
         }
 
+        /// <summary>Starts the receiving peer as the client of this test's listener; its printed lines go to lines.</summary>
+        static ReceivingPeer Receive(Link link, TcpListener listener, List<string> lines, int timeout = 5)
+        {
+            listener.Start();
+            ReceivingPeer d = new ReceivingPeer();
+            d.Print = line => { lock (lines) lines.Add(line); };
+            d.Run(link.Options(ConnectionTypes.ConnectionAsClient, "127.0.0.1", timeout));
+            return d;
+        }
+
         [Fact]
         public void DownloaderEndsWhenThePeerSendsDisconnectMidHandshake()
         {
             using (Link link = new Link())
             {
                 TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
-                listener.Start();
                 List<string> lines = new List<string>();
-                ReceivingPeer d = new ReceivingPeer();
-                d.Print = line => { lock (lines) lines.Add(line); };
-                d.Run(link.Options(ConnectionTypes.ConnectionAsClient, "127.0.0.1"));
+                ReceivingPeer d = Receive(link, listener, lines);
                 using (TcpClient client = Accept(listener))
                 {
                     Send(client.GetStream(), Frame("RTTU"));
@@ -109,16 +116,40 @@ namespace Enterprise.Tests.Transmission
         }
 
         [Fact]
+        public void DownloaderEndsAtOnceWhenThePeerClosesTheLinkMidFile()
+        {
+            using (Link link = new Link())
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                List<string> lines = new List<string>();
+                ReceivingPeer d = Receive(link, listener, lines, 30);
+                using (TcpClient client = Accept(listener))
+                {
+                    NetworkStream s = client.GetStream();
+                    Send(s, Frame("RTTU"));
+                    Assert.Equal(Frame("RTTD"), ReadText(s));
+                    Send(s, Frame("RTSFS"));
+                    Assert.Equal(Frame("RTRFS"), ReadText(s));
+                    Send(s, "5000");
+                    Assert.Equal(Frame("FSRC"), ReadText(s));
+                    Send(s, Frame("RTSFile"));
+                    Assert.Equal(Frame("RTRFile"), ReadText(s));
+                    s.Write(new byte[1000], 0, 1000);
+                }
+                // Long before the 30 s transmission timeout
+                Assert.True(d.Done.Wait(5000));
+                lock (lines) Assert.Contains(lines, line => line.StartsWith("ClientDisconnect"));
+            }
+        }
+
+        [Fact]
         public void DownloaderEndsByTransmissionTimeoutWhenThePeerFallsSilent()
         {
             using (Link link = new Link())
             {
                 TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
-                listener.Start();
                 List<string> lines = new List<string>();
-                ReceivingPeer d = new ReceivingPeer();
-                d.Print = line => { lock (lines) lines.Add(line); };
-                d.Run(link.Options(ConnectionTypes.ConnectionAsClient, "127.0.0.1", 2));
+                ReceivingPeer d = Receive(link, listener, lines, 2);
                 using (TcpClient client = Accept(listener))
                 {
                     Assert.True(d.Done.Wait(5000));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using PelbeRen.Configuration;
@@ -91,16 +92,41 @@ namespace Enterprise.Tests.TransmissionApp
         }
 
         [Fact]
-        public void AdminLoginAsksForAUserEvenWhenTheDeviceNeedsNoneAndOpensManagement()
+        public void AdminLoginAsksForAUserEvenWhenTheDeviceNeedsNoneAndSwitchesTheUser()
         {
-            using var section = new Section("AN\n1234\n");
+            File.WriteAllText(Path.Combine(server.Data, "users.json"), server.Read("users").Replace("\"IsActive\": false", "\"IsActive\": true"));
+            // A wrong password is refused (Enter closes the alert), then Anna Nowak logs in, then Jan Kowalski.
+            using var section = new Section("AN\nzle\n\nAN\n1234\nJK\n4321\n");
 
             section.Tap("LOGOWANIE ADMINISTRATORA");
+            Section.Until(() => section.Printed.Contains("Nieprawidłowy użytkownik lub hasło."));
+            Assert.Equal("", TempSettings.UserLoggedName);
 
-            Section.Until(() => section.Current is PelbeRen.PresentationLayer.Management.ManagementMainPage);
-            Assert.Equal("Anna Nowak", TempSettings.UserLoggedName);
+            section.Tap("LOGOWANIE ADMINISTRATORA");
+            Section.Until(() => TempSettings.UserLoggedName == "Anna Nowak");
             Assert.Equal(new[] { "BezWZ" }, TempSettings.UserRestriction);
             Assert.False(TempSettings.IsBlockedWork);
+
+            section.Tap("LOGOWANIE ADMINISTRATORA");
+            Section.Until(() => TempSettings.UserLoggedName == "Jan Kowalski");
+            Assert.Empty(TempSettings.UserRestriction);
+            Assert.Same(section.Navigation.RootPage, section.Current);
+        }
+
+        [Fact]
+        public void FailedAdminLoginLeavesTheLoggedInUserWorking()
+        {
+            File.WriteAllText(Path.Combine(server.Data, "devices.json"), "[{\"Id\":3,\"SN\":\"SN-TEST-1\",\"UserLoginRequired\":true}]");
+            // The device asks for a login as the section opens; the admin login's wrong password is refused; the download is confirmed.
+            using var section = new Section("AN\n1234\nAN\nzle\n\nTak\n");
+            Section.Until(() => TempSettings.UserLoggedName == "Anna Nowak");
+
+            section.Tap("LOGOWANIE ADMINISTRATORA");
+            Section.Until(() => section.Printed.Contains("Nieprawidłowy użytkownik lub hasło."));
+            section.Tap("POBIERZ", "TOWARY");
+            section.Counted();
+
+            Assert.Equal("4", section.Process.ImportedRecords);
         }
 
         [Fact]

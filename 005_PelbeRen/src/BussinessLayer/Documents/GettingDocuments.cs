@@ -9,15 +9,15 @@ using Xamarin.Forms;
 namespace PelbeRen.BussinessLayer.Documents
 {
     /// <summary>
-    /// Pobieranie dokumentów: lista i jeden dokument z serwera (HTTP), dokument z bazy urządzenia.
+    /// Getting documents: a list and one document from the server (HTTP), a document from the device's database.
     /// </summary>
     public class GettingDocuments
     {
         private HttpReceivedDocumentViewModel _viewModel = new HttpReceivedDocumentViewModel();
 
         /// <summary>
-        /// Dokumenty z serwera wg kryterium (SearchDocumentsTypeEnum) i wartości, w magazynie warehouseId (0 = każdy).
-        /// Błąd serwera zostaje w TempSettings.LastGetDocumentsError.
+        /// Documents from the server by criterion (SearchDocumentsTypeEnum) and value, in warehouse warehouseId (0 = any).
+        /// The server's error is kept in TempSettings.LastGetDocumentsError.
         /// </summary>
         public async Task<List<Document>> GetDocuments(int searchIndex, string text, int warehouseId)
         {
@@ -33,7 +33,7 @@ namespace PelbeRen.BussinessLayer.Documents
         }
 
         /// <summary>
-        /// Jeden dokument z serwera; show: "SHOW" albo "SHOWIC" (dokument niekompletny). Brak odpowiedzi daje null.
+        /// One document from the server; show: "SHOW" or "SHOWIC" (an incomplete document). No answer gives null.
         /// </summary>
         public async Task<Document> GetDocument(string number, int id, int warehouseId, string show, string typ)
         {

@@ -7,9 +7,9 @@ using Xamarin.Forms.Xaml;
 namespace PelbeRen.PresentationLayer.MainMenu
 {
     /// <summary>
-    /// Menu główne: każda sekcja otwiera swoją stronę główną jako korzeń własnej nawigacji (PopToRootAsync
-    /// i ReturnToSelectedPage w sekcji wracają do niej, wstecz na niej wraca do menu). Strona główna sekcji
-    /// zgłasza się komunikatem przy każdym pokazaniu; menu zaznacza wtedy jej pozycję.
+    /// Main menu: each section opens its root page as the root of its own navigation (PopToRootAsync
+    /// and ReturnToSelectedPage in the section return to it, back on it returns to the menu). A section's root
+    /// page sends its message each time it is shown; the menu then marks its entry.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MainMenuPage : ContentPage
@@ -19,8 +19,6 @@ namespace PelbeRen.PresentationLayer.MainMenu
         public MainMenuPage()
         {
             InitializeComponent();
-            // Sekcje, których strony są w budowie, dopisują się tu, np.:
-            // AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
             AddSection<DocumentsMainPage>("DOKUMENTY", "Documents");
             AddSection<Transmission.Views.TransmissionMainPage>("TRANSMISJA", "TransmissionPage");
             AddSection<Configuration.Views.ConfigurationMainPage>("USTAWIENIA", "Configuration");
@@ -30,7 +28,7 @@ namespace PelbeRen.PresentationLayer.MainMenu
         }
 
         /// <summary>
-        /// Dodaje pozycję sekcji: dotknięcie otwiera nową stronę TPage; komunikat sekcji zaznacza pozycję.
+        /// Adds a section's entry: a tap opens a new TPage; the section's message marks the entry.
         /// </summary>
         void AddSection<TPage>(string text, string message) where TPage : Page, new()
         {
@@ -53,7 +51,7 @@ namespace PelbeRen.PresentationLayer.MainMenu
         }
 
         /// <summary>
-        /// Wstecz w menu zamyka aplikację, o ile CloseApp.OnClose na to pozwala.
+        /// Back on the menu closes the app, as far as CloseApp.OnClose allows it.
         /// </summary>
         protected override bool OnBackButtonPressed()
         {

@@ -86,6 +86,12 @@ namespace Downloader.Brain.Model.Transmission
                             break;
                         }
                     }
+                    else
+                    {
+                        // A read of 0 bytes: the other side has closed the connection.
+                        InvokeClientDisconnect();
+                        break;
+                    }
                 }
             }
             catch(Exception exc)

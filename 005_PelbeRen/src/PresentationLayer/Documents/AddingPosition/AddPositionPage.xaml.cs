@@ -270,7 +270,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 onSignatueSaveCommand();
         }
 
-        /// <summary>Pole, w które się pisze, wybiera rodzaj wyszukiwania (kod, indeks, nazwa).</summary>
+        /// <summary>The field typed into chooses the kind of search (barcode, index, name).</summary>
         void CustomEntry_OnTextChanged(object sender, TextChangedEventArgs e)
         {
             if (string.IsNullOrEmpty(e.NewTextValue))

@@ -18,8 +18,8 @@ using Xamarin.Forms;
 namespace PelbeRen.PresentationLayer.Documents.AddingPosition
 {
     /// <summary>
-    /// Dodawanie pozycji do dokumentu: wyszukanie towaru po kodzie, indeksie (symbolu) lub nazwie,
-    /// lista znalezionych towarów, uwagi dokumentu, magazyn docelowy i podpis.
+    /// Adding positions to a document: a product searched by barcode, index (symbol) or name,
+    /// the list of products found, the document's remarks, the target warehouse and the signature.
     /// </summary>
     public class AddPositionPageViewModel : BaseViewModel
     {
@@ -37,11 +37,11 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             UwagiArch = Uwagi;
             ReturnCommand = new Command(() => ReturnToSelectedPage(typeof(DocumentsListView), _navigation));
             SaveSignProductPositonCommand = new Command(() => SaveSign?.Invoke());
-            // Pozycje dokumentu (podgląd, zmiana, usuwanie).
+            // The document's positions (view, change, delete).
             ShowDeletedCommand = new Command(async () => await _navigation.PushAsync(new EditDocumentPage(await DependencyService.Get<DocumentRepository>().GetItemAsync(_document.Id))));
         }
 
-        /// <summary>Zapis podpisu z pola podpisu strony (ustawia strona).</summary>
+        /// <summary>Saves the signature from the page's signature pad (set by the page).</summary>
         public Action SaveSign { get; set; }
 
         public Command ReturnCommand { get; set; }
@@ -67,8 +67,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
         }
 
         /// <summary>
-        /// Szuka towaru: "barcode" - jeden towar po kodzie (nieznany kod: nowy towar, gdy ustawienia
-        /// pozwalają), "name" / "symbol" - lista towarów. False, gdy nic nie znaleziono.
+        /// Searches for a product: "barcode" - one product by barcode (an unknown barcode: a new product when the
+        /// settings allow it), "name" / "symbol" - a list of products. False when nothing was found.
         /// </summary>
         public async Task<bool> SearchProducts(string property)
         {
@@ -115,8 +115,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
         }
 
         /// <summary>
-        /// Wybrany towar: ilość na stronie ilości (wersja klienta wg kodu kastomizacji), a gdy ilość
-        /// jest domyślna i dokument wymaga numeru seryjnego / lokalizacji / opisu - tylko te pola.
+        /// The chosen product: its quantity on the quantity page (the customer's version by the customization code), or,
+        /// when the quantity is the default and the document asks for a serial number / location / description, only those fields.
         /// </summary>
         public async Task OpenProduct(Product product)
         {
@@ -132,7 +132,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 await _navigation.PushAsync(new AddQuantityPage(product, _document));
         }
 
-        /// <summary>Uwagi dokumentu wpisane w okienku; zapisywane od razu.</summary>
+        /// <summary>The document's remarks typed into the dialog; saved at once.</summary>
         public void EditUwagi()
         {
             UserDialogs.Instance.Prompt(new PromptConfig
@@ -151,7 +151,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             });
         }
 
-        /// <summary>Zapisuje uwagi w dokumencie (showMessage: potwierdzenie dla użytkownika).</summary>
+        /// <summary>Saves the remarks in the document (showMessage: a confirmation for the user).</summary>
         public async Task UpdateDocumentUwagi(bool showMessage)
         {
             var repository = DependencyService.Get<DocumentRepository>();
@@ -165,7 +165,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 await WarninigMessage("Zapisano uwagi.", "Uwagi");
         }
 
-        /// <summary>Magazyn docelowy (MM) zapisany w dokumencie w miejscu kontrahenta.</summary>
+        /// <summary>The target warehouse (MM) saved in the document in the contractor's place.</summary>
         public async Task UpdateDocumentWarehouseTo(int number, string name)
         {
             var repository = DependencyService.Get<DocumentRepository>();

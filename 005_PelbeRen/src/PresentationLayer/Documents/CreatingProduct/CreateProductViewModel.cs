@@ -10,8 +10,8 @@ using Xamarin.Forms;
 namespace PelbeRen.PresentationLayer.Documents.CreatingProduct
 {
     /// <summary>
-    /// Nowy towar dla nieznanego kodu: nazwa, cena zakupu netto i sprzedaży brutto; zapisany w bazie
-    /// urządzenia trafia na stronę ilości jak znaleziony towar.
+    /// A new product for an unknown barcode: name, net purchase price and gross sales price; saved in the
+    /// device's database, it goes to the quantity page as a found product does.
     /// </summary>
     public class CreateProductViewModel : BaseViewModel
     {
@@ -36,7 +36,7 @@ namespace PelbeRen.PresentationLayer.Documents.CreatingProduct
                 QuantityTimes = 1,
             };
             Product.Vat = Parse(ParametersContainer.Instance.DefaultVatOfNewProduct.Value?.ToString());
-            // Znacznik przy cenie, której używa dokument (zakupu netto albo sprzedaży brutto).
+            // The mark at the price the document uses (net purchase or gross sales).
             CenyNetto = TempSettings.DocumentTypesPriceZakList.Contains(document.DocumentTypes.ToString());
             IsVisibleCenyNetto = true;
             AddPositionCommand = new Command(async () => await AddPosition());

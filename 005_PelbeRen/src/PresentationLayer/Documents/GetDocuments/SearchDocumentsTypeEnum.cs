@@ -1,6 +1,6 @@
 namespace PelbeRen.PresentationLayer.Documents.GetDocuments
 {
-    /// <summary>Kryterium wyszukania dokumentów na serwerze (numer przycisku wyboru).</summary>
+    /// <summary>The criterion documents are searched by on the server (the number of the choice button).</summary>
     public enum SearchDocumentsTypeEnum
     {
         Numer,

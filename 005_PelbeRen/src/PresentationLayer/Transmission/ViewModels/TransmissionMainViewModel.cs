@@ -89,9 +89,6 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
         void ExecuteGetAdminLoginCommand()
         {
             TempSettings.GetLoginPopup(true);
-            // Zalogowany administrator przechodzi do zarządzania.
-            if (!TempSettings.IsBlockedWork && TempSettings.UserLoggedName != "")
-                _navigation.PushAsync(new Management.ManagementMainPage());
         }
 
         /// <summary>
