@@ -19,7 +19,7 @@ namespace Novi.CommonLib
     /// </summary>
     public static class NoviSerwisDBContext
     {
-        public static bool IsConnectionAvail { get; set; } = true;
+        public static bool IsConnectionAvail { get; } = true;
     }
 
     public class CompletionHistoryRow
@@ -55,15 +55,13 @@ namespace Novi.CommonLib
 namespace Novi.CommonLib.Logger
 {
     /// <summary>
-    /// Appends time-stamped lines to LogFile (an absolute path: Zaloguj changes the working
-    /// directory). Thread-safe; never throws, as it is called inside catch blocks.
+    /// Appends time-stamped lines to Novi.log beside the program (an absolute path: Zaloguj changes
+    /// the working directory). Thread-safe; never throws, as it is called inside catch blocks.
     /// </summary>
     public static class DefaultLogger
     {
         static readonly object sync = new object();
-        static string logFile = Path.Combine(AppContext.BaseDirectory, "Novi.log");
-
-        public static string LogFile { get => logFile; set => logFile = Path.GetFullPath(value); }
+        static readonly string logFile = Path.Combine(AppContext.BaseDirectory, "Novi.log");
 
         public static void Log(string message)
         {

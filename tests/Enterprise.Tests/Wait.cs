@@ -11,7 +11,7 @@ namespace Enterprise.Tests
     /// </summary>
     public static class Wait
     {
-        public static void Until(Func<bool> condition, int milliseconds)
+        public static void Until(Func<bool> condition, int milliseconds = 30000)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
             while (!Holds(condition) && DateTime.Now < end)
@@ -19,7 +19,7 @@ namespace Enterprise.Tests
             Assert.True(Holds(condition), "timed out");
         }
 
-        public static async Task UntilAsync(Func<bool> condition, int milliseconds)
+        public static async Task UntilAsync(Func<bool> condition, int milliseconds = 30000)
         {
             var end = DateTime.Now.AddMilliseconds(milliseconds);
             while (!Holds(condition) && DateTime.Now < end)

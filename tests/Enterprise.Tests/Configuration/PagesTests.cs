@@ -29,7 +29,7 @@ namespace Enterprise.Tests.Configuration
             TempSettings.ColorSettings = new System.Collections.Generic.List<Colors>();
             var app = new PelbeRen.App();
             app.SendStart();
-            Section.Until(loaded);
+            Wait.Until(loaded);
         }
 
         [Fact]
@@ -47,11 +47,11 @@ namespace Enterprise.Tests.Configuration
             var model = (WarehouseSelectionViewModel)view.BindingContext;
             Section.Tap(page, "Pobierz dostępne magazyny");
             var radios = (BindableRadioGroup)view.FindByName("WarehouseRadioButton");
-            Section.Until(() => model.SelectedWarehouses.Count == 2 && radios.rads.Count == 2);
+            Wait.Until(() => model.SelectedWarehouses.Count == 2 && radios.rads.Count == 2);
             radios.rads[1].Checked = true;
 
             // the choice is saved on the app's thread: read the settings again until it is there
-            Section.Until(() =>
+            Wait.Until(() =>
             {
                 ParametersContainer.Instance = new ParametersContainer();
                 new LoadingParameters().Execute();
@@ -81,13 +81,13 @@ namespace Enterprise.Tests.Configuration
             list.SelectedItem = model.LLabels.Single(l => l.ClassId == "ZPL3");
             Assert.Equal(("wzór 02,32x20 CODE128 ZPL unicode", "ZPL3", "NAT"), (TempSettings.LabelName, TempSettings.LabelCode, TempSettings.LabelType));
 
-            ((IButtonController)Section.All(page).OfType<Button>().Single()).SendClicked();
-            Section.Until(() => model.LLabels.Count == 7);
+            ((IButtonController)Elements.All(page).OfType<Button>().Single()).SendClicked();
+            Wait.Until(() => model.LLabels.Count == 7);
             Console.SetIn(new StringReader("\n"));
             list.SelectedItem = model.LLabels.Single(l => l.Text == "zle.txt");
-            Section.Until(() => TempSettings.LabelName != "zle.txt" && model.ActiveLabel == "wzór 02,32x20 CODE128 ZPL unicode");
+            Wait.Until(() => TempSettings.LabelName != "zle.txt" && model.ActiveLabel == "wzór 02,32x20 CODE128 ZPL unicode");
             list.SelectedItem = model.LLabels.Single(l => l.Text == "cena.zpl");
-            Section.Until(() => new SettingsRepository().GetAllAsync().Result.Where(r => r.Property == "Label").Select(r => r.Value1).SequenceEqual(new[] { "cena.zpl" }));
+            Wait.Until(() => new SettingsRepository().GetAllAsync().Result.Where(r => r.Property == "Label").Select(r => r.Value1).SequenceEqual(new[] { "cena.zpl" }));
 
             Restart(() => TempSettings.LabelName != "");
             Assert.Equal(("cena.zpl", "^XA^FD{0} {2}^FS^XZ", "ZPL"), (TempSettings.LabelName, TempSettings.LabelCode, TempSettings.LabelType));
@@ -106,10 +106,10 @@ namespace Enterprise.Tests.Configuration
             Console.SetIn(new StringReader("Ok\n"));
             try
             {
-                var entry = Section.All(page).OfType<Entry>().First(e => e.Text == "");
+                var entry = Elements.All(page).OfType<Entry>().First(e => e.Text == "");
                 entry.Text = "1234-5678-90";
                 ((IEntryController)entry).SendCompleted();
-                Section.Until(() => screen.ToString().Contains("Kod aktywacyjny niepoprawy"));
+                Wait.Until(() => screen.ToString().Contains("Kod aktywacyjny niepoprawy"));
             }
             finally
             {
@@ -126,14 +126,14 @@ namespace Enterprise.Tests.Configuration
         {
             var nav = Section.Open(() => new ColorSettingsPage());
             var page = (ColorSettingsPage)nav.RootPage;
-            var picker = Section.All(page).OfType<Picker>().Single(p => p.Title == "Produkt.Lokalizacja");
+            var picker = Elements.All(page).OfType<Picker>().Single(p => p.Title == "Produkt.Lokalizacja");
             var green = picker.ItemsSource.Cast<PocoColors>().First(c => c.ColorHex.Contains('#'));
             picker.SelectedIndex = picker.ItemsSource.IndexOf(green);
             Assert.Equal(Color.FromHex(green.ColorHex), ((Label)page.FindByName("LokalizacjaLabel")).BackgroundColor);
             nav.PushAsync(new DiagnosticPage());
-            Section.Until(() => TempSettings.ColorSettings.Count == 6);
+            Wait.Until(() => TempSettings.ColorSettings.Count == 6);
             var diagnostics = (DiagnosticPageViewModel)nav.CurrentPage.BindingContext;
-            Section.Until(() => diagnostics.Parameters.Count > 2);
+            Wait.Until(() => diagnostics.Parameters.Count > 2);
             Assert.Contains(diagnostics.Parameters, p => p.ParameterViewConfiguration.Text == "Producent" && (string)p.Value == Android.OS.Build.Manufacturer.ToUpper());
             Assert.Contains(diagnostics.Parameters, p => p.ParameterViewConfiguration.Text == "Numer seryjny");
 

@@ -33,15 +33,15 @@ namespace Enterprise.Tests.Configuration
             model.BDevice = address;
             Section.Tap(page, "Połącz");
             using var connection = await printer.AcceptTcpClientAsync().WaitAsync(TimeSpan.FromSeconds(10));
-            Section.Until(() => model.IsDeviceConnect && !model.IsBusy);
+            Wait.Until(() => model.IsDeviceConnect && !model.IsBusy);
 
             Assert.Equal("Rozłącz", model.ConnectionState);
             Assert.Equal((TransmissionControlProtocol.TCP, address), (TempSettings.LabelPrinter.Transmission, TempSettings.LabelPrinter.Adres));
-            Section.Until(() => new SettingsRepository().GetAsync("TCP").Result?.Any(s => s.Value3 == address) == true);
+            Wait.Until(() => new SettingsRepository().GetAsync("TCP").Result?.Any(s => s.Value3 == address) == true);
             Section.Tap(page, "Rozłącz");
-            Section.Until(() => !model.IsDeviceConnect && !model.IsBusy);
+            Wait.Until(() => !model.IsDeviceConnect && !model.IsBusy);
             Section.Tap(page, "arch");
-            Section.Until(() => model.IsPrintersList);
+            Wait.Until(() => model.IsPrintersList);
             Assert.Contains(model.LPrinters, p => p.Adres == address);
             printer.Stop();
         }
@@ -67,11 +67,11 @@ namespace Enterprise.Tests.Configuration
             {
                 var (page, model, kind) = Open();
                 Section.Tap(page, "szukaj");
-                Section.Until(() => model.IsPrintersList);
+                Wait.Until(() => model.IsPrintersList);
                 Assert.Contains(model.LPrinters, p => p.Adres == "AC:3F:A4:00:00:01" && p.Opis == "Zebra Printer");
                 model.BDevice = "AC:3F:A4:00:00:01";
                 Section.Tap(page, "Połącz");
-                Section.Until(() => model.IsDeviceConnect);
+                Wait.Until(() => model.IsDeviceConnect);
                 Assert.Equal(TransmissionControlProtocol.BT, TempSettings.LabelPrinter.Transmission);
                 Assert.True(TempSettings.LabelPrinter.BtSocket.IsConnected);
             }

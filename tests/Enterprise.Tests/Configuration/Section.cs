@@ -26,15 +26,8 @@ namespace Enterprise.Tests.Configuration
             return screen;
         }
 
-        /// <summary>The element and all elements inside it.</summary>
-        public static IEnumerable<Element> All(Element element)
-            => new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
-
         /// <summary>A tap on the button with the text.</summary>
-        public static void Tap(Page page, string text) => ((IButtonController)All(page).OfType<Button>().First(b => b.Text == text)).SendClicked();
-
-        /// <summary>Waits (up to 30 s) for what the app finishes off the test's thread.</summary>
-        public static void Until(Func<bool> done) => Wait.Until(done, 30000);
+        public static void Tap(Page page, string text) => ((IButtonController)Elements.All(page).OfType<Button>().First(b => b.Text == text)).SendClicked();
 
         /// <summary>The cells a list shows (made from its template as the screen makes them).</summary>
         public static T[] Cells<T>(ListView list) where T : Cell => list.TemplatedItems.OfType<T>().ToArray();

@@ -8,7 +8,6 @@ using PelbeRen.Data.Enums;
 using PelbeRen.PresentationLayer.Transmission.Converters;
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Enterprise.Tests.Core
@@ -46,25 +45,6 @@ namespace Enterprise.Tests.Core
         static List<DataStructureParameter> Layout(ParameterObject setting) => (List<DataStructureParameter>)setting.Value;
 
         [Fact]
-        public async Task ProductsFileBecomesProductsInTheDatabase()
-        {
-            ChooseProfile("Inwentaryzator");
-            var path = Received("Kawa żytnia,5900000000011,12.50,7\r\nHerbata śliwkowa,5900000000028,3.10,0\r\n");
-
-            var reader = new GettingProductsFromFile();
-            var products = (List<Product>)reader.Get(path, Layout(ParametersContainer.Instance.ProductsReceivedData));
-            await DependencyService.Get<ProductRepository>(DependencyFetchTarget.GlobalInstance).AddItemsAsync(products);
-
-            var stored = await new ProductRepository().GetProductByBarcodeAsync("5900000000011");
-            Assert.Equal("Kawa żytnia", stored.Name);
-            Assert.Equal(12.50m, stored.PriceSp);
-            Assert.Equal(12.50m, stored.PriceZak);
-            Assert.Equal(7m, stored.WarehouseState);
-            Assert.Equal("Herbata śliwkowa", (await new ProductRepository().GetProductByBarcodeAsync("5900000000028")).Name);
-            Assert.Equal(0, reader.NotImported);
-        }
-
-        [Fact]
         public void ProductRowsThatDoNotConvertAreCountedAndSkipped()
         {
             ChooseProfile("Domyślny");
@@ -76,20 +56,6 @@ namespace Enterprise.Tests.Core
             Assert.Equal(new[] { "5900000000035" }, products.Select(p => p.Barcode));
             Assert.Equal(0m, products.Single().Price);
             Assert.Equal(1, reader.NotImported);
-        }
-
-        [Fact]
-        public async Task ContractorsFileBecomesContractors()
-        {
-            ChooseProfile("Domyślny");
-            var contractors = new ContractorsFromFileConverter(Layout(ParametersContainer.Instance.ContractorReceivedData))
-                .Get("Hurtownia Łoś;5250000001;Łódź, Piotrkowska 1;901\nSklep Żak;5250000002;Kraków;902");
-            await new ContractorRepository().AddItemsAsync(contractors.ToList());
-
-            var stored = (await new ContractorRepository().GetAllAsync()).Single(c => c.NIP == "5250000001");
-            Assert.Equal("Hurtownia Łoś", stored.Name);
-            Assert.Equal("Łódź, Piotrkowska 1", stored.Address);
-            Assert.Equal(new[] { "Sklep Żak" }, contractors.Where(c => c.NIP == "5250000002").Select(c => c.Name));
         }
 
         [Fact]

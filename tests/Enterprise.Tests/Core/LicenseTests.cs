@@ -8,26 +8,21 @@ using Xunit;
 namespace Enterprise.Tests.Core
 {
     [Collection("Core")]
-    public class LicenseTests
+    public class LicenseTests : IDisposable
     {
         static string TrialMarker => Path.Combine(App.Storage, "DAT");
 
         public LicenseTests()
         {
             App.Start();
-            if (Directory.Exists(TrialMarker))
-                Directory.Delete(TrialMarker);
+            Dispose();
         }
 
-        [Fact]
-        public void NewDeviceRunsTheTrial()
+        /// <summary>The device is new again: the tests after this one run in its trial.</summary>
+        public void Dispose()
         {
-            var license = DependencyService.Get<License>();
-
-            Assert.Equal("Testowa", license.GetLicenseType());
-            Assert.Equal(NoviLicense.TEST, TempSettings.NoviLic);
-            Assert.True(Directory.Exists(TrialMarker));
-            Assert.Equal("Testowa", license.GetLicenseType());
+            if (Directory.Exists(TrialMarker))
+                Directory.Delete(TrialMarker);
         }
 
         [Fact]

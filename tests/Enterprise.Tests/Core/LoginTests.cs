@@ -8,11 +8,9 @@ namespace Enterprise.Tests.Core
 {
     /// <summary>The session's login against the server's device, user and restriction routes.</summary>
     [Collection("Core")]
-    public class LoginTests : IDisposable
+    public class LoginTests : ConsoleAnswers
     {
         readonly TestServer server = new TestServer();
-        readonly TextReader input = Console.In;
-        readonly TextWriter output = Console.Out;
 
         public LoginTests()
         {
@@ -23,20 +21,18 @@ namespace Enterprise.Tests.Core
             server.Routes["novi/user/active"] = (200, "{\"UserItems\":[{\"Id\":4,\"Name\":\"Jan Kowalski\",\"Symbol\":\"JK\",\"Pass\":\"tajne\",\"IsActive\":true}]}");
             server.Routes["novi/Restrictions/user/4"] = (200, "{\"RestrictionItems\":[{\"Key\":\"DokumentyTworzenie\",\"IsActive\":true},{\"Key\":\"CenaZak\",\"IsActive\":false}]}");
             server.Routes["novi/Restrictions/device/7"] = (200, "{\"RestrictionItems\":[{\"Key\":\"BezPZ\",\"IsActive\":true}]}");
-            Console.SetOut(new StringWriter());
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            Console.SetIn(input);
-            Console.SetOut(output);
+            base.Dispose();
             server.Dispose();
         }
 
         [Fact]
         public void DeviceThatRequiresALoginWorksAfterTheUserLogsIn()
         {
-            Console.SetIn(new StringReader("JK\ntajne\n"));
+            Answer("JK", "tajne");
 
             TempSettings.GetLoginPopup();
 
@@ -49,7 +45,7 @@ namespace Enterprise.Tests.Core
         [Fact]
         public void WrongPasswordOrCancelKeepsWorkBlocked()
         {
-            Console.SetIn(new StringReader("JK\nzle\n\nAnuluj\n"));
+            Answer("JK", "zle", "", "Anuluj");
 
             TempSettings.GetLoginPopup();
             Assert.True(TempSettings.IsBlockedWork);
@@ -62,7 +58,7 @@ namespace Enterprise.Tests.Core
         [Fact]
         public void NoLoginWithoutHttpOrWhenTheDeviceDoesNotRequireIt()
         {
-            Console.SetIn(new StringReader(""));
+            Answer();
             ParametersContainer.Instance.TransmissionThroughHttp.Value = false;
             TempSettings.IsBlockedWork = true;
             TempSettings.GetLoginPopup();

@@ -25,11 +25,8 @@ namespace Enterprise.Tests.Documents
     /// through the pages and view models as the app joins them, on a temp database.
     /// </summary>
     [Collection("Core")]
-    public class DocumentsTests : IDisposable
+    public class DocumentsTests : ConsoleAnswers
     {
-        readonly TextReader input = Console.In;
-        readonly TextWriter output = Console.Out;
-        readonly StringWriter screen = new StringWriter();
         readonly NavigationPage nav;
         readonly DocumentRepository documents = new DocumentRepository();
 
@@ -46,7 +43,6 @@ namespace Enterprise.Tests.Documents
             TempSettings.AddPositionPageByContractorPage = false;
             TempSettings.ContractorsType.Clear();
             TempSettings.isShowContractorsGroupOfline = false;
-            Console.SetOut(screen);
             Answer("");
             documents.DeleteAllAsync().Wait();
             nav = new NavigationPage(new ContentPage());
@@ -58,21 +54,7 @@ namespace Enterprise.Tests.Documents
             public void Load(Application app) => LoadApplication(app);
         }
 
-        public void Dispose()
-        {
-            Console.SetIn(input);
-            Console.SetOut(output);
-        }
-
-        /// <summary>The lines the user answers the dialogs with.</summary>
-        static void Answer(params string[] lines) => Console.SetIn(new StringReader(string.Join("\n", lines) + "\n"));
-
-        static Task Until(Func<bool> done) => Wait.UntilAsync(done, 15000);
-
         Page Top => nav.Navigation.NavigationStack.Last();
-
-        static IEnumerable<Element> All(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
 
         async Task<Document> StoreDocument(string number, DocumentTypes type = DocumentTypes.PZ, int positions = 0)
         {
@@ -113,7 +95,7 @@ namespace Enterprise.Tests.Documents
             var list = new DocumentsListView();
             await nav.PushAsync(list);
             var model = (DocumentsListViewModel)list.BindingContext;
-            await Until(() => model.Documents.Count == 2);
+            await Wait.UntilAsync(() => model.Documents.Count == 2);
 
             var rows = (ListView)((StackLayout)list.Content).Children[0];
             rows.SelectedItem = model.Documents.First(d => d.Number == "1/LISTA");
@@ -125,11 +107,11 @@ namespace Enterprise.Tests.Documents
             model.GoToDeleteDocumentsCommand.Execute(null);
             await Task.Delay(200);
             Assert.Equal(2, (await documents.GetDocuments()).Count);
-            Assert.Contains("Usunąć wszystkie dokumenty?", screen.ToString());
+            Assert.Contains("Usunąć wszystkie dokumenty?", Printed);
 
             Answer("Tak");
             model.GoToDeleteDocumentsCommand.Execute(null);
-            await Until(() => model.Documents.Count == 0);
+            await Wait.UntilAsync(() => model.Documents.Count == 0);
             Assert.Empty(await documents.GetDocuments());
         }
 
@@ -141,10 +123,10 @@ namespace Enterprise.Tests.Documents
             var list = new DocumentsListView();
             await nav.PushAsync(list);
             var model = (DocumentsListViewModel)list.BindingContext;
-            await Until(() => model.Documents.Count == 2);
+            await Wait.UntilAsync(() => model.Documents.Count == 2);
 
             list.OnAddPosition(null, EventArgs.Empty);
-            await Until(() => screen.ToString().Contains("maksymalnie 2 dokumenty"));
+            await Wait.UntilAsync(() => Printed.Contains("maksymalnie 2 dokumenty"));
             Assert.Same(list, Top);
             Assert.False(await model.CheckIfDocumentCanBeAdded());
 
@@ -153,7 +135,7 @@ namespace Enterprise.Tests.Documents
             var addModel = (AddPositionPageViewModel)add.BindingContext;
             addModel.Barcode = "5907000000301";
             Assert.False(await addModel.SearchProducts("barcode"));
-            Assert.Contains("maksymalnie 3 pozycje", screen.ToString());
+            Assert.Contains("maksymalnie 3 pozycje", Printed);
             Assert.Same(add, Top);
         }
 
@@ -202,7 +184,7 @@ namespace Enterprise.Tests.Documents
             ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
             ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
             var model = new DocumentTypeViewModel(nav.Navigation);
-            await Until(() => model.DocumentsTypeList.Count == 2);
+            await Wait.UntilAsync(() => model.DocumentsTypeList.Count == 2);
             Assert.Equal(new[] { "WZ - Wydanie Zewnętrzne", "MM - Przesunięcie międzymagazyn." }, model.DocumentsTypeList.Values);
         }
 
@@ -236,7 +218,7 @@ namespace Enterprise.Tests.Documents
             var page = new ChooseContractorPage(document);
             await nav.PushAsync(page);
             var model = (ChooseContractorPageViewModel)page.BindingContext;
-            await Until(() => model.Contractors?.Count == 2 && !model.IsBusy);
+            await Wait.UntilAsync(() => model.Contractors?.Count == 2 && !model.IsBusy);
 
             model.SearchByName = "kowal";
             await model.LoadContractors();
@@ -265,7 +247,7 @@ namespace Enterprise.Tests.Documents
             Assert.True(groups.IsContractorTypes);
             Assert.Equal(2, groups.Contractors.Count);
             groups.ContractorChangeTypeCommand.Execute(null);
-            await Until(() => groups.ContractorTypeTitle == "Dostawcy" && groups.Contractors.Count == 1);
+            await Wait.UntilAsync(() => groups.ContractorTypeTitle == "Dostawcy" && groups.Contractors.Count == 1);
             Assert.Equal("12", groups.Contractors[0].ContractorIdInWarehouse);
 
             // "Pomiń" opens the positions without a contractor.
@@ -273,14 +255,14 @@ namespace Enterprise.Tests.Documents
             var other = await StoreDocument("2/KONTR");
             var skipPage = new ChooseContractorPage(other);
             await nav.PushAsync(skipPage);
-            var skip = All(skipPage.Content).OfType<Button>().First(b => b.Text == "Pomiń");
+            var skip = Elements.All(skipPage.Content).OfType<Button>().First(b => b.Text == "Pomiń");
             ((IButtonController)skip).SendClicked();
-            await Until(() => Top is AddPositionPage);
+            await Wait.UntilAsync(() => Top is AddPositionPage);
             Assert.True(TempSettings.AddPositionPageByContractorPage);
 
             // Back on the positions goes to the section's root once (the section stays open).
             Assert.True(nav.SendBackButtonPressed());
-            await Until(() => nav.Navigation.NavigationStack.Count == 1);
+            await Wait.UntilAsync(() => nav.Navigation.NavigationStack.Count == 1);
         }
 
         [Fact]
@@ -302,7 +284,7 @@ namespace Enterprise.Tests.Documents
             await Task.Delay(100);
             Assert.Empty((await documents.GetItemAsync(document.Id)).Positions);
             EnterQuantity(quantity, "2,5");
-            await Until(() => Top == add);
+            await Wait.UntilAsync(() => Top == add);
             var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
             Assert.Equal(2.5m, position.Quantity);
             Assert.Equal(2.5m, position.Price);
@@ -311,7 +293,7 @@ namespace Enterprise.Tests.Documents
             model.Barcode = "5907000000011";
             await model.SearchProducts("barcode");
             EnterQuantity(Top, "1");
-            await Until(() => Top == add);
+            await Wait.UntilAsync(() => Top == add);
             Assert.Equal(3.5m, Assert.Single((await documents.GetItemAsync(document.Id)).Positions).Quantity);
 
             // ... refused when the setting blocks the same position.
@@ -319,14 +301,14 @@ namespace Enterprise.Tests.Documents
             model.Barcode = "5907000000011";
             await model.SearchProducts("barcode");
             EnterQuantity(Top, "1");
-            await Until(() => screen.ToString().Contains("Istnieje już taka pozycja."));
+            await Wait.UntilAsync(() => Printed.Contains("Istnieje już taka pozycja."));
             Assert.Equal(3.5m, Assert.Single((await documents.GetItemAsync(document.Id)).Positions).Quantity);
 
             // The toolbar opens the document's positions.
             await nav.PopToRootAsync();
             await nav.PushAsync(add);
             model.ShowDeletedCommand.Execute(null);
-            await Until(() => Top is PelbeRen.PresentationLayer.Documents.EditingDocument.EditDocumentPage);
+            await Wait.UntilAsync(() => Top is PelbeRen.PresentationLayer.Documents.EditingDocument.EditDocumentPage);
         }
 
         [Fact]
@@ -346,7 +328,7 @@ namespace Enterprise.Tests.Documents
 
             model.ProductName = "brak takiego";
             Assert.False(await model.SearchProducts("name"));
-            Assert.Contains("Nie znaleziono produktu: brak takiego", screen.ToString());
+            Assert.Contains("Nie znaleziono produktu: brak takiego", Printed);
             model.ProductName = "świder";
             Assert.True(await model.SearchProducts("name"));
             Assert.IsType<ShowProductListPage>(Top);
@@ -355,7 +337,7 @@ namespace Enterprise.Tests.Documents
             {
                 await model.OpenProduct(model.Products[0]);
                 EnterQuantity(Top, "1");
-                await Until(() => Top == add);
+                await Wait.UntilAsync(() => Top == add);
             }
             var positions = (await documents.GetItemAsync(document.Id)).Positions;
             Assert.Equal(2, positions.Count);
@@ -376,7 +358,7 @@ namespace Enterprise.Tests.Documents
                 var price = Top.FindByName<Entry>("EntryNewPrice");
                 price.Text = "5,5";
                 price.SendCompleted();
-                await Until(() => Top == add || screen.ToString().Contains("Istnieje już przecena"));
+                await Wait.UntilAsync(() => Top == add || Printed.Contains("Istnieje już przecena"));
             }
             var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
             Assert.Equal(5.5m, position.NewPrice);
@@ -397,10 +379,10 @@ namespace Enterprise.Tests.Documents
             var serial = Assert.IsType<PelbeRen.PresentationLayer.Documents.PositionAdditives.AddPositionAdditivesPage>(Top).FindByName<Entry>("SerialCodeK");
 
             serial.SendCompleted();
-            await Until(() => screen.ToString().Contains("Wprowadź daną właściwość do pozycji"));
+            await Wait.UntilAsync(() => Printed.Contains("Wprowadź daną właściwość do pozycji"));
             serial.Text = "SN-0001";
             serial.SendCompleted();
-            await Until(() => Top == add);
+            await Wait.UntilAsync(() => Top == add);
             var position = Assert.Single((await documents.GetItemAsync(document.Id)).Positions);
             Assert.Equal("SN-0001", position.SerialCode);
             Assert.Equal(1m, position.Quantity);
@@ -414,7 +396,7 @@ namespace Enterprise.Tests.Documents
             var model = (AddPositionPageViewModel)add.BindingContext;
             model.Barcode = "2000000000999";
             Assert.False(await model.SearchProducts("barcode"));
-            Assert.Contains("Nie znaleziono produktu o kodzie 2000000000999", screen.ToString());
+            Assert.Contains("Nie znaleziono produktu o kodzie 2000000000999", Printed);
             Assert.Same(add, Top);
 
             ParametersContainer.Instance.CanAddedNewProductToDatabase.Value = true;
@@ -424,7 +406,7 @@ namespace Enterprise.Tests.Documents
             var product = (CreateProductViewModel)create.BindingContext;
             Assert.True(product.CenyNetto);
             await product.AddPosition();
-            Assert.Contains("Podaj nazwę nowego towaru.", screen.ToString());
+            Assert.Contains("Podaj nazwę nowego towaru.", Printed);
             product.Product.Name = "Nowy towar z kodu";
             product.tmpPriceZak = "3,20";
             await product.AddPosition();
@@ -435,7 +417,7 @@ namespace Enterprise.Tests.Documents
             Assert.Equal(23m, stored.Vat);
 
             EnterQuantity(Top, "4");
-            await Until(() => Top == add);
+            await Wait.UntilAsync(() => Top == add);
             Assert.Equal("Nowy towar z kodu", Assert.Single((await documents.GetItemAsync(document.Id)).Positions).Name);
         }
 
@@ -450,11 +432,11 @@ namespace Enterprise.Tests.Documents
             var document = await StoreDocument(number, DocumentTypes.PZ);
             var add = await OpenAddPosition(document);
             var model = (AddPositionPageViewModel)add.BindingContext;
-            await Until(() => model.IsSignPad);
+            await Wait.UntilAsync(() => model.IsSignPad);
             try
             {
                 add.FindByName<SignaturePadView>("PadView").AddStroke(new[] { new Point(1, 1), new Point(30, 12) });
-                await Until(() => File.Exists(file));
+                await Wait.UntilAsync(() => File.Exists(file));
                 var png = File.ReadAllBytes(file);
                 Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4).ToArray());
             }

@@ -62,7 +62,7 @@ namespace Enterprise.Tests.Documents2
             // The bread is found by its location and completed on the position page.
             ParametersContainer.Instance.CanDisplayDefaulQuantityOfProduct.Value = false;
             vm.ChangeScanTypeCommand.Execute(null);
-            await Docs.Until(() => vm.ScanType == "Lokalizacja:");
+            await Wait.UntilAsync(() => vm.ScanType == "Lokalizacja:");
             vm.SearchedBarcode = "R1-01";
             await vm.ExecuteOnSearchClickCommand();
             var editVm = (EditPositionViewModel)Assert.IsType<EditPositionPage>(root.CurrentPage).BindingContext;
@@ -75,18 +75,18 @@ namespace Enterprise.Tests.Documents2
 
             // Sent incomplete (confirmed): the server takes the quantities off and writes the history.
             vm.SendDocumentCommand.Execute(null);
-            await Docs.Until(() => root.CurrentPage is TransmissionProcessPage);
+            await Wait.UntilAsync(() => root.CurrentPage is TransmissionProcessPage);
             root.CurrentPage.SendAppearing();
-            await Docs.Until(() => Docs.Stored("ZAM/1/2026").WasSended);
+            await Wait.UntilAsync(() => Docs.Stored("ZAM/1/2026").WasSended);
             Assert.Contains("częściowo zrealizowany", server.Read("completionhistory"));
             await root.PopAsync();
             vm.IsInitializeVM_orSend = true;
             page.SendDisappearing();
             page.SendAppearing();
-            await Docs.Until(() => vm.CompletionHistory.Count == 1);
+            await Wait.UntilAsync(() => vm.CompletionHistory.Count == 1);
 
             vm.DeleteDocumentCommand.Execute(null);
-            await Docs.Until(() => Docs.Stored("ZAM/1/2026") == null);
+            await Wait.UntilAsync(() => Docs.Stored("ZAM/1/2026") == null);
         }
 
         [Fact]
@@ -117,7 +117,7 @@ namespace Enterprise.Tests.Documents2
             async Task Refused(string message)
             {
                 vm.SendDocumentCommand.Execute(null);
-                await Docs.Until(() => output.ToString().Contains(message));
+                await Wait.UntilAsync(() => output.ToString().Contains(message));
             }
 
             await Refused("Żadnej pozycji nie skompletowano.");

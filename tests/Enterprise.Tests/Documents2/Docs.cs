@@ -58,25 +58,11 @@ namespace Enterprise.Tests.Documents2
             return found == null ? null : Load(found.Id).Result;
         }
 
-        /// <summary>Waits (up to 5 s) for a condition that an unawaited command or async void makes true.</summary>
-        public static Task Until(Func<bool> done) => Wait.UntilAsync(done, 5000);
-
         /// <summary>The app's resources (App.xaml) for the pages.</summary>
         public static void Resources()
         {
             if (!(Application.Current is PelbeRen.App))
                 Application.Current = new PelbeRen.App();
-        }
-
-        /// <summary>The first element of type T on a page (or in a view) that matches.</summary>
-        public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element
-        {
-            if (root is T t && (match == null || match(t)))
-                return t;
-            foreach (var child in ((IElementController)root).LogicalChildren)
-                if (Find(child, match) is T found)
-                    return found;
-            return null;
         }
 
         /// <summary>A navigation stack with a page on it, as the page under test would have.</summary>

@@ -22,10 +22,10 @@ namespace Enterprise.Tests.Documents2
             await root.PushAsync(page);
             page.SendAppearing();
             var list = (EditDocumentViewModel)page.BindingContext;
-            await Docs.Until(() => list.Positions?.Count() == 2);
+            await Wait.UntilAsync(() => list.Positions?.Count() == 2);
 
             // A tap on a row opens the position; quantity and price are typed and confirmed.
-            Docs.Find<ListView>(page, l => l.IsVisible).SelectedItem = list.Positions.First(p => p.Barcode == "5901234123457");
+            Elements.All(page).OfType<ListView>().First(l => l.IsVisible).SelectedItem = list.Positions.First(p => p.Barcode == "5901234123457");
             var edit = (EditPositionViewModel)root.CurrentPage.BindingContext;
             edit.tempQuantity = "3,5";
             edit.tmpNewPrice = "4.20";
@@ -34,14 +34,14 @@ namespace Enterprise.Tests.Documents2
 
             page.SendDisappearing();
             page.SendAppearing();
-            await Docs.Until(() => list.Positions?.Count() == 2);
-            Docs.Find<ListView>(page, l => l.IsVisible).SelectedItem = list.Positions.First(p => p.Barcode == "5901234123464");
+            await Wait.UntilAsync(() => list.Positions?.Count() == 2);
+            Elements.All(page).OfType<ListView>().First(l => l.IsVisible).SelectedItem = list.Positions.First(p => p.Barcode == "5901234123464");
             ((EditPositionViewModel)root.CurrentPage.BindingContext).GoToDeletePositionCommand.Execute(null);
-            await Docs.Until(() => root.CurrentPage == page);
+            await Wait.UntilAsync(() => root.CurrentPage == page);
 
             page.SendDisappearing();
             page.SendAppearing();
-            await Docs.Until(() => list.Positions?.Count() == 1);
+            await Wait.UntilAsync(() => list.Positions?.Count() == 1);
             var left = Assert.Single(list.Positions);
             Assert.Equal(3.5m, left.Quantity);
             Assert.Equal(4.20m, left.NewPrice);

@@ -23,23 +23,23 @@ namespace Enterprise.Tests.Documents2
             var page = new GetDocumentsPage();
             page.SendAppearing();
             var vm = (GetDocumentsViewModel)page.BindingContext;
-            var radios = Docs.Find<BindableRadioGroup>(page);
-            var search = Docs.Find<Button>(page, b => b.Text == "Szukaj");
+            var radios = Elements.All(page).OfType<BindableRadioGroup>().First();
+            var search = Elements.All(page).OfType<Button>().First(b => b.Text == "Szukaj");
             int i = 0;
             foreach (var text in new[] { "ZAM", "20261201", "Lipą", "T-7" })
             {
                 radios.rads[i++].Checked = true;
                 vm.SearchedText = text;
                 ((IButtonController)search).SendClicked();
-                await Docs.Until(() => !vm.IsBusy && vm.Documents.Count == 1 && vm.Documents[0].Number == "ZAM/1/2026");
+                await Wait.UntilAsync(() => !vm.IsBusy && vm.Documents.Count == 1 && vm.Documents[0].Number == "ZAM/1/2026");
             }
             Assert.Equal("Wpisz numer oryg.dokum.", vm.SelectedItem);
 
-            Docs.Find<ListView>(page).SelectedItem = vm.Documents[0];
+            Elements.All(page).OfType<ListView>().First().SelectedItem = vm.Documents[0];
             var completion = new CompletionListViewModel();
-            await Docs.Until(() => Docs.Stored("ZAM/1/2026") != null);
+            await Wait.UntilAsync(() => Docs.Stored("ZAM/1/2026") != null);
             completion.LoadDocuments();
-            await Docs.Until(() => completion.Documents.Any(d => d.Number == "ZAM/1/2026"));
+            await Wait.UntilAsync(() => completion.Documents.Any(d => d.Number == "ZAM/1/2026"));
             Assert.Equal(2, Docs.Stored("ZAM/1/2026").Positions.Count);
         }
 

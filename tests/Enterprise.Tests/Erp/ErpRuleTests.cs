@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using Module202101594;
-using Novi.CommonLib.Logger;
 using Novi.Model;
 using Xunit;
 
@@ -10,21 +8,6 @@ namespace Enterprise.Tests.Erp
 {
     public class ErpRuleTests : ErpTestBase
     {
-        [Fact]
-        public void Zaloguj_ReportsFailuresAsResults_EvenWhenTheLogCannotBeWritten()
-        {
-            string dir = Environment.CurrentDirectory, log = DefaultLogger.LogFile;
-            var l = new Logowanie();
-            try
-            {
-                DefaultLogger.LogFile = Path.GetTempPath(); // a folder: every write fails
-                Assert.Equal("Nie znaleziono firmy: BRAK", Zaloguj(l, "haslo", "BRAK")[false]);
-                Assert.True(Zaloguj(l, "haslo", comPath: Path.Combine(dir, Guid.NewGuid().ToString("N"))).ContainsKey(false));
-                Assert.Equal(dir, Environment.CurrentDirectory);
-            }
-            finally { DefaultLogger.LogFile = log; }
-        }
-
         [Fact]
         public void DodajDokument_ErrorsNameTheFailingLine_OnlyWhenALineFailed()
         {

@@ -11,21 +11,11 @@ namespace Enterprise.Tests.Management
 {
     /// <summary>The management jobs through their view models against the server stand-in.</summary>
     [Collection("Core")]
-    public class ManagementTests : IDisposable
+    public class ManagementTests : ConsoleAnswers
     {
-        readonly TextReader input = Console.In;
-        readonly TextWriter output = Console.Out;
-
         public ManagementTests()
         {
             App.Start();
-            Console.SetOut(new StringWriter());
-        }
-
-        public void Dispose()
-        {
-            Console.SetIn(input);
-            Console.SetOut(output);
         }
 
         [Fact]
@@ -34,7 +24,7 @@ namespace Enterprise.Tests.Management
             using var server = new ServerRun();
             var vm = new CommonParamsVM(ServerRun.Pushed());
             vm.LoadCommonParams();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             Assert.Equal(new[] { "DokumentyPobierz", "KompletacjaKompletuj" }, vm.BasicPermissions.Select(p => p.Key));
 
             var row = vm.BasicPermissions[1];
@@ -44,10 +34,10 @@ namespace Enterprise.Tests.Management
             Assert.False(vm.IsChangeCommonParams);
             vm.OnSwichToggled(ServerRun.Toggle(row, "IsActive"));
             vm.OnSaveCommonParams.Execute(null);
-            ServerRun.Until(() => vm.Navigation.NavigationStack.Count == 1);
+            Wait.Until(() => vm.Navigation.NavigationStack.Count == 1);
 
             vm.LoadCommonParams();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             Assert.Equal(new[] { true, false }, vm.BasicPermissions.Select(p => p.IsActive));
         }
 
@@ -57,17 +47,17 @@ namespace Enterprise.Tests.Management
             using var server = new ServerRun();
             var vm = new DeviceParamsVM(ServerRun.Pushed());
             vm.LoadDeviceParams();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             var device = Assert.Single(vm.Devices);
             Assert.True(device.UserLoginRequired);
 
             vm.OnSwichToggled(ServerRun.Toggle(device, "UserLoginRequired"));
             Assert.True(vm.IsChangeDeviceParams);
             vm.OnSaveDeviceParams.Execute(null);
-            ServerRun.Until(() => vm.Navigation.NavigationStack.Count == 1);
+            Wait.Until(() => vm.Navigation.NavigationStack.Count == 1);
 
             vm.LoadDeviceParams();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             Assert.False(Assert.Single(vm.Devices).UserLoginRequired);
         }
 
@@ -77,31 +67,31 @@ namespace Enterprise.Tests.Management
             using var server = new ServerRun();
             var vm = new UsersVM(ServerRun.Pushed());
             vm.LoadUsers();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             Assert.Equal(new[] { "AN", "JK" }, vm.Users.Select(u => u.Symbol));
 
             vm.UserName = "Ewa Lis";
             vm.UserSymbol = "EL";
             vm.UserPass = "9999";
             vm.OnUserAdd.Execute(null);
-            ServerRun.Until(() => vm.Users.Count == 3 && !vm.IsBusy);
+            Wait.Until(() => vm.Users.Count == 3 && !vm.IsBusy);
             Assert.Equal("", vm.UserSymbol);
             Assert.True(vm.Users[2].IsActive);
 
             // A second user with a taken symbol is refused (the alert waits for Enter) and not added.
-            Console.SetIn(new StringReader("\n"));
+            Answer("");
             vm.UserName = "Ewa Inna";
             vm.UserSymbol = "EL";
             vm.OnUserAdd.Execute(null);
-            ServerRun.Until(() => vm.UserSymbol == "" && !vm.IsBusy);
+            Wait.Until(() => vm.UserSymbol == "" && !vm.IsBusy);
             Assert.Equal(3, vm.Users.Count);
 
             vm.OnSwichToggled(ServerRun.Toggle(vm.Users[1], "IsActive"));
             Assert.True(vm.IsChangeActiveUsers);
             vm.OnSaveUsersChange.Execute(null);
-            ServerRun.Until(() => vm.Navigation.NavigationStack.Count == 1);
+            Wait.Until(() => vm.Navigation.NavigationStack.Count == 1);
             vm.LoadUsers();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             Assert.True(vm.Users.All(u => u.IsActive));
         }
 
@@ -114,7 +104,7 @@ namespace Enterprise.Tests.Management
             Restrict("device", "SN-TEST-1", "BezWZ");
 
             ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
-            Console.SetIn(new StringReader("AN\n1234\n"));
+            Answer("AN", "1234");
             TempSettings.GetLoginPopup();
             Assert.Equal("Anna Nowak", TempSettings.UserLoggedName);
             Assert.Equal(new[] { "BezPZ", "BezWZ" }, TempSettings.UserRestriction.OrderBy(k => k));
@@ -126,17 +116,17 @@ namespace Enterprise.Tests.Management
         {
             var vm = new RestrictionVM(ServerRun.Pushed()) { What = what, SelectedId = "" };
             vm.LoadRestriction();
-            ServerRun.Until(() => !vm.IsBusy);
+            Wait.Until(() => !vm.IsBusy);
             Assert.Null(vm.Restrictions);
             var chosen = vm.LocalObjs.Single(o => o.Name == name);
 
             vm.SelectedId = chosen.Id.ToString();
             vm.LoadRestriction();
-            ServerRun.Until(() => !vm.IsBusy && vm.Restrictions != null);
+            Wait.Until(() => !vm.IsBusy && vm.Restrictions != null);
             vm.OnSwichToggled(ServerRun.Toggle(vm.Restrictions.Single(r => r.Key == key), "IsActive"));
             Assert.True(vm.IsChangeParams);
             vm.OnSaveParams.Execute(null);
-            ServerRun.Until(() => vm.Navigation.NavigationStack.Count == 1);
+            Wait.Until(() => vm.Navigation.NavigationStack.Count == 1);
         }
     }
 }

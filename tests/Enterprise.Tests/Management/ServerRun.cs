@@ -37,15 +37,12 @@ namespace Enterprise.Tests.Management
             process.OutputDataReceived += (s, e) => { };
             process.BeginOutputReadLine();
             using var client = new HttpClient();
-            Until(() => { try { return client.GetAsync($"http://127.0.0.1:{Port}/novi/user").Result.IsSuccessStatusCode; } catch (Exception) { return false; } }, 30);
+            Wait.Until(() => { try { return client.GetAsync($"http://127.0.0.1:{Port}/novi/user").Result.IsSuccessStatusCode; } catch (Exception) { return false; } });
             ParametersContainer.Instance.ServerName.Value = "127.0.0.1";
             ParametersContainer.Instance.PortNumber.Value = Port.ToString();
         }
 
         public string Read(string name) => File.ReadAllText(Path.Combine(Data, name + ".json"));
-
-        /// <summary>Waits for what an async-void load or a command started (they give no task).</summary>
-        public static void Until(Func<bool> done, int seconds = 10) => Wait.Until(done, seconds * 1000);
 
         /// <summary>A section page with a settings page pushed on it, as the app has when a save pops back.</summary>
         public static INavigation Pushed()

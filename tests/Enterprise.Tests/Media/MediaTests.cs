@@ -15,11 +15,9 @@ namespace Enterprise.Tests.Media
     /// pictures folder (where the code keeps them) is a temp folder.
     /// </summary>
     [Collection("Core")]
-    public class MediaTests : IDisposable
+    public class MediaTests : ConsoleAnswers
     {
         readonly string dir = Directory.CreateTempSubdirectory("media").FullName;
-        readonly TextReader input = Console.In;
-        readonly TextWriter output = Console.Out;
         readonly NavigationPage screen;
         string Pictures => Path.Combine(dir, "pictures");
 
@@ -30,17 +28,15 @@ namespace Enterprise.Tests.Media
             Environment.SetEnvironmentVariable("PELBEREN_CAMERA_PHOTO", Path.Combine(dir, "photo.jpg"));
             Environment.SetEnvironmentVariable("PELBEREN_CAMERA_VIDEO", Path.Combine(dir, "clip.mp4"));
             Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", Directory.CreateDirectory(Pictures).FullName);
-            Console.SetOut(new StringWriter());
             screen = OnScreen.Open(() => new MediaPage());
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             Environment.SetEnvironmentVariable("PELBEREN_CAMERA_PHOTO", null);
             Environment.SetEnvironmentVariable("PELBEREN_CAMERA_VIDEO", null);
             Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", null);
-            Console.SetIn(input);
-            Console.SetOut(output);
+            base.Dispose();
         }
 
         GalleryPage TakeBothAndOpenGallery()
@@ -79,7 +75,7 @@ namespace Enterprise.Tests.Media
             Tap(gallery, "camera.png");
             var photo = (PhotoPreviewViewModel)Assert.IsType<PhotoPreviewPage>(screen.CurrentPage).BindingContext;
             Assert.EndsWith(".jpg", photo.PhotoName);
-            Console.SetIn(new StringReader("Anuluj\nOK\n"));
+            Answer("Anuluj", "OK");
             photo.DeletePhoto.Execute(null);
             Assert.IsType<PhotoPreviewPage>(screen.CurrentPage);
             photo.DeletePhoto.Execute(null);
@@ -90,7 +86,7 @@ namespace Enterprise.Tests.Media
             var movie = Assert.IsType<MoviePreviewPage>(screen.CurrentPage);
             var path = Directory.GetFiles(Pictures, "*.mp4").Single();
             Assert.Equal(path, CrossMediaManager.Current.Playing);
-            Console.SetIn(new StringReader("OK\n"));
+            Answer("OK");
             ((MoviePreviewViewModel)movie.BindingContext).DeleteMovie.Execute(null);
             Assert.False(File.Exists(path));
             Assert.Same(gallery, screen.CurrentPage);

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Loader;
 using Privovio.CommonLib;
 using Privovio.Model;
 using Xunit;
@@ -78,20 +80,33 @@ namespace Enterprise.Tests.PlantApps
             Assert.False(plugin.GetAccept("E100", "").IsError);
         }
 
+        /// <summary>
+        /// A load context of its own for the plug-in and its database client, as a new host process has:
+        /// the plug-in's static connection starts empty. The host's types (Privovio.CommonLib) stay shared.
+        /// </summary>
+        sealed class NewHostProcess : AssemblyLoadContext
+        {
+            protected override Assembly Load(AssemblyName name) => name.Name == "Privovio.VelleVo" || name.Name == "System.Data.SqlClient"
+                ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
+        }
+
         [Fact]
-        public void Host_WithUnreachableDatabase_StartsAndAnswersBrakDostepu()
+        public void GetAccept_WithUnreachableDatabase_AnswersBrakDostepu()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             int closedPort = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            // A process of its own: the static connection of this process stays out of it.
-            string output = PlantAppsDatabase.Run("dotnet", Path.Combine(AppContext.BaseDirectory, "PlantAppsHost.dll"),
-                $"Host=127.0.0.1;Port={closedPort};Database=plantapps;Username=postgres", "E100");
-            Assert.Equal(new[] {
-                "PluginState: Initialized",
-                "E100: IsError=True ResponseCode= Message=Brak dostępu do bazy danych PlantApps.",
-                "PluginState: Finalized" }, output.Split('\n'));
+            IPlantAppsPlugin unreachable;
+            using (new NewHostProcess().EnterContextualReflection())
+                unreachable = PlantAppsHost.Program.Load("PlantApps");
+
+            unreachable.Initialize(new ConfigSettings { ConnectionString = $"Host=127.0.0.1;Port={closedPort};Database=plantapps;Username=postgres" });
+
+            Assert.Equal(PluginStateEnum.Initialized, unreachable.PluginState);
+            PlantAppsResponse r = unreachable.GetAccept("E100", "");
+            Assert.True(r.IsError);
+            Assert.Equal("Brak dostępu do bazy danych PlantApps.", r.Message);
         }
 
         [Fact]

@@ -74,7 +74,7 @@ namespace Enterprise.Tests.TransmissionApp
             PcSends("Hurtownia Łoś;5250000001;Łódź, Piotrkowska 1;901\nSklep Żak;5250000002;Kraków;902", Encoding.UTF8);
             section.Counted();
 
-            Section.Until(() => new ContractorRepository().GetAllAsync().Result.Count == 2);
+            Wait.Until(() => new ContractorRepository().GetAllAsync().Result.Count == 2);
             Assert.Contains(await new ContractorRepository().GetAllAsync(), c => c.Name == "Hurtownia Łoś" && c.Address == "Łódź, Piotrkowska 1");
         }
 
@@ -85,7 +85,7 @@ namespace Enterprise.Tests.TransmissionApp
             using var section = new Section();
 
             section.Tap("POBIERZ", "DOKUMENTY");
-            var types = Section.All<ListView>(section.Current).Single();
+            var types = Elements.All(section.Current).OfType<ListView>().Single();
             types.SelectedItem = types.ItemsSource.Cast<object>().Single(t => ((System.Collections.Generic.KeyValuePair<int, string>)t).Key == (int)DocumentTypes.ZK);
             PcSends("ZK/P1;111\nZK/P1;111\nZK/P1;222\n");
             section.Counted();
@@ -109,14 +109,14 @@ namespace Enterprise.Tests.TransmissionApp
             using var section = new Section("Tak\n");
 
             section.Tap("WYŚLIJ", "DOKUMENTY");
-            var list = Section.All<ListView>(section.Current).Single();
-            Section.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
+            var list = Elements.All(section.Current).OfType<ListView>().Single();
+            Wait.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
             list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
 
             Assert.True(pc.Done.Wait(30000));
             Assert.Null(pc.Failure);
             Assert.StartsWith("WZ/6/2026;5901234123457;Mleko;3;0", File.ReadAllText(Path.Combine(link.Dir, "out.bin")));
-            Section.Until(() => new DocumentRepository().GetDocumentByProperty("Number", "WZ/6/2026").Result == null);
+            Wait.Until(() => new DocumentRepository().GetDocumentByProperty("Number", "WZ/6/2026").Result == null);
         }
 
         [Fact]
@@ -127,7 +127,7 @@ namespace Enterprise.Tests.TransmissionApp
 
             section.Tap("POBIERZ", "TOWARY");
 
-            Section.Until(() => section.Current == section.Navigation.RootPage);
+            Wait.Until(() => section.Current == section.Navigation.RootPage);
             Assert.NotNull(await new ProductRepository().GetProductByBarcodeAsync("999"));
         }
 

@@ -64,7 +64,7 @@ namespace Enterprise.Tests.TransmissionApp
             using var section = new Section();
 
             section.Tap("POBIERZ", "UKŁAD PRACY");
-            Section.Until(() => section.Printed.Contains("Pobrano definicję grup kontrahenta."));
+            Wait.Until(() => section.Printed.Contains("Pobrano definicję grup kontrahenta."));
 
             Assert.Equal(new[] { "All", "Dostawcy", "Odbiorcy" }, TempSettings.ContractorsType.Select(t => t.Item1));
             var rows = await new SettingsRepository().GetAllAsync();
@@ -81,10 +81,10 @@ namespace Enterprise.Tests.TransmissionApp
             using var section = new Section();
 
             section.Tap("WYŚLIJ", "DOKUMENTY");
-            var list = Section.All<ListView>(section.Current).Single();
-            Section.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
+            var list = Elements.All(section.Current).OfType<ListView>().Single();
+            Wait.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
             list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
-            Section.Until(() => new DocumentRepository().GetItemAsync(document.Id).Result.WasSended);
+            Wait.Until(() => new DocumentRepository().GetItemAsync(document.Id).Result.WasSended);
 
             Assert.Equal("Informacja", section.Process.TransmissionStatus);
             Assert.StartsWith("Przyjęto dokument WZ/5/2026 jako SRV/", section.Process.TransmissionLog);
@@ -99,16 +99,16 @@ namespace Enterprise.Tests.TransmissionApp
             using var section = new Section("AN\nzle\n\nAN\n1234\nJK\n4321\n");
 
             section.Tap("LOGOWANIE ADMINISTRATORA");
-            Section.Until(() => section.Printed.Contains("Nieprawidłowy użytkownik lub hasło."));
+            Wait.Until(() => section.Printed.Contains("Nieprawidłowy użytkownik lub hasło."));
             Assert.Equal("", TempSettings.UserLoggedName);
 
             section.Tap("LOGOWANIE ADMINISTRATORA");
-            Section.Until(() => TempSettings.UserLoggedName == "Anna Nowak");
+            Wait.Until(() => TempSettings.UserLoggedName == "Anna Nowak");
             Assert.Equal(new[] { "BezWZ" }, TempSettings.UserRestriction);
             Assert.False(TempSettings.IsBlockedWork);
 
             section.Tap("LOGOWANIE ADMINISTRATORA");
-            Section.Until(() => TempSettings.UserLoggedName == "Jan Kowalski");
+            Wait.Until(() => TempSettings.UserLoggedName == "Jan Kowalski");
             Assert.Empty(TempSettings.UserRestriction);
             Assert.Same(section.Navigation.RootPage, section.Current);
         }
@@ -119,10 +119,10 @@ namespace Enterprise.Tests.TransmissionApp
             File.WriteAllText(Path.Combine(server.Data, "devices.json"), "[{\"Id\":3,\"SN\":\"SN-TEST-1\",\"UserLoginRequired\":true}]");
             // The device asks for a login as the section opens; the admin login's wrong password is refused; the download is confirmed.
             using var section = new Section("AN\n1234\nAN\nzle\n\nTak\n");
-            Section.Until(() => TempSettings.UserLoggedName == "Anna Nowak");
+            Wait.Until(() => TempSettings.UserLoggedName == "Anna Nowak");
 
             section.Tap("LOGOWANIE ADMINISTRATORA");
-            Section.Until(() => section.Printed.Contains("Nieprawidłowy użytkownik lub hasło."));
+            Wait.Until(() => section.Printed.Contains("Nieprawidłowy użytkownik lub hasło."));
             section.Tap("POBIERZ", "TOWARY");
             section.Counted();
 
@@ -140,7 +140,7 @@ namespace Enterprise.Tests.TransmissionApp
             using var section = new Section("\nTak\n");
 
             section.Tap("POBIERZ", "UKŁAD PRACY");
-            Section.Until(() => section.Printed.Contains("Brak odpowiedzi z NoviSerwisu."));
+            Wait.Until(() => section.Printed.Contains("Brak odpowiedzi z NoviSerwisu."));
 
             section.Tap("POBIERZ", "TOWARY");
             section.Counted();
@@ -149,8 +149,8 @@ namespace Enterprise.Tests.TransmissionApp
             await section.Navigation.PopAsync();
 
             section.Tap("WYŚLIJ", "DOKUMENTY");
-            var list = Section.All<ListView>(section.Current).Single();
-            Section.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
+            var list = Elements.All(section.Current).OfType<ListView>().Single();
+            Wait.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
             list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
             section.Status("Transmisja zakończona niepowodzeniem");
             Assert.False((await new DocumentRepository().GetItemAsync(document.Id)).WasSended);
@@ -167,7 +167,7 @@ namespace Enterprise.Tests.TransmissionApp
                 section.Tap("POBIERZ", "TOWARY");
                 section.Tap("POBIERZ", "KONTRAHENTÓW");
 
-                Section.Until(() => section.Printed.Split("Brak uprawnień.").Length == 3);
+                Wait.Until(() => section.Printed.Split("Brak uprawnień.").Length == 3);
                 Assert.Same(section.Navigation.RootPage, section.Current);
             }
             finally

@@ -17,12 +17,9 @@ namespace Enterprise.Tests.TransmissionApp
     /// resources, the page on screen getting Appearing/Disappearing, taps on the tiles, dialogs
     /// answered by the test's lines and their texts kept in Printed. Settings are set before it opens.
     /// </summary>
-    public sealed class Section : IDisposable
+    public sealed class Section : ConsoleAnswers
     {
         static readonly Application app;
-        readonly TextReader input = Console.In;
-        readonly TextWriter output = Console.Out;
-        readonly StringWriter printed = new StringWriter();
         public readonly NavigationPage Navigation;
 
         sealed class Host : FormsAppCompatActivity
@@ -43,10 +40,8 @@ namespace Enterprise.Tests.TransmissionApp
         {
         }
 
-        public Section(string answers = "")
+        public Section(string answers = "") : base(answers)
         {
-            Console.SetIn(new StringReader(answers));
-            Console.SetOut(printed);
             // The main menu's TRANSMISJA entry opens the section as its own navigation.
             var menu = new MainMenuPage();
             app.MainPage = new NavigationPage(menu);
@@ -57,48 +52,33 @@ namespace Enterprise.Tests.TransmissionApp
         public TransmissionMainViewModel ViewModel => (TransmissionMainViewModel)Navigation.RootPage.BindingContext;
         public Page Current => Navigation.CurrentPage;
         public TransmissionViewModel Process => (TransmissionViewModel)Current.BindingContext;
-        public string Printed => printed.ToString();
 
         /// <summary>Taps the page's tile (frame) that shows all the given texts.</summary>
         public void Tap(params string[] texts) => Tap(Navigation.RootPage, texts);
 
         static void Tap(Page page, params string[] texts)
         {
-            var frame = All<Frame>(page).Single(f => texts.All(t => All<Label>(f).Any(l => l.Text == t)));
+            var frame = Elements.All(page).OfType<Frame>().Single(f => texts.All(t => Elements.All(f).OfType<Label>().Any(l => l.Text == t)));
             ((TapGestureRecognizer)frame.GestureRecognizers[0]).SendTapped(frame);
         }
-
-        public static IEnumerable<T> All<T>(Element root) where T : Element
-        {
-            foreach (Element child in ((IElementController)root).LogicalChildren)
-            {
-                if (child is T found)
-                    yield return found;
-                foreach (var inner in All<T>(child))
-                    yield return inner;
-            }
-        }
-
-        public static void Until(Func<bool> condition, int milliseconds = 30000) => Wait.Until(condition, milliseconds);
 
         /// <summary>Waits until the transmission page shows the status.</summary>
         public void Status(string status, int milliseconds = 30000)
         {
-            Until(() => Current.BindingContext is TransmissionViewModel vm && vm.TransmissionStatus == status, milliseconds);
+            Wait.Until(() => Current.BindingContext is TransmissionViewModel vm && vm.TransmissionStatus == status, milliseconds);
         }
 
         /// <summary>Waits until the transmission page shows its import counts (set last).</summary>
         public void Counted(int milliseconds = 30000)
         {
-            Until(() => Current.BindingContext is TransmissionViewModel vm && vm.NotImportedRecords != "", milliseconds);
+            Wait.Until(() => Current.BindingContext is TransmissionViewModel vm && vm.NotImportedRecords != "", milliseconds);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             // Back to the menu.
             app.MainPage.Navigation.PopModalAsync(false).Wait();
-            Console.SetIn(input);
-            Console.SetOut(output);
+            base.Dispose();
         }
     }
 }
