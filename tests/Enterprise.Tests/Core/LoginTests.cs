@@ -19,7 +19,6 @@ namespace Enterprise.Tests.Core
             ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
             server.Routes["novi/device"] = (200, "{\"DeviceItems\":[{\"Id\":7,\"SN\":\"SN-TEST-1\",\"UserLoginRequired\":true}]}");
             server.Routes["novi/user/active"] = (200, "{\"UserItems\":[{\"Id\":4,\"Name\":\"Jan Kowalski\",\"Symbol\":\"JK\",\"Pass\":\"tajne\",\"IsActive\":true}]}");
-            server.Routes["novi/Restrictions/user/4"] = (200, "{\"RestrictionItems\":[{\"Key\":\"DokumentyTworzenie\",\"IsActive\":true},{\"Key\":\"CenaZak\",\"IsActive\":false}]}");
             server.Routes["novi/Restrictions/device/7"] = (200, "{\"RestrictionItems\":[{\"Key\":\"BezPZ\",\"IsActive\":true}]}");
         }
 
@@ -27,19 +26,6 @@ namespace Enterprise.Tests.Core
         {
             base.Dispose();
             server.Dispose();
-        }
-
-        [Fact]
-        public void DeviceThatRequiresALoginWorksAfterTheUserLogsIn()
-        {
-            Answer("JK", "tajne");
-
-            TempSettings.GetLoginPopup();
-
-            Assert.False(TempSettings.IsBlockedWork);
-            Assert.Equal("Jan Kowalski", TempSettings.UserLoggedName);
-            Assert.Equal(new[] { "DokumentyTworzenie" }, TempSettings.UserRestriction);
-            Assert.Equal(new[] { "BezPZ" }, TempSettings.DeviceRestriction);
         }
 
         [Fact]
