@@ -175,7 +175,11 @@ namespace DeviceHost
                     AddPage(tabbed.CurrentPage, ref inner);
                     break;
                 case CarouselPage carousel:
-                    AddPage(carousel.CurrentPage, ref title);
+                    // Its pages as tabs: a tap shows the page, as a swipe does.
+                    foreach (var child in carousel.Children)
+                        Add($"[page{(child == carousel.CurrentPage ? "*" : "")} {carousel.Children.IndexOf(child) + 1}] {child.Title}", child.Title, () => carousel.CurrentPage = child);
+                    string shownTitle = null;
+                    AddPage(carousel.CurrentPage, ref shownTitle);
                     break;
                 case FlyoutPage flyout:
                     AddPage(flyout.IsPresented ? flyout.Flyout : flyout.Detail, ref title);
