@@ -23,6 +23,8 @@ namespace DeviceHost
             public Action<string> Type;
             public ListView List;
             public int Row;
+            /// <summary>Inside a list row: its place among the row cell's elements; else -1.</summary>
+            public int InRow = -1;
         }
 
         /// <summary>A question on the screen (alert, action sheet, prompt, picker list) waiting for its answer.</summary>
@@ -326,9 +328,25 @@ namespace DeviceHost
                 var row = Add((list.SelectedItem != null && list.SelectedItem == cell.BindingContext ? "=> " : "- ") + text, text, () => list.NotifyRowTapped(index, cell));
                 row.List = list;
                 row.Row = index;
+                int first = items.Count;
                 if (cell is ViewCell withView)
                     AddView(withView.View, true);
+                for (int k = first; k < items.Count; k++)
+                    (items[k].List, items[k].Row, items[k].InRow) = (list, index, k - first);
             }
+        }
+
+        /// <summary>The element as it is in its row's current cell: a list (RecycleElement) makes a row's cells anew, so the
+        /// one printed may be gone.</summary>
+        Item Current(Item item)
+        {
+            var printed = items;
+            items = new List<Item>();
+            var cells = ((ITemplatedItemsView<Cell>)item.List).TemplatedItems;
+            AddView(item.Row < cells.Count ? (cells[item.Row] as ViewCell)?.View : null, true);
+            var current = items.ElementAtOrDefault(item.InRow);
+            items = printed;
+            return current ?? item;
         }
 
         /// <summary>Handles one line: an answer to the question shown, or `N`, `N text`, `TEXT`, `TEXT text`, `drag N M`, `back`, `show`.
@@ -389,6 +407,8 @@ namespace DeviceHost
                     text = item == null ? null : line.Substring(item.Name.Length + 1);
                 }
             }
+            if (item?.InRow >= 0)
+                item = Current(item);
             if (item == null)
                 output.WriteLine("(no such element: " + line + ")");
             else if (text != null && item.Type != null)
