@@ -132,12 +132,13 @@ namespace Android.Widget
         /// <summary>Puts a row view into the list (the row's parent becomes this list).</summary>
         public void AddRow(View row) { rows.Add(row); AddView(row); }
 
-        /// <summary>The position of the row holding the view, or -1 (AdapterView.InvalidPosition).</summary>
+        /// <summary>The position of the row holding the view, or -1 (AdapterView.InvalidPosition). Position 0 is the header
+        /// view that Xamarin.Forms' list renderer always puts first, so the rows count from 1.</summary>
         public int GetPositionForView(View view)
         {
             for (View v = view; v != null; v = v.Parent as View)
                 if (rows.Contains(v))
-                    return rows.IndexOf(v);
+                    return rows.IndexOf(v) + 1;
             return -1;
         }
     }

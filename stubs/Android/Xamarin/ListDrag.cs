@@ -47,7 +47,7 @@ namespace Xamarin.Forms.Platform.Android
                     rows.Add(row);
                     cells.Add(view);
                 }
-                native.OnItemLongClickListener?.OnItemLongClick(native, rows[from], from, from);
+                native.OnItemLongClickListener?.OnItemLongClick(native, rows[from], from + 1, from);
                 var drop = new global::Android.Views.DragEvent(global::Android.Views.DragAction.Drop, AView.DragState);
                 if (cells[to].DragListener != null)
                     cells[to].DragListener.OnDrag(cells[to], drop);
