@@ -1,5 +1,6 @@
 // Stand-in for Plugin.BLE: Bluetooth LE state and scanning. A scan finds the devices the setting
-// PELBEREN_BLUETOOTH names (the same list as the host's Bluetooth adapter); without it Bluetooth is unavailable.
+// PELBEREN_BLUETOOTH names as not paired (marked "?"; the paired ones are the host adapter's BondedDevices);
+// without it Bluetooth is unavailable.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace Plugin.BLE
         {
             IsScanning = true;
             discovered.Clear();
-            foreach (var d in Android.Bluetooth.BluetoothAdapter.DefaultAdapter?.BondedDevices ?? new List<Android.Bluetooth.BluetoothDevice>())
+            foreach (var d in Android.Bluetooth.BluetoothAdapter.DefaultAdapter?.InRange.Where(d => d.BondState != Android.Bluetooth.Bond.Bonded) ?? new List<Android.Bluetooth.BluetoothDevice>())
                 discovered.Add(new Device(d));
             IsScanning = false;
             return Task.CompletedTask;
