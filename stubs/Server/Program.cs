@@ -168,12 +168,13 @@ class Store
                 continue;
             if (search)
                 product["Idx"] = idx + 1;
-            // "Stocks" {warehouse: quantity} limits a product to the warehouses it is stocked in.
-            if (wh != null && F(product, "Stocks") is JsonObject stocks)
+            // "Stocks" {warehouse: quantity} limits a product to the warehouses it is stocked in; with no warehouse
+            // named, its stock is the sum over them all.
+            if (F(product, "Stocks") is JsonObject stocks)
             {
-                if (F(stocks, wh) == null)
+                if (wh != null && F(stocks, wh) == null)
                     continue;
-                product["WarehouseState"] = D(stocks, wh);
+                product["WarehouseState"] = wh == null ? stocks.Sum(s => D(stocks, s.Key)) : D(stocks, wh);
             }
             if (!prefix.Equals("novi", StringComparison.OrdinalIgnoreCase))
             {
