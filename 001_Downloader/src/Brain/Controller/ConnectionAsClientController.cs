@@ -26,7 +26,7 @@ namespace Downloader.Brain.Controller
             _connector = new Connector();
             _connectingToServerTimeoutChecker = new ConnectingToServerTimeoutChecker();
             // Raised in the constructor, before any observer can be added, so no one receives this
-            // message.
+            // message; AddObserver announces the controller instead.
             InformObserwers(DownloaderMessage.ActiveController, this);
             _view = view;
             ViewEvents();
@@ -134,8 +134,9 @@ namespace Downloader.Brain.Controller
 
         private void ConnectingToServerTimeout()
         {
-            // Stops the timer only. The connector may still be trying to connect.
+            // Stops the timer and the connector, so no connection is made after work has ended.
             StopConnectingToServerTimeoutChecker();
+            StopConnector();
             SetErrorCode(Error.ConnectingToServerTimeout);
             InformView(ConnectionAsClientViewMessage.ConnectingToServerTimeout, null);
             InformObserwers(DownloaderMessage.WorkEnded, null);
@@ -179,6 +180,7 @@ namespace Downloader.Brain.Controller
         public void AddObserver(IWatchingObjectDownloader observer)
         {
             _obserwers.Add(observer);
+            observer.Update(DownloaderMessage.ActiveController, this);
         }
 
         public void DeleteObserver(IWatchingObjectDownloader observer)
