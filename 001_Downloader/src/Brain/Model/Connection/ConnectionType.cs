@@ -14,10 +14,9 @@ namespace Downloader.Brain.Model.Connection
             // returned to the caller.
             switch (GetConnectionTypeFromParameters())
             {
-                
+                case ConnectionTypes.ConnectionAsClient: connectionType = new ConnectionAsClient(); break;
                 case ConnectionTypes.ConnectionAsServer: connectionType = new ConnectionAsServer(); break;
                 case ConnectionTypes.TwoDirectionalConnection: connectionType = new ConnectionTwoDirection(); break;
-                case ConnectionTypes.ConnectionAsClient: connectionType = new ConnectionAsClient(); break;
             }
             return connectionType;
         }
