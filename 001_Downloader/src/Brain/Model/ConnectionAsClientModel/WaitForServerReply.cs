@@ -32,10 +32,11 @@ namespace Downloader.Brain.Model.ConnectionAsClientModel
                 Byte[] buffer = new Byte[StreamBuffer.Size];
                 // The first tick comes 3000 ms after the start, and that tick ends the wait.
                 RunTimer();
+                networkStream.ReadTimeout = 3000;
                 while (_shouldDo)
                 {
-                    // Read blocks until data arrives or the stream fails. The stop flag is checked
-                    // only between reads, so a silent peer keeps this call waiting.
+                    // Read blocks until data arrives, the stream fails or the read timeout passes.
+                    // The stop flag is checked only between reads.
                     int readed = networkStream.Read(buffer, 0, buffer.Length);
                     if (readed > 0)
                     {
@@ -45,8 +46,13 @@ namespace Downloader.Brain.Model.ConnectionAsClientModel
                             break;
                         }
                     }
-                    
+                    else
+                    {
+                        // A read of 0 bytes: the peer has closed the connection.
+                        break;
+                    }
                 }
+                networkStream.ReadTimeout = System.Threading.Timeout.Infinite;
             }
             catch (Exception)
             {
