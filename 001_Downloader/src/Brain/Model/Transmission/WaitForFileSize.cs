@@ -49,6 +49,11 @@ namespace Downloader.Brain.Model.Transmission
                         // through the parse.
                         CheckIfFileSizeWasReceived(buffer, readed);
                     }
+                    else
+                    {
+                        _shouldDo = false;
+                        InformObserver(DownloaderMessage.ClientDisconnected, null);
+                    }
                 }
             }
             catch (Exception)
