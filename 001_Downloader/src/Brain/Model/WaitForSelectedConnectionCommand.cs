@@ -15,6 +15,7 @@ namespace Downloader.Brain.Model
         Timer _timer;
         string _connectedCommand;
         bool _shouldDo = true;
+        StringBuilder _received = new StringBuilder();
         
 
         public WaitForSelectedConnectionCommand(TcpClient tcpClient)
@@ -29,6 +30,7 @@ namespace Downloader.Brain.Model
             try
             {
                 NetworkStream NetworkStream = _tcpClient.GetStream();
+                NetworkStream.ReadTimeout = 300 * 1000;
                 byte[] buffer = new byte[StreamBuffer.Size];
 
                 RunTimer();
@@ -36,10 +38,15 @@ namespace Downloader.Brain.Model
                 while (_shouldDo)
                 {
                     // Read blocks, so the timer flag is only checked after the next read returns;
-                    // a silent peer keeps this waiting past the timeout.
+                    // a silent peer ends the wait through the read timeout.
                     int readed = NetworkStream.Read(buffer, 0, buffer.Length);
-                    // A zero return means the peer closed the stream; the loop then spins until
-                    // the timer clears the flag.
+                    // A zero return means the peer closed the stream, which ends the wait.
+                    if (readed == 0)
+                    {
+                        Stoptimer();
+                        StopWaiting();
+                        break;
+                    }
                     if (readed > 0)
                         if (CheckIfCommandWasReceived(buffer, readed))
                         {
@@ -47,6 +54,7 @@ namespace Downloader.Brain.Model
                             break;
                         }
                 }
+                NetworkStream.ReadTimeout = System.Threading.Timeout.Infinite;
             }
             catch (Exception)
             {
@@ -63,9 +71,12 @@ namespace Downloader.Brain.Model
         bool CheckIfCommandWasReceived(byte[] buffer, int readed)
         {
             bool result = false;
-            // The command is matched only when it arrives in a single read with trailing padding
-            // removed; a frame split across reads never matches.
-            if (Encoding.ASCII.GetString(buffer, 0, readed).TrimEnd(' ') == _connectedCommand)
+            // The command is matched on the text gathered across reads with trailing padding
+            // removed on both sides; text that cannot begin the command is discarded.
+            string received = _received.Append(Encoding.ASCII.GetString(buffer, 0, readed)).ToString().Trim(' ');
+            if (!_connectedCommand.StartsWith(received, StringComparison.Ordinal))
+                _received.Length = 0;
+            if (received == _connectedCommand)
             {
                 Stoptimer();
                 StopWaiting();
