@@ -338,6 +338,8 @@ namespace Module202101594
                         ds.AgregujDokumenty(306, r, completeNoviDok.WarehouseId, 302, null); //ZW->FS
                         docType = "FS";
                         break;
+                    default:
+                        return new Dictionary<bool, string>() { {false, $"Dokument typu {completeNoviDok.DocType} nie podlega realizacji."} };
                 }
                 // The aggregated document must be saved before the partial step, which reads it
                 // back from the database by ID.
