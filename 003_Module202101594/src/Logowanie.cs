@@ -12,6 +12,7 @@ namespace Module202101594
 
         public Dictionary<bool,string> Zaloguj(string user, string haslo, string firma, string comPath)
         {
+            bool zablokowano = false;
             try
             {
                 // Seventeen optional login flags passed by position; slot 5 is annotated UTF-8,
@@ -43,6 +44,7 @@ namespace Module202101594
                 // The application is locked before login, so Wyloguj must unlock it after logging
                 // out.
                 Login = Application.LockApp(256, 5000, null, null, null, null);
+                zablokowano = true;
 
                 Logger.DefaultLogger.Log("logowanie...");
                 // Reassigns Login, replacing the object returned by LockApp with the logged-in
@@ -61,12 +63,26 @@ namespace Module202101594
             catch(AccessViolationException ave)
             {
                 Logger.DefaultLogger.Log($"błąd: Brak biblioteki w {comPath} : {ave.Message}");
+                if (zablokowano) Odblokuj();
                 return new Dictionary<bool, string>() { { false, $"Brak biblioteki w {comPath}" } };
             }
             catch(Exception ex)
             {
                 Logger.DefaultLogger.Log("error: " + ex.Message);
+                if (zablokowano) Odblokuj();
                 return new Dictionary<bool, string>() { { false, ex.Message } };
+            }
+        }
+
+        private void Odblokuj()
+        {
+            try
+            {
+                Application.UnlockApp();
+            }
+            catch (Exception ex)
+            {
+                Logger.DefaultLogger.Log("error unlock: " + ex.Message);
             }
         }
 
