@@ -225,7 +225,7 @@ namespace PelbeRen.BussinessLayer.Documents
                         warehouseId, value);
                     if (_docType != "NOVI" && CstrID != "")
                     {
-                        httpPart = "/products/WAREHOUSE+CONTRACTOR+EAN/";
+                        httpPart = "/products/WAREHOUSE+CONTRACTOR+FROMEAN/";
                         httpAddress = string.Format("{0}{1}{2}/{3}/{4}", _docType, httpPart,
                             warehouseId, CstrID, value);
                     }
