@@ -14,10 +14,15 @@ namespace PelbeRen.BussinessLayer.ExtensionMethods
         public static void Sort<T>(this ObservableCollection<T> collection) where T : IComparable
         {
             List<T> sorted = collection.OrderByDescending(x => x).ToList();
-            // IndexOf finds the first equal item, so duplicates still end up in order. The loop
-            // costs O(n²).
+            // The search starts at the current position and skips items already placed, so
+            // duplicates still end up in order. The loop costs O(n²).
             for (int i = 0; i < sorted.Count(); i++)
-                collection.Move(collection.IndexOf(sorted[i]), i);
+            {
+                int j = i;
+                while (!EqualityComparer<T>.Default.Equals(collection[j], sorted[i]))
+                    j++;
+                collection.Move(j, i);
+            }
         }
     }
 }
