@@ -30,6 +30,9 @@ namespace Android.Media
             IsPlaying = true;
             Console.WriteLine("[dźwięk] " + name);
         }
+
+        /// <summary>Frees the player; it plays no more.</summary>
+        public void Release() => IsPlaying = false;
     }
 
     public class MediaMetadataRetriever : Java.Lang.Object

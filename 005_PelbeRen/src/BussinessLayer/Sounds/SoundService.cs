@@ -41,8 +41,9 @@ namespace BussinessLayer.Sounds
                 }
                 else
                 {
-                    // Each call creates a new player and overwrites the field without stopping the
-                    // previous one.
+                    // Each call releases the previous player before creating a new one and
+                    // storing it in the field.
+                    player.Release();
                     player = MediaPlayer.Create(Application.Context, mp3);
                     player.Start();
                 }
