@@ -2089,7 +2089,7 @@ namespace PelbeRen.Configuration
                             {
                                 Id = 6,
                                 Name = "Cena w groszach",
-                                Value = "Price",
+                                Value = "Price2",
                                 Length = "Oryginalna",
                                 OrdinalNumber = 3
                             },
