@@ -15,7 +15,7 @@ namespace PelbeRen.Droid.Device
         public async Task<bool> PingToServer(IPAddress address, int port)
         {
             Ping ping = new Ping();
-            PingReply reply = ping.Send(address, port);
+            PingReply reply = ping.Send(address);
             if (reply.Status == IPStatus.Success)
             {
                 return await Task.FromResult(true);
