@@ -45,6 +45,15 @@ namespace PelbeRen.Droid
 
 
         }
+        protected override void OnPause()
+        {
+            if (broadcast != null)
+            {
+                UnregisterReceiver(broadcast);
+                broadcast = null;
+            }
+            base.OnPause();
+        }
         protected override void OnCreate(Bundle bundle)
         {
             TabLayoutResource = Resource.Layout.Tabbar;

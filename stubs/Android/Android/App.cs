@@ -35,6 +35,7 @@ namespace Android.App
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnResume() { }
+        protected virtual void OnPause() { }
 
         /// <summary>Starts an activity as the launcher does (e.g. the MainLauncher one): create, OnCreate, OnResume.</summary>
         public static Activity Start(Type type, Bundle bundle)

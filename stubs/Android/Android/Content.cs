@@ -47,6 +47,9 @@ namespace Android.Content
             return intent;
         }
 
+        /// <summary>Unregisters a receiver; this host keeps none after delivering the sticky broadcast.</summary>
+        public void UnregisterReceiver(BroadcastReceiver receiver) { }
+
         /// <summary>Starts the activity the intent names by class; other components are not on this host.</summary>
         public virtual void StartActivity(Intent intent)
         {
