@@ -33,6 +33,8 @@ namespace PelbeRen.Droid.Renderers
 
                 SetNativeControl(radButton);
             }
+            if (e.NewElement == null) return;
+
             Control.Text = e.NewElement.Text;
 
             Control.Checked = e.NewElement.Checked;
