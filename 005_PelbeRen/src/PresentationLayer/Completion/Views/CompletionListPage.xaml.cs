@@ -48,6 +48,10 @@ namespace PelbeRen.PresentationLayer.Completion.Views
             }
 
             Document modelSelected = (Document)(((ListView)sender).SelectedItem);
+            if (modelSelected == null)
+            {
+                return;
+            }
 
             string DocumentType = string.Format("Bez{0}", modelSelected.DocumentTypes.ToString());
 
