@@ -159,11 +159,13 @@ namespace PelbeRen.PresentationLayer.Configuration.ViewModels
         void SubscribeMessagingCenter()
         {
             // Subscriptions are never removed, so each new instance adds handlers and the messages
-            // reach every live instance.
+            // reach every live instance; each acts only on a field of its own lists.
             MessagingCenter.Subscribe<PresentationLayer.Configuration.Views.DataReceivedSended.ReceivedSendedDataConfigurationPage, DataStructureParameter>(this, "AddItem", async (obj, item) =>
             {
                 var _item = item;
 
+                if (!AllPossibleDataStructureParameters.Contains(_item))
+                    return;
                 DataStructureParameters.Add(_item);
                 // Remove finds the item by Equals, so it must be the same object or compare equal
                 // to the one in the list.
@@ -174,7 +176,8 @@ namespace PelbeRen.PresentationLayer.Configuration.ViewModels
             {
                 var _item = item;
 
-                DataStructureParameters.Remove(_item);
+                if (!DataStructureParameters.Remove(_item))
+                    return;
                 AllPossibleDataStructureParameters.Add(_item);
                 // Every unused field gets ordinal 0, so after a save it is filtered out again on
                 // load.
