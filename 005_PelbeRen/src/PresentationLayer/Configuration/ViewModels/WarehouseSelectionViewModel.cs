@@ -89,9 +89,9 @@ namespace PelbeRen.PresentationLayer.Configuration.ViewModels
 
             SelectedWarehouses = itemSource;
             IsBusy = false;
-            // This compares references, and warehouses is a new list here, so the check is always
-            // false and the stored lists are always overwritten.
-            if (ConfigurationParameters.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.PairsList == warehouses)
+            // This compares references, and warehouses is a new list here, so the stored lists are
+            // overwritten whenever the server answered and kept when it did not.
+            if (response == null || ConfigurationParameters.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.PairsList == warehouses)
                 return;
 
             ConfigurationParameters.ParametersContainer.Instance.SelectWarehose.ParameterViewConfiguration.PairsList = warehouses;
