@@ -163,7 +163,9 @@ namespace PelbeRen.PresentationLayer.Contractors
                                      Style = (Style)Application.Current.Resources["LocalLabelStyle"],
                                      HorizontalOptions = LayoutOptions.Center
                                 }.Apply(l => { Grid.SetRow(l, 1); Grid.SetColumn(l, 0); })
-                                .Apply(l=>l.SetBinding(Label.TextProperty, new Binding($"{nameof(ContractorDTO.Symbol)}"))),
+                                .Apply(l=>l.SetBinding(Label.TextProperty, new Binding($"{nameof(ContractorDTO.Symbol)}")))
+                                .Apply(l=>l.SetBinding(Label.IsVisibleProperty, new Binding($"{nameof(AdditionalSettingsModel.IsVisibleSymbol)}", 
+                                    converter: (IValueConverter)Application.Current.Resources["convertToBool"]))),
 
                                  new Label
                                  {
@@ -226,9 +228,8 @@ namespace PelbeRen.PresentationLayer.Contractors
         {
             internal ViewCell LoadDataTemplate()
             {
-                // Label.Text is also bound to Name. In Xamarin.Forms, setting Text clears
-                // FormattedText, so once Name arrives the three spans may be replaced by plain
-                // text.
+                // Label.Text is left unbound. In Xamarin.Forms, setting Text clears
+                // FormattedText, so the name is shown only through the three spans.
                 var nameLabel = new Label
                 {
                     Style = (Style)Application.Current.Resources["LocalLabelStyle"],
@@ -242,11 +243,9 @@ namespace PelbeRen.PresentationLayer.Contractors
                             new Span().Apply(s => s.SetBinding(Span.TextProperty, new Binding("Name3"))),
                         }
                     }
-                }.Apply(l => { Grid.SetRow(l, 0); Grid.SetColumn(l, 0); Grid.SetColumnSpan(l, 2); })
-                .Apply(l => l.SetBinding(Label.TextProperty, new Binding("Name")));
+                }.Apply(l => { Grid.SetRow(l, 0); Grid.SetColumn(l, 0); Grid.SetColumnSpan(l, 2); });
 
-                // Bound the same way as the name label, with Text bound to Symbol alongside the
-                // three spans.
+                // Bound the same way as the name label, through the three spans only.
                 var symbolLabel = new Label
                 {
                     Style = (Style)Application.Current.Resources["LocalLabelStyle"],
@@ -260,8 +259,7 @@ namespace PelbeRen.PresentationLayer.Contractors
                             new Span().Apply(s => s.SetBinding(Span.TextProperty, new Binding("Symbol3"))),
                         }
                     }
-                }.Apply(l => { Grid.SetRow(l, 1); Grid.SetColumn(l, 0); })
-                .Apply(l => l.SetBinding(Label.TextProperty, new Binding("Symbol")));
+                }.Apply(l => { Grid.SetRow(l, 1); Grid.SetColumn(l, 0); });
 
                 // Visibility is bound to this label's own Text through convertToBool. Because
                 // stringFormat adds "NIP: " to the text, the text is never empty once a value is
