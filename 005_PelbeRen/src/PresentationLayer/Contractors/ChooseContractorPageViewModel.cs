@@ -154,10 +154,9 @@ namespace PelbeRen.PresentationLayer.Contractors
 
             ContractorChangeTypeCommand = new Xamarin.Forms.Command(async () =>
             {
-                // The current group is found by substring match on its name, so a name that
-                // contains another group's name can pick the wrong entry. A result of -1 moves to
+                // The current group is found by exact match on its name. A result of -1 moves to
                 // index 0.
-                int idx = TempSettings.ContractorsType.FindIndex(i => i.Item1.Contains(kindOfContractor));
+                int idx = TempSettings.ContractorsType.FindIndex(i => i.Item1 == kindOfContractor);
                 idx++;
                 // This wraps past the last group, so repeated taps cycle through all groups in
                 // order.
