@@ -60,8 +60,14 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
             {
                 // The item is always replaced with a fresh DocumentItem, so any field not assigned
                 // below keeps its type default instead of a previous value.
+                double quantity = 0;
+                if (!string.IsNullOrEmpty(EntryQuantity.Text) && !double.TryParse(EntryQuantity.Text, out quantity))
+                {
+                    OKButton.IsEnabled = true;
+                    return;
+                }
                 sdi.DocumentItem = new DocumentItem();
-                sdi.DocumentItem.Quantity = Convert.ToDouble(EntryQuantity.Text);
+                sdi.DocumentItem.Quantity = quantity;
                 // A null price is stored as 0 rather than being left unset on the new item.
                 sdi.DocumentItem.UnitPrice = EntryNewPrice.Text!=null ? Convert.ToDouble(EntryNewPrice.Text) : 0;
                 sdi.DocumentItem.SerialCodeControl = SerialCodeControlK.Text != null ? Convert.ToInt32(SerialCodeControlK.Text) : 0;
