@@ -62,7 +62,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                 // Rounds the display price to two decimals through the current culture's "N2"
                 // format, so it depends on that culture's separators.
                 TempProduct.Price = Convert.ToDecimal(_product.Price.ToString("N2"));
-                TempCena = _product.Price.ToString("N2");
+                TempCena = _product.Price.ToString("F2", nf);
 
                 TempProduct.PriceZak = _product.PriceZak;
                 TempProduct.PriceSp = _product.PriceSp;
