@@ -312,10 +312,11 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
                 EditedPosition.Quantity = _position.Quantity;
 
                 bool DoUpdateDocument = false;
+                bool wasCompleted = _position.IsEnabled == false;
                 // IsEnabled == false marks a position that was complete. Taking quantity back
                 // reopens it, so the completed count and the document flag are undone before the
                 // position is recalculated.
-                if( zmianaQuantity < 0 && _position.IsEnabled == false)
+                if( _position.Quantity != _position.QuantityToCompletion && wasCompleted)
                 {
                     _document.IsCompleted = false;
                     _document.CompletedPositions -= 1;
@@ -335,10 +336,10 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
                 IsQuantityAccepted = true;
                 UpdatePositionInDocument(pozBatches);
 
-                // The completed count is increased each time the position reaches exactly its
+                // The completed count is increased when the position newly reaches exactly its
                 // target. Reaching the total number of positions marks the whole document as
                 // completed and plays the document sound instead of the position sound.
-                if (_position.Quantity == _position.QuantityToCompletion)
+                if (_position.Quantity == _position.QuantityToCompletion && !wasCompleted)
                 {
                     _document.CompletedPositions += 1;
 
@@ -428,6 +429,14 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
                 {
                     _position.Batches = "";
                     _position.Quantity = 0;
+                    bool wasCompleted = _position.IsEnabled == false;
+                    _position.IsEnabled = (_position.Quantity != _position.QuantityToCompletion);
+                    if (wasCompleted && _position.IsEnabled)
+                    {
+                        _document.IsCompleted = false;
+                        _document.CompletedPositions -= 1;
+                        await DependencyService.Get<DocumentRepository>().UpdateItemAsync(_document);
+                    }
                     await _changePositon.ChangePosition(_position, _document.Id, true);
                     UpdatePositionInDocument("");
                 }
@@ -575,17 +584,16 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
 
             foreach (var b in ProductBatches)
             {
-                int xx = 0;
+                decimal xx = 0;
                 int xx2 = 0;
-                // Each batch count is capped at the available amount. Val2 is parsed as an int
-                // with AllowDecimalPoint, so a value with a nonzero fraction such as "2.50" fails
-                // to parse and xx stays 0.
-                Int32.TryParse(b.Val2.Trim(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, nf, out xx);
+                // Each batch count is capped at the available amount. Val2 is parsed as a decimal,
+                // and a fractional amount such as "2.50" caps the count at its whole part.
+                Decimal.TryParse(b.Val2.Trim(), NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, nf, out xx);
                 Int32.TryParse(b.Val3.Replace("_", "").Replace(" ", ""), out xx2);
 
                 if(xx2>xx)
                 {
-                    b.Val3 = xx.ToString().PadLeft(5, '_');
+                    b.Val3 = ((int)Math.Floor(xx)).ToString().PadLeft(5, '_');
                 }
                 
 
