@@ -110,7 +110,17 @@ namespace PelbeRen.PresentationLayer.Management
 
                 IsBusy = false;
             }
-            catch {}
+            catch (Exception)
+            {
+                IsBusy = false;
+                await Acr.UserDialogs.UserDialogs.Instance.AlertAsync(new Acr.UserDialogs.AlertConfig()
+                {
+                    Title = "Błąd",
+                    Message = "Nie udało się zapisać parametrów.",
+                    OkText = "OK"
+                });
+                return;
+            }
             await Navigation.PopAsync();
         }
 
