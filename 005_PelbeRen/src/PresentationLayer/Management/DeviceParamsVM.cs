@@ -99,12 +99,20 @@ namespace PelbeRen.PresentationLayer.Management
                         OkText = "OK"
                     });
                 }
-                // IsBusy is reset only on the success path. If sending throws, the exception is
-                // swallowed, the page still closes, and the busy flag stays set.
+                // If sending throws, the error is shown, the busy flag is cleared and the page
+                // stays open.
                 IsBusy = false;
             }
-            catch
+            catch (Exception ex)
             {
+                IsBusy = false;
+                await UserDialogs.Instance.AlertAsync(new AlertConfig
+                {
+                    Title = "Błąd",
+                    Message = ex.Message,
+                    OkText = "OK"
+                });
+                return;
             }
             // The page closes after every attempt, including a refusal, once the alert has been
             // dismissed.
