@@ -149,6 +149,11 @@ namespace PelbeRen.PresentationLayer.Management
             }
             catch
             {
+                IsBusy = false;
+                await UserDialogs.Instance.AlertAsync(new AlertConfig
+                {
+                    Title = "Błąd", Message = "Nie udało się zapisać ograniczeń.", OkText = "OK"
+                });
             }
 
             // The page is popped whether the save succeeded, was refused by the server or threw.
