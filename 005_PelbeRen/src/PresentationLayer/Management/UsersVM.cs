@@ -126,7 +126,12 @@ namespace PelbeRen.PresentationLayer.Management
                 }
                 IsBusy = false;
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                IsBusy = false;
+                await UserDialogs.Instance.AlertAsync(new AlertConfig() { Title = "Odmowa", Message = ex.Message, OkText = "OK" });
+                return;
+            }
             UserPass = "";
             UserName = "";
             UserSymbol = "";
@@ -147,7 +152,12 @@ namespace PelbeRen.PresentationLayer.Management
                 }
                 IsBusy = false;
             }
-            catch { }
+            catch (System.Exception ex)
+            {
+                IsBusy = false;
+                await UserDialogs.Instance.AlertAsync(new AlertConfig() { Title = "Odmowa", Message = ex.Message, OkText = "OK" });
+                return;
+            }
             await Navigation.PopAsync();
         }
 
