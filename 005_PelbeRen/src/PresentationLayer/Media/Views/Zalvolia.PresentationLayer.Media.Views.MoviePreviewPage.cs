@@ -17,7 +17,7 @@ namespace PelbeRen.PresentationLayer.Media.Views {
             base.OnAppearing();
             // Plays the page's own url field rather than the bound VideoSource. Because it runs on
             // every OnAppearing, playback restarts each time the page reappears.
-            await global::Plugin.MediaManager.CrossMediaManager.Current.Play(url, global::Plugin.MediaManager.Abstractions.Enums.MediaFileType.Audio);
+            await global::Plugin.MediaManager.CrossMediaManager.Current.Play(url, global::Plugin.MediaManager.Abstractions.Enums.MediaFileType.Video);
         }
 
         private async void TapGestureRecognizer_Tapped(object sender, global::System.EventArgs e) {
