@@ -27,8 +27,8 @@ namespace PelbeRen.PresentationLayer.Printers
         /// </summary>
         private void addLabels()
         {
-            viewModel.LLabels = new List<ImageCell>();
-            viewModel.LLabels.Add(
+            List<ImageCell> labels = new List<ImageCell>();
+            labels.Add(
                 new ImageCell()
                 {
                     Text = "wzór 01,32x20 EAN13 ZPL unicode",
@@ -37,7 +37,7 @@ namespace PelbeRen.PresentationLayer.Printers
                     ClassId = "ZPL1"
                 }
                 );
-            viewModel.LLabels.Add(
+            labels.Add(
                 new ImageCell()
                 {
                     Text = "wzór 02,32x20 CODE128 ZPL unicode",
@@ -46,7 +46,7 @@ namespace PelbeRen.PresentationLayer.Printers
                     ClassId = "ZPL3"
                 }
                 );
-            viewModel.LLabels.Add(
+            labels.Add(
                 new ImageCell()
                 {
                     Text = "wzór 03,50x30 EAN13 ZPL unicode",
@@ -55,7 +55,7 @@ namespace PelbeRen.PresentationLayer.Printers
                     ClassId = "ZPL2"
                 }
                 );
-            viewModel.LLabels.Add(
+            labels.Add(
                 new ImageCell()
                 {
                     Text = "wzór 04,50x30 EAN13 ZPL unicode",
@@ -64,7 +64,7 @@ namespace PelbeRen.PresentationLayer.Printers
                     ClassId = "ZPL4"
                 }
                 );
-            viewModel.LLabels.Add(
+            labels.Add(
                 new ImageCell()
                 {
                     Text = "wzór 05,50x30 CODE128 ZPL unicode",
@@ -73,6 +73,7 @@ namespace PelbeRen.PresentationLayer.Printers
                     ClassId = "ZPL5"
                 }
                 );
+            viewModel.LLabels = labels;
         }
 
         /// <summary>
@@ -98,9 +99,10 @@ namespace PelbeRen.PresentationLayer.Printers
                 if (list.Count > 0)
                 {
                     addLabels();
+                    List<ImageCell> labels = new List<ImageCell>(viewModel.LLabels);
                     foreach (string item in list)
                     {
-                        viewModel.LLabels.Add(
+                        labels.Add(
                             new ImageCell()
                             {
                                 Text = item,
@@ -109,6 +111,7 @@ namespace PelbeRen.PresentationLayer.Printers
                             }
                             );
                     }
+                    viewModel.LLabels = labels;
                 }
             }
         }
