@@ -185,7 +185,7 @@ namespace PelbeRen.PresentationLayer.Printers
                 {
                     // An uppercase copy of the typed address is made here and written back to the
                     // entry after the attempt, whatever its outcome.
-                    string a = viewModel.BDevice.ToUpper();
+                    string a = viewModel.BDevice?.ToUpper();
                     BluetoothSocket btSocket = getBtSocket(viewModel.BDevice);
                     if (btSocket != null)
                     {
@@ -468,6 +468,7 @@ namespace PelbeRen.PresentationLayer.Printers
                             // ms. The probe socket is only used for detection and is not kept.
                             if (result.AsyncWaitHandle.WaitOne(100, true))
                             {
+                                s.EndConnect(result);
                                 lp.Add(new PocoLPrinter()
                                 {
                                     Adres = $"{baseIp}{x.ToString()}:{port}",
@@ -476,7 +477,6 @@ namespace PelbeRen.PresentationLayer.Printers
                                     Name = "",
                                     Opis = ""
                                 });
-                                s.EndConnect(result);
                             }
                             else
                             {
@@ -719,7 +719,7 @@ namespace PelbeRen.PresentationLayer.Printers
                                 TcpClient = null,
                                 BtSocket = btSocket
                             };
-                            viewModel.LPrinters.FirstOrDefault(x => x.Id == p.Id).IsConnected = true;
+                            viewModel.LPrinters.FirstOrDefault(x => x.Adres == p.Adres).IsConnected = true;
                             viewModel.IsDeviceConnect = true;
                             viewModel.ConnectionState = "Rozłącz";
                             SaveToSettings("BT", p.Adres, "", true);
@@ -739,12 +739,25 @@ namespace PelbeRen.PresentationLayer.Printers
             else
             {
                 string[] pTab = p.Adres.Split(":");
-                if (pTab.Length != 2) viewModel.IsError = true;//błąd połączenia
+                if (pTab.Length != 2)
+                {
+                    viewModel.IsError = true;//błąd połączenia
+                    viewModel.IsBusy = false;
+                    viewModel.IsButtonSearchEnabled = true;
+                    viewModel.IsPrintersList = true;
+                    return;
+                }
                 string addr = pTab[0];
                 string portStr = pTab[1];
                 int port = 0;
-                if (addr.Split(".").Length != 4) viewModel.IsError = true;//błąd połączenia
-                if (!int.TryParse(portStr, out port)) viewModel.IsError = true;//błąd połączenia
+                if (addr.Split(".").Length != 4 || !int.TryParse(portStr, out port))
+                {
+                    viewModel.IsError = true;//błąd połączenia
+                    viewModel.IsBusy = false;
+                    viewModel.IsButtonSearchEnabled = true;
+                    viewModel.IsPrintersList = true;
+                    return;
+                }
                 try
                 {
                     TcpSocketClient tcpClient = new TcpSocketClient();
