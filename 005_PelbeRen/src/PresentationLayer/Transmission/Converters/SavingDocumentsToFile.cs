@@ -3,6 +3,7 @@ using PelbeRen.Repository.Models;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 
 namespace PelbeRen.PresentationLayer.Transmission.Converters
 {
@@ -18,7 +19,7 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
             this._pathToSave = pathToSave;
         }
 
-        public async void Save(Document document, ICollection<DataStructureParameter> orderInFile)
+        public async Task Save(Document document, ICollection<DataStructureParameter> orderInFile)
         {
             var documentContent = await new DocumentsToStringConverter(orderInFile.ToList()).Execute(document);
 

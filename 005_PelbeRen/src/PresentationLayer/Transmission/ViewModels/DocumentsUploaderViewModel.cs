@@ -121,8 +121,18 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
 
         public override async void StartTransmission()
         {
-            // The file is written before the controller below starts sending it.
-            await SaveDocumentsToFile();
+            // The file is written before the controller below starts sending it; a failed write
+            // is reported instead of sending.
+            try
+            {
+                await SaveDocumentsToFile();
+            }
+            catch (System.Exception ex)
+            {
+                this.IsBusy = false;
+                ErrorOccured(ex.Message);
+                return;
+            }
 
             this.ProgressPercent = 0;
 
@@ -150,7 +160,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
             List<DataStructureParameter> sendedData = (List<DataStructureParameter>) ParametersContainer.Instance.DocumentsSendedData.Value;
 
             SavingDocumentsToFile converter = new SavingDocumentsToFile(directionPath);
-            converter.Save(document,sendedData);
+            await converter.Save(document,sendedData);
         }
 
         private async Task<Document> GetDocument(int id)
