@@ -103,7 +103,7 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
             int notImported = 0;
             string route = "novi/contractors";
             var noviContractors = await GetContractorsFromService(route);            
-            if (noviContractors == null)
+            if (noviContractors == null || noviContractors.isError != false || noviContractors.NoviContractorItems == null)
             { TransmissionCompleted(imported,notImported); return; }
 
             var repository = DependencyService.Get<ContractorRepository>(DependencyFetchTarget.GlobalInstance);
