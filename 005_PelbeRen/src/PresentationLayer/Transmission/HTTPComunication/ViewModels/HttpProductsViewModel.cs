@@ -105,7 +105,7 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
 
             var result = isCurrentWarehouseInOperations ? await GetProductsFromService($"{"novi/products/WAREHOUSE/"}{warehouseFromParams}") : await GetProductsFromService("novi/products");
       
-            if (result == null)
+            if (result == null || result.isError || result.NoviProducts == null)
             { 
                 TransmissionCompleted(imported, notImported);
                 return;
