@@ -77,7 +77,7 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
             var address = $"novi/documents";
             var result = await GettHttpResult<NoviDocuments>(address);
 
-            if (result == null)
+            if (result == null || result.isError || result.NoviDocumentItems == null)
             {
                 TransmissionCompleted(imported, notImported);
                 return;
