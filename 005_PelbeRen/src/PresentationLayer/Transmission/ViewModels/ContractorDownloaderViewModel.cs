@@ -76,7 +76,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
         /// Updates the status fields, converts the downloaded file and publishes the imported and
         /// rejected counts to the statistics panel.
         /// </summary>
-        private void ConvertDownloadedContractors()
+        private async void ConvertDownloadedContractors()
         {
             this.IsBusy = true;
             this.IsDisplayed = false;
@@ -89,9 +89,18 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
             // records are not saved.
             var contractors = GetDownloadedContractors(ref notImported);
 
-            // SaveToDatabase is async void and is not awaited, so the statistics below can show
-            // before the rows are written, and any exception it throws is not caught here.
-            SaveToDatabase(contractors);
+            // The statistics below are shown only after the rows are written; a failure is reported
+            // through the error status instead of the statistics.
+            try
+            {
+                await SaveToDatabase(contractors);
+            }
+            catch (System.Exception ex)
+            {
+                this.IsBusy = false;
+                ErrorOccured(ex.Message);
+                return;
+            }
 
             TransmissionStatus = "Zakończono konwersję";
             TransmissionLog = "Zakończono konwersję kontraherntów";
@@ -109,7 +118,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
         /// Clears the whole contractor table before inserting, so a failure partway through leaves
         /// the table partly filled or empty. An empty collection leaves the table empty.
         /// </summary>
-        private async void SaveToDatabase(ICollection<Contractor> contractors)
+        private async Task SaveToDatabase(ICollection<Contractor> contractors)
         {
             var repository = DependencyService.Get<ContractorRepository>();
 
