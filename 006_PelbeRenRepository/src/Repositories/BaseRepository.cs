@@ -48,18 +48,18 @@ namespace PelbeRen.Repository.Repositories
             await InitializeAsync();
             try {
                 // The second argument makes the insert go through the whole child graph, not only
-                // direct children. Failures here are swallowed and no alert is shown.
+                // direct children. Failures here show an alert with the given message.
                 await _connection.InsertOrReplaceWithChildrenAsync(item, true);
-            } catch (Exception) { }
+            } catch (Exception) { await _errorMessage.Alert(message, "Błąd"); }
         }
         protected override async Task AddItems(IEnumerable<object> items, string message)
         {
             await InitializeAsync();
             try {
-                // Failures are swallowed here too. The message parameter is not used by either add
-                // method.
+                // Failures show an alert here too, using the message parameter as in the other
+                // methods.
                 await _connection.InsertAllWithChildrenAsync(items);
-            } catch (Exception) { }
+            } catch (Exception) { await _errorMessage.Alert(message, "Błąd"); }
 
         }
 
