@@ -9,8 +9,8 @@ namespace Lorrerio.SettingsOrganizer.FileOperation
         public static void ToXml<T>(T objectToWrite) where T : new()
         {
             TextWriter tw = null;
-            // Errors are swallowed, so a failed write can leave the file truncated or partly
-            // written.
+            // Errors are passed on to the caller; a failed write can still leave the file
+            // truncated or partly written.
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
@@ -20,7 +20,7 @@ namespace Lorrerio.SettingsOrganizer.FileOperation
             }
             catch (Exception)
             {
-
+                throw;
             }
             finally
             {
