@@ -27,10 +27,6 @@ namespace Uploader.Brain.Controller {
             _connector = new Connector();
             _connectingToServerTimeoutChecker = new ConnectingToServerTimeoutChecker();
 
-            // At this point nothing can have added itself to _obserwers yet, so this
-            // SettingObserver message reaches no one.
-            InformObserwers( UploaderMessage.SettingObserver, this );
-
             _view = view;
             ViewEvents();
         }
@@ -62,6 +58,8 @@ namespace Uploader.Brain.Controller {
             StopConnector();
         }
         public void Start() {
+            InformObserwers( UploaderMessage.SettingObserver, this );
+
             // The timer starts first so the countdown also covers the time spent setting up the
             // connector thread.
             RunConnectingToServerTimeoutChecker();
@@ -129,6 +127,7 @@ namespace Uploader.Brain.Controller {
         }
         private void ConnectingToServerTimeout() {
             StopConnectingToServerTimeoutChecker();
+            StopConnector();
 
             SetErrorCode( Error.CONNECTING_TIMEOUT_IS_OVER );
 
