@@ -109,11 +109,17 @@ namespace Uploader.Brain.Model.ConnectionAsClientModel {
                 if ( new WaitForServerReply( _tcpClient ).Do() ) {
                     isConnected = true;
                 }
+                else {
+                    _tcpClient.Close();
+                }
             }
             catch ( Exception ) {
                 // Any exception, including a refused connection, stops further retries, so a
                 // single failed attempt ends in CantConnect.
                 _shouldTryRunningServer = false;
+                if ( _tcpClient != null ) {
+                    _tcpClient.Close();
+                }
                 return isConnected = false;
             }
             return isConnected;
