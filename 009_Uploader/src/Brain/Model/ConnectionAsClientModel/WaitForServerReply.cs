@@ -29,6 +29,8 @@ namespace Uploader.Brain.Model.ConnectionAsClientModel
             try
             {
                 NetworkStream ns = _tcpClient.GetStream();
+                int previousReadTimeout = ns.ReadTimeout;
+                ns.ReadTimeout = 3000;
                 byte[] receivedBytes = new byte[StreamBuffer.Size];
 
                 // The timer starts only after the stream is obtained; GetStream failing leaves it
@@ -37,15 +39,19 @@ namespace Uploader.Brain.Model.ConnectionAsClientModel
 
                 while (_shouldDo)
                 {
-                    // Read blocks, so the timeout's stop flag is seen only after more data or a
-                    // stream error.
+                    // Read blocks for at most the read timeout; the timeout's stop flag is seen
+                    // after more data, and a timed-out read ends the wait with an error.
                     int readed = ns.Read(receivedBytes, 0, receivedBytes.Length);
+                    // A read of 0 bytes: the server has closed the connection.
+                    if (readed == 0)
+                        break;
                     if (readed > 0 && CheckIfCommandWasReceived(receivedBytes, readed))
                     {
                         result = true;
                         break;
                     }
                 }
+                ns.ReadTimeout = previousReadTimeout;
             }
             catch (Exception)
             {
