@@ -46,6 +46,11 @@ namespace Uploader.Brain.Model.Transmission
                     {
                         CheckIfCommandWasReceived(receivedBytes, readed);
                     }
+                    else
+                    {
+                        _shouldDo = false;
+                        InvokeError();
+                    }
                 }
             }
             catch (System.Exception)
