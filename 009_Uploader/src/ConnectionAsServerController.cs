@@ -218,11 +218,13 @@ namespace Uploader
         }
 
         /// <summary>
-        /// Unlike the other failure paths, no error code is set here, and the timers and server are
-        /// left running.
+        /// Unlike the other failure paths, no error code is set here; the active timer and the
+        /// wait for a client are stopped.
         /// </summary>
         private void UnableToCommunicateWithConnectedClient(string errorMessage)
         {
+            this.StopActiveTimeoutChecker();
+            this.StopWaitingForClientConnection();
             this.InformView(ConnectionAsServerViewMessage.Error, errorMessage);
             this.InformObserwers(UploaderMessage.Disconnected, null);
         }
