@@ -20,8 +20,8 @@ namespace Uploader
         private Timer _timer;
         /// <summary>
         /// Once cleared, this flag is never set again, so an instance can wait only once. The loop
-        /// only sees the flag between reads, so a blocked Read keeps waiting until data arrives or
-        /// the stream fails.
+        /// only sees the flag between reads, so a blocked Read keeps waiting until data arrives, the
+        /// five-minute read timeout passes or the stream fails.
         /// </summary>
         private bool _shouldDo = true;
         private string _connectedCommand;
@@ -39,21 +39,27 @@ namespace Uploader
             try
             {
                 NetworkStream stream = this._tcpClient.GetStream();
+                stream.ReadTimeout = 300000;
                 byte[] buffer = new byte[StreamBuffer.Size];
+                StringBuilder received = new StringBuilder();
                 
                 this.RunTimer();
                 
                 while (this._shouldDo)
                 {
                     int readed = stream.Read(buffer, 0, buffer.Length);
-                    // Each read is compared on its own, so the command only matches when it
-                    // arrives whole in a single read.
-                    if (readed > 0 && this.CheckIfCommandWasReceived(buffer, readed))
+                    if (readed == 0)
+                    {
+                        this.Stop();
+                        break;
+                    }
+                    if (readed > 0 && this.CheckIfCommandWasReceived(buffer, readed, received))
                     {
                         isDone = true;
                         break;
                     }
                 }
+                stream.ReadTimeout = Timeout.Infinite;
             }
             catch (Exception)
             {
@@ -74,11 +80,14 @@ namespace Uploader
             this.StopWaiting();
         }
 
-        private bool CheckIfCommandWasReceived(byte[] buffer, int readed)
+        private bool CheckIfCommandWasReceived(byte[] buffer, int readed, StringBuilder received)
         {
             bool isCommand = false;
-            // The padding spaces the sender added are trimmed before the command is compared.
-            string message = Encoding.ASCII.GetString(buffer, 0, readed).TrimEnd(' ');
+            // The command is matched on the text gathered across reads, with the padding spaces
+            // the sender added trimmed; text that cannot begin the command is discarded.
+            string message = received.Append(Encoding.ASCII.GetString(buffer, 0, readed)).ToString().Trim(' ');
+            if (!this._connectedCommand.StartsWith(message, StringComparison.Ordinal))
+                received.Length = 0;
             if (message == this._connectedCommand)
             {
                 this.Stoptimer();
