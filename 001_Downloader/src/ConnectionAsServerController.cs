@@ -32,7 +32,7 @@ namespace Downloader
             _startServerTimeoutChecker = new StartServerTimeoutChecker();
             _waitingForClientConnectionTimeoutChecker = new WaitingForClientConnectionTimeoutChecker();
             // Runs before any observer can be added, since the list is new and empty here, so this
-            // message reaches nobody.
+            // message reaches nobody; AddObserver announces the controller instead.
             InformObserwers(DownloaderMessage.StartConnectionAsServer, this);
             _view = view;
             ViewEvents();
@@ -266,6 +266,7 @@ namespace Downloader
         public void AddObserver(IWatchingObjectDownloader observer)
         {
             _obserwers.Add(observer);
+            observer.Update(DownloaderMessage.StartConnectionAsServer, this);
         }
 
         public void DeleteObserver(IWatchingObjectDownloader observer)

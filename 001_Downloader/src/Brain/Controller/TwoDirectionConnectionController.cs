@@ -47,7 +47,8 @@ namespace Downloader.Brain.Controller
             _serverConnection.AddObserver(this);
 
             _connectionTimeoutChecker = new ConnectionTimeoutChecker();
-            // Raised before any observer is added, so no one receives it.
+            // Raised before any observer is added, so no one receives it; AddObserver announces the
+            // controller instead.
             InformObserwers(DownloaderMessage.ActiveController, this);
             _view = view;
             ViewEvents();
@@ -263,6 +264,7 @@ namespace Downloader.Brain.Controller
         public void AddObserver(IWatchingObjectDownloader observer)
         {
             _obserwers.Add(observer);
+            observer.Update(DownloaderMessage.ActiveController, this);
         }
 
         public void DeleteObserver(IWatchingObjectDownloader observer)
