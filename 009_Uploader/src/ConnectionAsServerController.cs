@@ -30,9 +30,6 @@ namespace Uploader
             this._startServerTimeoutChecker = new StartServerTimeoutChecker();
             this._waitingForClientConnectionTimeoutChecker = new WaitingForClientConnectionTimeoutChecker();
 
-            // This runs before any observer can be added, since the list is still empty here, so
-            // the ControllerCreated message reaches no one.
-            this.InformObserwers(UploaderMessage.ControllerCreated, this);
             this._view = view;
             this.ViewEvents();
         }
@@ -58,6 +55,8 @@ namespace Uploader
 
         public void Start()
         {
+            this.InformObserwers(UploaderMessage.ControllerCreated, this);
+
             // The timeout checker is started before the server so the start attempt is bounded
             // from its first moment.
             this.RunServerTimeoutChecker();

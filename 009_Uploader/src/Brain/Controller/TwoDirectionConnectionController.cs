@@ -39,8 +39,6 @@ namespace Uploader.Brain.Controller {
             _serverConnection.AddObserver( this );
             _connectionTimeoutChecker = new ConnectionTimeoutChecker();
 
-            InformObserwers( UploaderMessage.SettingObserver, this );
-
             _view = view;
             ViewEvents();
         }
@@ -69,6 +67,8 @@ namespace Uploader.Brain.Controller {
 
         // Start and stop methods
         public void Start() {
+            InformObserwers( UploaderMessage.SettingObserver, this );
+
             // The timer starts before either connect attempt so that the countdown bounds both of
             // them.
             RunConnectingTimeoutChecker();
