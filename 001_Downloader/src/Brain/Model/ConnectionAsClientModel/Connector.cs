@@ -117,12 +117,20 @@ namespace Downloader.Brain.Model.ConnectionAsClientModel
                 {
                     didConnect = true;
                 }
+                else
+                {
+                    _tcpClient.Close();
+                }
             }
             catch (Exception)
             {
                 // Any socket error, such as a refused connection, stops all further attempts and
                 // ends in CantConnect.
                 _shouldTryRunningServer = false;
+                if (_tcpClient != null)
+                {
+                    _tcpClient.Close();
+                }
                 return didConnect = false;
             }
             return didConnect;
