@@ -224,7 +224,9 @@ namespace Downloader
         void UnableToCommunicateWithConnectedClient(string errorMessage)
         {
             // Unlike the other failures, this sets no error code, so the code keeps whatever value
-            // it held before.
+            // it held before. The active timer and the wait for a client are stopped.
+            StopActiveTimeoutChecker();
+            StopWaitingForClientConnection();
             InformView(ConnectionAsServerViewMessage.Error, errorMessage);
             InformObserwers(DownloaderMessage.StopTransmission, null);
         }
