@@ -359,10 +359,9 @@ namespace ModuleD
                         serwHM.AgregujDokumenty(306, reco, completeNoviDok.WarehouseId, 302);
                         iterationComment = "FS";
                         break;
-                    // Any other type, such as FZK, INT or PK5, has nothing aggregated. Save still
-                    // runs, and the method still reports success with an empty iterationComment.
+                    // Any other type, such as FZK, INT or PK5, has nothing aggregated and is refused.
                     default:
-                        break;
+                        return new Dictionary<bool, string>() { { false, $"Dokument typu {completeNoviDok.DocType} nie podlega realizacji." } };
                 }
 
                 Sesja.Save();
