@@ -218,7 +218,7 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
 
                 // Setting TempCena also sets Cena through its setter, so this line must come
                 // before the masking below, which writes text that cannot be parsed.
-                TempCena = TempProduct.Price.ToString("N2");
+                TempCena = TempProduct.Price.ToString("F2", nf);
 
                 if (res2 & res3)
                 {
