@@ -70,5 +70,36 @@ namespace Enterprise.Tests.Documents2
             await edit.OnAdd();
             Assert.Equal(3m, (await Docs.Load(document.Id)).Positions[0].Quantity);
         }
+
+        [Fact]
+        public async Task ACompletedPositionIsCountedOnceAndReopensWhenItsBatchTotalIsLowered()
+        {
+            Docs.Start();
+            using var server = new Core.TestServer();
+            ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
+            server.Routes["novi/ProductBatchAttr/1"] = (200, "{\"BatchItems\":[{\"Val1\":\"Partia\",\"Val2\":\"\",\"Val2b\":\"\",\"Val3\":\"\"}]}");
+            server.Routes["novi/ProductBatch/1/1;1"] = (200, "{\"BatchItems\":[{\"Val1\":\"P-01\",\"Val2\":\"10.50\",\"Val2b\":\"\",\"Val3\":\"\"}]}");
+            var document = await Docs.Stored(DocumentTypes.Order, true, ("5901234123457", 0, 3), ("5901234123464", 0, 1));
+            var page = new EditPositionPage(document.Positions[0], document, true);
+            await new NavigationPage(new ContentPage()).PushAsync(page);
+            var edit = (EditPositionViewModel)page.BindingContext;
+            await edit.ExecuteOnBatchClick();
+            foreach (var row in new[] { 1, 1, 1 })
+                await edit.RefreshBatchs(row, true);
+
+            // The batch total reaches the position's quantity, and is confirmed again: one completed position.
+            await edit.OnAdd();
+            await edit.OnAdd();
+            var stored = await Docs.Load(document.Id);
+            Assert.Equal((1, false), (stored.CompletedPositions, stored.IsCompleted));
+
+            // A lower count typed for the batch (it holds 10.5) reopens the position.
+            edit.ProductBatches[1].Val3 = "2";
+            await edit.RefreshAllBatchs();
+            await edit.RefreshBatchs2();
+            await edit.OnAdd();
+            stored = await Docs.Load(document.Id);
+            Assert.Equal((0, 2m), (stored.CompletedPositions, stored.Positions[0].Quantity));
+        }
     }
 }

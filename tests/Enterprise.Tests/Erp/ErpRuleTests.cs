@@ -32,13 +32,18 @@ namespace Enterprise.Tests.Erp
             foreach (var t in new[] { DocumentTypes.PAR, DocumentTypes.AIP })
                 Assert.Equal($"Dokument typu {t} nie podlega realizacji.", m3.Kompletuj(Doc(t))[false]);
 
-            m2.DodajDokument(Doc(DocumentTypes.WZ, P("MLEKO", 1)));
+            string numer = m2.DodajDokument(Doc(DocumentTypes.WZ, P("MLEKO", 1)))[true];
             NoviDocument brak = Doc(DocumentTypes.WZ);
             brak.Number = "302/9/2000";
             Assert.Equal("Brak dokumentu nr: 302/9/2000", m2.Kompletuj(brak)[false]);
             Assert.Equal("Brak dokumentu nr: 302/9/2000", m3.Kompletuj(brak)[false]);
             brak.Number = null;
             Assert.Equal("Brak dokumentu nr: ", m2.Kompletuj(brak)[false]);
+            // A stored document of a type that neither module aggregates is refused, not reported done.
+            NoviDocument pz = Doc(DocumentTypes.PZ);
+            pz.Number = numer;
+            Assert.Equal("Dokument typu PZ nie podlega realizacji.", m2.Kompletuj(pz)[false]);
+            Assert.Equal("Dokument typu PZ nie podlega realizacji.", m3.Kompletuj(pz)[false]);
             Assert.Single(Baza.Dokumenty);
         }
     }

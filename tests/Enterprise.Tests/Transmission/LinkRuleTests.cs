@@ -143,6 +143,32 @@ namespace Enterprise.Tests.Transmission
         }
 
         [Fact]
+        public void DownloaderEndsAtOnceWhenThePeerClosesTheLinkWhileItWaitsForACommandOrTheFileSize()
+        {
+            foreach (bool sizeAsked in new[] { false, true })
+                using (Link link = new Link())
+                {
+                    TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                    List<string> lines = new List<string>();
+                    ReceivingPeer d = Receive(link, listener, lines, 30);
+                    using (TcpClient client = Accept(listener))
+                    {
+                        NetworkStream s = client.GetStream();
+                        Send(s, Frame("RTTU"));
+                        Assert.Equal(Frame("RTTD"), ReadText(s));
+                        if (sizeAsked)
+                        {
+                            Send(s, Frame("RTSFS"));
+                            Assert.Equal(Frame("RTRFS"), ReadText(s));
+                        }
+                    }
+                    // Long before the 30 s transmission timeout
+                    Assert.True(d.Done.Wait(5000));
+                    lock (lines) Assert.Contains(lines, line => line.StartsWith("ClientDisconnect"));
+                }
+        }
+
+        [Fact]
         public void DownloaderEndsByTransmissionTimeoutWhenThePeerFallsSilent()
         {
             using (Link link = new Link())

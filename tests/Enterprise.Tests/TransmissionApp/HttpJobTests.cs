@@ -157,6 +157,27 @@ namespace Enterprise.Tests.TransmissionApp
         }
 
         [Fact]
+        public async Task AnErrorAnswerLeavesTheLocalProductsAndContractors()
+        {
+            using var errors = new Core.TestServer();
+            errors.Routes["novi/products"] = (200, "{\"isError\":true,\"Error\":\"awaria\"}");
+            errors.Routes["novi/contractors"] = (200, "{\"isError\":true,\"Error\":\"awaria\"}");
+            ParametersContainer.Instance.PortNumber.Value = errors.Port.ToString();
+            await new ProductRepository().AddItemsAsync(new List<Product> { new Product { Barcode = "998", Name = "Zostaje" } });
+            await new ContractorRepository().AddItemsAsync(new List<Contractor> { new Contractor { Symbol = "ZOSTAJE", Name = "Zostaje" } });
+            using var section = new Section("Tak\nTak\n");
+
+            section.Tap("POBIERZ", "TOWARY");
+            section.Counted();
+            await section.Navigation.PopAsync();
+            section.Tap("POBIERZ", "KONTRAHENTÓW");
+            section.Counted();
+
+            Assert.NotNull(await new ProductRepository().GetProductByBarcodeAsync("998"));
+            Assert.Contains(await new ContractorRepository().GetAllAsync(), c => c.Symbol == "ZOSTAJE");
+        }
+
+        [Fact]
         public void DownloadsTheUserMayNotDoAreRefused()
         {
             TempSettings.UserRestriction = new List<string> { "PobierzTowary", "PobierzKontrah" };
