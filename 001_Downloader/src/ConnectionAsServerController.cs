@@ -32,7 +32,7 @@ namespace Downloader
             _startServerTimeoutChecker = new StartServerTimeoutChecker();
             _waitingForClientConnectionTimeoutChecker = new WaitingForClientConnectionTimeoutChecker();
             // Runs before any observer can be added, since the list is new and empty here, so this
-            // message reaches nobody.
+            // message reaches nobody; AddObserver announces the controller instead.
             InformObserwers(DownloaderMessage.StartConnectionAsServer, this);
             _view = view;
             ViewEvents();
@@ -224,7 +224,9 @@ namespace Downloader
         void UnableToCommunicateWithConnectedClient(string errorMessage)
         {
             // Unlike the other failures, this sets no error code, so the code keeps whatever value
-            // it held before.
+            // it held before. The active timer and the wait for a client are stopped.
+            StopActiveTimeoutChecker();
+            StopWaitingForClientConnection();
             InformView(ConnectionAsServerViewMessage.Error, errorMessage);
             InformObserwers(DownloaderMessage.StopTransmission, null);
         }
@@ -266,6 +268,7 @@ namespace Downloader
         public void AddObserver(IWatchingObjectDownloader observer)
         {
             _obserwers.Add(observer);
+            observer.Update(DownloaderMessage.StartConnectionAsServer, this);
         }
 
         public void DeleteObserver(IWatchingObjectDownloader observer)
