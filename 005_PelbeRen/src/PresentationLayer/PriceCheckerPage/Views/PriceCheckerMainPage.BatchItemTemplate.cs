@@ -4,10 +4,10 @@ namespace PelbeRen.PresentationLayer.PriceCheckerPage.Views
 {
 	public partial class PriceCheckerMainPage : CarouselPage
 	{
-        private sealed class dn {
+        private sealed class BatchItemTemplate {
             internal object[] parentValues;
             internal PriceCheckerMainPage root;
-            public dn () {
+            public BatchItemTemplate () {
             }
 
             internal object LoadDataTemplate () {
@@ -74,8 +74,8 @@ namespace PelbeRen.PresentationLayer.PriceCheckerPage.Views
                 // defines the key.
                 if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue (key, out value))
                     return value;
-                // A missing key gives null rather than an exception; the cast on line 22 then
-                // leaves the frame with no style.
+                // A missing key gives null rather than an exception; the Style cast in
+                // LoadDataTemplate then leaves the frame with no style.
                 return null;
             }
         }
