@@ -162,23 +162,19 @@ namespace PelbeRen.PresentationLayer.Configuration.ViewModels
             // reach every live instance; each acts only on a field of its own lists.
             MessagingCenter.Subscribe<PresentationLayer.Configuration.Views.DataReceivedSended.ReceivedSendedDataConfigurationPage, DataStructureParameter>(this, "AddItem", async (obj, item) =>
             {
-                var _item = item;
-
-                if (!AllPossibleDataStructureParameters.Contains(_item))
+                if (!AllPossibleDataStructureParameters.Contains(item))
                     return;
-                DataStructureParameters.Add(_item);
+                DataStructureParameters.Add(item);
                 // Remove finds the item by Equals, so it must be the same object or compare equal
                 // to the one in the list.
-                AllPossibleDataStructureParameters.Remove(_item);
+                AllPossibleDataStructureParameters.Remove(item);
             });
 
             MessagingCenter.Subscribe<DataFieldSettingsViewModel, DataStructureParameter>(this, "DeleteDataStructureParameter", async (obj, item) =>
             {
-                var _item = item;
-
-                if (!DataStructureParameters.Remove(_item))
+                if (!DataStructureParameters.Remove(item))
                     return;
-                AllPossibleDataStructureParameters.Add(_item);
+                AllPossibleDataStructureParameters.Add(item);
                 // Every unused field gets ordinal 0, so after a save it is filtered out again on
                 // load.
                 AllPossibleDataStructureParameters.ForEach(x => x.OrdinalNumber = 0);

@@ -110,7 +110,7 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
                 TransmissionCompleted(imported, notImported);
                 return;
             }
-            ProductRepository repository = (ProductRepository)DependencyService.Get<ProductRepository>();
+            ProductRepository repository = DependencyService.Get<ProductRepository>();
             // The local product table is cleared as soon as a response arrives and before any
             // insert, so a later failure leaves the table partly filled or empty.
             await repository.DeleteAllAsync();

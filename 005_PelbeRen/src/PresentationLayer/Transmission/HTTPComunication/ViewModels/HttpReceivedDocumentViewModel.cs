@@ -83,7 +83,7 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
                 return;
             }
 
-            DocumentRepository repository = (DocumentRepository)DependencyService.Get<DocumentRepository>();
+            DocumentRepository repository = DependencyService.Get<DocumentRepository>();
             // Stored documents are deleted before the new ones are inserted, so an error part-way
             // leaves only the documents inserted so far.
             await repository.DeleteAllAsync();

@@ -46,7 +46,7 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
             try
             {
                 mapper = new DocumentMapper();
-                DocumentRepository documentRepository = (DocumentRepository)DependencyService.Get<DocumentRepository>();
+                DocumentRepository documentRepository = DependencyService.Get<DocumentRepository>();
                 var document = await documentRepository.GetItemAsync(id);
                 NoviDocument documentToSend = mapper.DocumentToNoviDocument(document);
                 FilePartSended();
