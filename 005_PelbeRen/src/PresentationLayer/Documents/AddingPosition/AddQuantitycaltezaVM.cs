@@ -174,8 +174,8 @@ namespace PelbeRen.PresentationLayer.Documents.AddingPosition
                     // Filters by the found position's own Id, so this is that single line's
                     // quantity rather than a total over all deliveries; the nullable cast gives 0
                     // instead of throwing when nothing matches.
-                    var blah2 = positions.Where(i => i.Id == szukanaPozycja.Id).Sum(s => (decimal?)s.Quantity) ?? 0;
-                    TempProduct.Kast1 = $"{invDateTempVAL} ilość {blah2.ToString("N2")} {jm}";
+                    var iloscPozycji = positions.Where(i => i.Id == szukanaPozycja.Id).Sum(s => (decimal?)s.Quantity) ?? 0;
+                    TempProduct.Kast1 = $"{invDateTempVAL} ilość {iloscPozycji.ToString("N2")} {jm}";
                 }
                 else
                 {

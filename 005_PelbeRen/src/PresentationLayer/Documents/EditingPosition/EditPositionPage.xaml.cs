@@ -220,7 +220,7 @@ namespace PelbeRen.PresentationLayer.Documents.EditingPosition
             if (_viewModel.ProductBatches.Count > 5)
             {
                 var dodane = _viewModel.ProductBatches[ii];
-                ttttt.ScrollTo(dodane, ScrollToPosition.MakeVisible, true);
+                ProductBatchesList.ScrollTo(dodane, ScrollToPosition.MakeVisible, true);
             }
             SzukajText.Text = "";
             await _viewModel.RefreshBatchs(ii, true);
