@@ -60,7 +60,7 @@ namespace PelbeRen.Droid
             ToolbarResource = Resource.Layout.Toolbar;
 
             base.OnCreate(bundle);
-            this.DoSomething();
+            this.ReadSerialNumberProperty();
 
             // CurrentActivity and UserDialogs must be initialised before LoadApplication, because
             // pages may show dialogs as soon as the app loads.
@@ -75,7 +75,7 @@ namespace PelbeRen.Droid
         /// <summary>
         /// Reads a system property through reflection. Any failure is caught and ignored.
         /// </summary>
-        private void DoSomething()
+        private void ReadSerialNumberProperty()
         {
             try
             {
