@@ -31,9 +31,6 @@ namespace Downloader
             _server = new Server();
             _startServerTimeoutChecker = new StartServerTimeoutChecker();
             _waitingForClientConnectionTimeoutChecker = new WaitingForClientConnectionTimeoutChecker();
-            // Runs before any observer can be added, since the list is new and empty here, so this
-            // message reaches nobody; AddObserver announces the controller instead.
-            InformObserwers(DownloaderMessage.StartConnectionAsServer, this);
             _view = view;
             ViewEvents();
         }

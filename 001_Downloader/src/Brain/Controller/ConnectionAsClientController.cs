@@ -25,9 +25,6 @@ namespace Downloader.Brain.Controller
         {
             _connector = new Connector();
             _connectingToServerTimeoutChecker = new ConnectingToServerTimeoutChecker();
-            // Raised in the constructor, before any observer can be added, so no one receives this
-            // message; AddObserver announces the controller instead.
-            InformObserwers(DownloaderMessage.ActiveController, this);
             _view = view;
             ViewEvents();
         }

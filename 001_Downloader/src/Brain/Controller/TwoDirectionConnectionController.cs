@@ -47,9 +47,6 @@ namespace Downloader.Brain.Controller
             _serverConnection.AddObserver(this);
 
             _connectionTimeoutChecker = new ConnectionTimeoutChecker();
-            // Raised before any observer is added, so no one receives it; AddObserver announces the
-            // controller instead.
-            InformObserwers(DownloaderMessage.ActiveController, this);
             _view = view;
             ViewEvents();
         }
