@@ -116,36 +116,10 @@ namespace Enterprise.Tests.Transmission
         }
 
         [Fact]
-        public void DownloaderEndsAtOnceWhenThePeerClosesTheLinkMidFile()
+        public void DownloaderEndsAtOnceWhenThePeerClosesTheLinkWhileItWaitsOrMidFile()
         {
-            using (Link link = new Link())
-            {
-                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
-                List<string> lines = new List<string>();
-                ReceivingPeer d = Receive(link, listener, lines, 30);
-                using (TcpClient client = Accept(listener))
-                {
-                    NetworkStream s = client.GetStream();
-                    Send(s, Frame("RTTU"));
-                    Assert.Equal(Frame("RTTD"), ReadText(s));
-                    Send(s, Frame("RTSFS"));
-                    Assert.Equal(Frame("RTRFS"), ReadText(s));
-                    Send(s, "5000");
-                    Assert.Equal(Frame("FSRC"), ReadText(s));
-                    Send(s, Frame("RTSFile"));
-                    Assert.Equal(Frame("RTRFile"), ReadText(s));
-                    s.Write(new byte[1000], 0, 1000);
-                }
-                // Long before the 30 s transmission timeout
-                Assert.True(d.Done.Wait(5000));
-                lock (lines) Assert.Contains(lines, line => line.StartsWith("ClientDisconnect"));
-            }
-        }
-
-        [Fact]
-        public void DownloaderEndsAtOnceWhenThePeerClosesTheLinkWhileItWaitsForACommandOrTheFileSize()
-        {
-            foreach (bool sizeAsked in new[] { false, true })
+            // Closed while the downloader waits for a command (1 step), for the file size (2), or mid-file (3)
+            foreach (int steps in new[] { 1, 2, 3 })
                 using (Link link = new Link())
                 {
                     TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
@@ -156,10 +130,18 @@ namespace Enterprise.Tests.Transmission
                         NetworkStream s = client.GetStream();
                         Send(s, Frame("RTTU"));
                         Assert.Equal(Frame("RTTD"), ReadText(s));
-                        if (sizeAsked)
+                        if (steps >= 2)
                         {
                             Send(s, Frame("RTSFS"));
                             Assert.Equal(Frame("RTRFS"), ReadText(s));
+                        }
+                        if (steps == 3)
+                        {
+                            Send(s, "5000");
+                            Assert.Equal(Frame("FSRC"), ReadText(s));
+                            Send(s, Frame("RTSFile"));
+                            Assert.Equal(Frame("RTRFile"), ReadText(s));
+                            s.Write(new byte[1000], 0, 1000);
                         }
                     }
                     // Long before the 30 s transmission timeout
