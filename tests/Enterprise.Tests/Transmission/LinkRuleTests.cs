@@ -95,6 +95,71 @@ namespace Enterprise.Tests.Transmission
             return d;
         }
 
+        /// <summary>Sends the padded text in two pieces with a pause between, as TCP may hand it over.</summary>
+        static void SendInParts(NetworkStream stream, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text.PadRight(512));
+            stream.Write(bytes, 0, 5);
+            Thread.Sleep(100);
+            stream.Write(bytes, 5, bytes.Length - 5);
+        }
+
+        [Fact]
+        public void BothPeersTakeCommandsThatArriveInParts()
+        {
+            using (Link link = new Link())
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                ReceivingPeer d = Receive(link, listener, new List<string>());
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    listener.Stop();
+                    NetworkStream s = client.GetStream();
+                    s.ReadTimeout = 5000;
+                    SendInParts(s, Frame("ConnConf"));
+                    SendInParts(s, Frame("RTTU"));
+                    Assert.Equal(Frame("RTTD"), ReadText(s));
+                    SendInParts(s, Frame("RTSFS"));
+                    Assert.Equal(Frame("RTRFS"), ReadText(s));
+                    SendInParts(s, "3");
+                    Assert.Equal(Frame("FSRC"), ReadText(s));
+                    SendInParts(s, Frame("RTSFile"));
+                    Assert.Equal(Frame("RTRFile"), ReadText(s));
+                    s.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                    Assert.True(d.Done.Wait(5000));
+                }
+                Assert.Null(d.Failure);
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(link.Dir, "out.bin")));
+            }
+            using (Link link = new Link())
+            {
+                link.File("in.bin", 3);
+                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                listener.Start();
+                SendingPeer u = Link.Quiet(new SendingPeer());
+                u.Run(link.Options(ConnectionTypes.ClientType, "127.0.0.1"));
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    listener.Stop();
+                    NetworkStream s = client.GetStream();
+                    s.ReadTimeout = 5000;
+                    SendInParts(s, Frame("ConnConf"));
+                    Assert.Equal(Frame("RTTU"), ReadText(s));
+                    SendInParts(s, Frame("RTTD"));
+                    Assert.Equal(Frame("RTSFS"), ReadText(s));
+                    SendInParts(s, Frame("RTRFS"));
+                    Assert.Equal("3".PadRight(512), ReadText(s));
+                    SendInParts(s, Frame("FSRC"));
+                    Assert.Equal(Frame("RTSFile"), ReadText(s));
+                    SendInParts(s, Frame("RTRFile"));
+                    Read(s, 3);
+                    SendInParts(s, Frame("TC"));
+                    Assert.True(u.Done.Wait(5000));
+                }
+                Assert.Null(u.Failure);
+            }
+        }
+
         [Fact]
         public void DownloaderEndsWhenThePeerSendsDisconnectMidHandshake()
         {

@@ -37,7 +37,7 @@ namespace Downloader.Brain.Model.ConnectionAsClientModel
                 {
                     // Read blocks until data arrives, the stream fails or the read timeout passes.
                     // The stop flag is checked only between reads.
-                    int readed = networkStream.Read(buffer, 0, buffer.Length);
+                    int readed = StreamBuffer.ReadFrame(networkStream, buffer);
                     if (readed > 0)
                     {
                         if (CheckIfCommandWasReceived(buffer, readed))
@@ -69,8 +69,7 @@ namespace Downloader.Brain.Model.ConnectionAsClientModel
         private bool CheckIfCommandWasReceived(byte[] buffer, int readed)
         {
             bool receivedConnectedCommand = false;
-            // The whole chunk read, with trailing spaces trimmed, must equal the command. A chunk
-            // carrying the command together with other bytes does not match.
+            // The command read, with trailing spaces trimmed, must equal the expected one.
             if ((Encoding.ASCII.GetString(buffer, 0, readed).TrimEnd(' ')) == _connectedCommand)
             {
                 Stoptimer();

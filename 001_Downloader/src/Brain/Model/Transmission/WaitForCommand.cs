@@ -41,9 +41,8 @@ namespace Downloader.Brain.Model.Transmission
 
                 while (_shouldDo)
                 {
-                    // Each read is compared as a whole, so a command split across two reads, or
-                    // merged with another, never matches.
-                    int readed = stream.Read(buffer, 0, buffer.Length);
+                    // One whole command is read, however the network splits it.
+                    int readed = StreamBuffer.ReadFrame(stream, buffer);
 
                     if (readed > 0)
                     {

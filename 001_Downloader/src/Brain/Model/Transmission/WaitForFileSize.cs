@@ -40,7 +40,7 @@ namespace Downloader.Brain.Model.Transmission
 
                 while (_shouldDo)
                 {
-                    int readed = stream.Read(buffer, 0, buffer.Length);
+                    int readed = StreamBuffer.ReadFrame(stream, buffer);
 
                     if (readed > 0)
                     {

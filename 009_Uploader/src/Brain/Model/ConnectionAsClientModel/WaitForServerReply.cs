@@ -41,7 +41,7 @@ namespace Uploader.Brain.Model.ConnectionAsClientModel
                 {
                     // Read blocks for at most the read timeout; the timeout's stop flag is seen
                     // after more data, and a timed-out read ends the wait with an error.
-                    int readed = ns.Read(receivedBytes, 0, receivedBytes.Length);
+                    int readed = StreamBuffer.ReadFrame(ns, receivedBytes);
                     // A read of 0 bytes: the server has closed the connection.
                     if (readed == 0)
                         break;

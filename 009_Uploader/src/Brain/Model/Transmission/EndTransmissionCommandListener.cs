@@ -50,9 +50,8 @@ namespace Uploader.Brain.Model.Transmission
                 {
                     if (ns.DataAvailable)
                     {
-                        // A read is compared as a whole, so a command split across reads or joined
-                        // with other data will not match.
-                        int readed = ns.Read(receivedBytes, 0, receivedBytes.Length);
+                        // One whole command is read, however the network splits it.
+                        int readed = StreamBuffer.ReadFrame(ns, receivedBytes);
 
                         if (readed > 0)
                         {

@@ -41,7 +41,7 @@ namespace Uploader.Brain.Model.Transmission
                 {
                     // Read blocks, so Stop takes effect only after the next data arrives or the
                     // stream fails.
-                    int readed = ns.Read(receivedBytes, 0, receivedBytes.Length);
+                    int readed = StreamBuffer.ReadFrame(ns, receivedBytes);
                     if (readed > 0)
                     {
                         CheckIfCommandWasReceived(receivedBytes, readed);
