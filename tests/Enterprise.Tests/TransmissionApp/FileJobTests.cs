@@ -90,10 +90,37 @@ namespace Enterprise.Tests.TransmissionApp
             PcSends("ZK/P1;111\nZK/P1;111\nZK/P1;222\n");
             section.Counted();
 
+            // Three rows of one document
+            Assert.Equal("1", section.Process.ImportedRecords);
             var stored = await new DocumentRepository().GetDocumentByProperty("Number", "ZK/P1");
             var document = await new DocumentRepository().GetItemAsync(stored.Id);
             Assert.Equal(DocumentTypes.ZK, document.DocumentTypes);
             Assert.Equal(new[] { "111", "222" }, document.Positions.Select(p => p.Barcode).OrderBy(b => b));
+        }
+
+        [Fact]
+        public async Task KcFirmaDocumentIsNumberedStoredOnceAndPricedInZloty()
+        {
+            DependencyService.Get<License>().GetLicenseType();
+            await new DocumentRepository().DeleteAllAsync();
+            // As choosing the profile does; its documents file has no number column (name, barcode, price in grosze, quantity).
+            var profile = Profiles.ProfilesList.Single(p => p.Name == "KC Firma");
+            ParametersContainer.Instance.DocumentsReceivedData.Value = profile.DocumentReceivedData.Value;
+            ParametersContainer.Instance.DocumentsDownloadSeparator.Value = profile.DocumentsDownloadSeparator;
+            ParametersContainer.Instance.Profile.Value = profile.Id - 1;
+            using var section = new Section();
+
+            section.Tap("POBIERZ", "DOKUMENTY");
+            var types = Elements.All(section.Current).OfType<ListView>().Single();
+            types.SelectedItem = types.ItemsSource.Cast<object>().Single(t => ((System.Collections.Generic.KeyValuePair<int, string>)t).Key == (int)DocumentTypes.ZK);
+            PcSends("Kawa,111,1250,2\nSer,222,399,1\n");
+            section.Counted();
+
+            Assert.DoesNotContain("Usunąć dokument?", section.Printed);
+            var stored = Assert.Single(await new DocumentRepository().GetAllAsync());
+            Assert.Equal("1/" + DateTime.Now.ToString("yyyyMMdd"), stored.Number);
+            var document = await new DocumentRepository().GetItemAsync(stored.Id);
+            Assert.Equal(new[] { (12.5m, 12.5m), (3.99m, 3.99m) }, document.Positions.OrderBy(p => p.Barcode).Select(p => (p.Price, p.PriceSp)));
         }
 
         [Fact]

@@ -65,7 +65,9 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
                 await SetDocumentNumberWhenNull();
                 await CheckIfDocumentsWithThisNumberExistsOnDevice();
             }).Wait();
-            return documents;
+            // A row's document holds the lines of the earlier rows with its number, so only the
+            // last one per number, the one kept in _existingDocuments, is returned.
+            return documents.Where(d => _existingDocuments.Contains(d)).ToList();
         }
 
         /// <summary>
@@ -140,6 +142,7 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
         /// <summary>
         /// Gives documents without a number one in the form counter/yyyyMMdd, starting at 1.
         /// Example: if "1/20240105" is already stored, the next free value is "2/20240105".
+        /// Storing is left to the duplicate check, which would otherwise find the document itself.
         /// </summary>
         private async System.Threading.Tasks.Task SetDocumentNumberWhenNull()
         {
@@ -159,7 +162,6 @@ namespace PelbeRen.PresentationLayer.Transmission.Converters
                     number = counter + "/" + data;
                 }
                 doc.Number = number;
-                 await documentRepository.AddItemAsync(doc);
             }
 
         }

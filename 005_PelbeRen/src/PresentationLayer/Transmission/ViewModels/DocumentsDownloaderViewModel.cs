@@ -94,8 +94,8 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
             int notImported = 0;
             var downloadedDocuments = GetDownloadedDocuments(ref notImported);
 
-            // Documents are converted and their prices adjusted here, but this method writes
-            // nothing to the database.
+            // The converter has stored the documents; prices adjusted here are written back to
+            // their stored positions.
             downloadedDocuments = EditProductsPrice(downloadedDocuments);
 
             TransmissionStatus = "Zakończono konwersję";
@@ -133,11 +133,15 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
             var profilMdk = PelbeRen.Configuration.Profiles.ProfilesList.FirstOrDefault(x => x.Name == "KC Firma").Id - 1;
             if (profil == profilMdk)
             {
+                var positionRepository = DependencyService.Get<PositionRepository>(DependencyFetchTarget.GlobalInstance);
                 foreach (var doc in documents)
                 {
                     doc.Positions.ForEach(x => x.Price = x.Price / 100);
                     // Must run after the division so that PriceSp copies the already scaled price.
                     doc.Positions.ForEach(x => x.PriceSp = x.Price);
+                    // A document the user chose not to overwrite was never stored, so its
+                    // positions have no row and the update changes nothing.
+                    doc.Positions.ForEach(x => System.Threading.Tasks.Task.Run(async () => await positionRepository.UpdateItemAsync(x)).Wait());
                 }
             }
 
