@@ -66,6 +66,8 @@ namespace Enterprise.Tests.Core
         public readonly Dictionary<string, (int Status, string Body)> Routes = new Dictionary<string, (int, string)>();
         public readonly List<(string Path, string Body)> Posted = new List<(string, string)>();
         public readonly int Port = Transmission.Link.FreePort();
+        /// <summary>Milliseconds each reply waits, as a slow network would.</summary>
+        public int Delay;
 
         public TestServer()
         {
@@ -81,6 +83,7 @@ namespace Enterprise.Tests.Core
                     if (context.Request.HttpMethod == "POST")
                         lock (Posted) Posted.Add((path, new StreamReader(context.Request.InputStream).ReadToEnd()));
                     var (status, body) = Routes.TryGetValue(path, out var reply) ? reply : (404, "brak");
+                    await Task.Delay(Delay);
                     context.Response.StatusCode = status;
                     var bytes = Encoding.UTF8.GetBytes(body);
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);

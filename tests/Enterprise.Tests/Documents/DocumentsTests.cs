@@ -41,6 +41,7 @@ namespace Enterprise.Tests.Documents
             TempSettings.UserRestriction.Clear();
             TempSettings.DeviceRestriction.Clear();
             TempSettings.AddPositionPageByContractorPage = false;
+            TempSettings.AddDocumentTypeInTransmissionPage = false;
             TempSettings.ContractorsType.Clear();
             TempSettings.isShowContractorsGroupOfline = false;
             Answer("");
@@ -180,12 +181,21 @@ namespace Enterprise.Tests.Documents
         public async Task WithHttpTheTypesComeFromTheServer()
         {
             using var server = new Core.TestServer();
-            server.Routes["novi/documenttypes"] = (200, "[\"WZ\",\"MM\"]");
+            server.Routes["novi/documenttypes"] = (200, "[\"WZ\",\"MM\",\"FS\"]");
             ParametersContainer.Instance.TransmissionThroughHttp.Value = true;
             ParametersContainer.Instance.PortNumber.Value = server.Port.ToString();
             var model = new DocumentTypeViewModel(nav.Navigation);
-            await Wait.UntilAsync(() => model.DocumentsTypeList.Count == 2);
-            Assert.Equal(new[] { "WZ - Wydanie Zewnętrzne", "MM - Przesunięcie międzymagazyn." }, model.DocumentsTypeList.Values);
+            await Wait.UntilAsync(() => model.DocumentsTypeList.Count == 3);
+            Assert.Equal(new[] { "WZ - Wydanie Zewnętrzne", "MM - Przesunięcie międzymagazyn.", "FS - Faktura Sprzedaży" }, model.DocumentsTypeList.Values);
+
+            // Opened from the transmission page the list has no FS (5), though the types arrive after the page appeared.
+            TempSettings.AddDocumentTypeInTransmissionPage = true;
+            server.Delay = 500;
+            var page = new DocumentTypePage();
+            await nav.PushAsync(page);
+            var fromTransmission = (DocumentTypeViewModel)page.BindingContext;
+            await Wait.UntilAsync(() => fromTransmission.DocumentsTypeList.Count > 0);
+            Assert.Equal(new[] { "WZ - Wydanie Zewnętrzne", "MM - Przesunięcie międzymagazyn." }, fromTransmission.DocumentsTypeList.Values);
         }
 
         [Fact]

@@ -44,8 +44,8 @@ namespace PelbeRen.PresentationLayer.Documents.ChoosingDocumentType
             if (TempSettings.AddDocumentTypeInTransmissionPage)
             {
 
-                // Removes the entry whose key is 5 every time the page appears while the flag is
-                // set; a second removal finds nothing and does not fail.
+                // The list's setter has dropped key 5 already; this removal finds nothing and does
+                // not fail.
                 _viewModel.DocumentsTypeList.Remove(5);
             }
         }

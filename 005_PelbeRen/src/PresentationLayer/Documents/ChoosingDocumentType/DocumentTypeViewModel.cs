@@ -137,7 +137,14 @@ namespace PelbeRen.PresentationLayer.Documents.ChoosingDocumentType
         public Dictionary<int, string> DocumentsTypeList
         {
             get { return _documentsTypeList; }
-            set { SetProperty(ref _documentsTypeList, value); }
+            set
+            {
+                // Both loads come through here, so the type the transmission page does not download
+                // (key 5) is gone before the list is bound, whenever the load ends.
+                if (TempSettings.AddDocumentTypeInTransmissionPage)
+                    value.Remove(5);
+                SetProperty(ref _documentsTypeList, value);
+            }
         }
     }
 }
