@@ -92,6 +92,32 @@ namespace Enterprise.Tests.TransmissionApp
         }
 
         [Fact]
+        public async Task ASentCompletionStaysMarkedSentWhenItsRefreshFails()
+        {
+            // The server takes the completion but has no copy to refresh it from.
+            using var refreshless = new Core.TestServer();
+            refreshless.Routes["novi/documents/"] = (200, "Przyjęto dokument KOMP/1/2026");
+            ParametersContainer.Instance.PortNumber.Value = refreshless.Port.ToString();
+            ParametersContainer.Instance.RefreshCompletionDocument.Value = true;
+            var document = new Document { Number = "KOMP/1/2026", DocumentTypes = DocumentTypes.Completion, Date = "20261213", WarehouseId = 1,
+                Positions = { new Position { Barcode = "5901234123457", Name = "Mleko 3,2% 1L", Quantity = 3 } } };
+            await new DocumentRepository().AddItemAsync(document);
+            // Enter closes the warning.
+            using var section = new Section("\n");
+
+            section.Tap("WYŚLIJ", "DOKUMENTY");
+            var list = Elements.All(section.Current).OfType<ListView>().Single();
+            Wait.Until(() => list.ItemsSource.Cast<Document>().Any(d => d.Id == document.Id));
+            list.SelectedItem = list.ItemsSource.Cast<Document>().Single(d => d.Id == document.Id);
+            // The warning is answered, then the section returns to its menu.
+            Wait.Until(() => section.Printed.Contains("Niepowodzenie przy próbie uaktulnienia dokumentu kompletacji") && section.Current == section.Navigation.RootPage);
+
+            var kept = await new DocumentRepository().GetItemAsync(document.Id);
+            Assert.True(kept.WasSended);
+            Assert.Single(kept.Positions);
+        }
+
+        [Fact]
         public void AdminLoginAsksForAUserEvenWhenTheDeviceNeedsNoneAndSwitchesTheUser()
         {
             File.WriteAllText(Path.Combine(server.Data, "users.json"), server.Read("users").Replace("\"IsActive\": false", "\"IsActive\": true"));

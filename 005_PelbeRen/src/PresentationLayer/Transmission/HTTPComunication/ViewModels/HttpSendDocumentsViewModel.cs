@@ -91,17 +91,11 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
                                 }
 
 
-                                // Without the "fromGT" marker the local document is deleted, and
-                                // the refreshed copy fetched below takes its place.
-                                if (isFromGT == false)
-                                {
-                                    DeleteDocument delete = new DeleteDocument();
-                                    await delete.DeleteById(id);
-                                }else
-                                {
-                                    document.WasSended = true;
-                                    await documentRepository.UpdateItemAsync(document);
-                                }                        
+                                // The local document is kept, flagged as sent, until a refreshed
+                                // copy has been fetched below; without the "fromGT" marker that
+                                // copy then takes its place.
+                                document.WasSended = true;
+                                await documentRepository.UpdateItemAsync(document);
 
                                 var newDocument = new Document();
                                 // The lookup uses the difference document number when one was
@@ -131,6 +125,11 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
                                             newDocument.IsCompleted = true; 
                                         }
 
+                                        if (isFromGT == false)
+                                        {
+                                            DeleteDocument delete = new DeleteDocument();
+                                            await delete.DeleteById(id);
+                                        }
                                         await documentRepository.AddItemAsync(newDocument);
                                         await Navigation.PopToRootAsync();
                                     }
