@@ -1,5 +1,6 @@
 using PelbeRen.Repository.Models;
 using PelbeRen.Repository.Repositories;
+using System.Threading.Tasks;
 
 namespace PelbeRen.Repository.Helpers
 {
@@ -13,7 +14,7 @@ namespace PelbeRen.Repository.Helpers
         /// </summary>
         /// <param name="product">Dodawany produkt.</param>
         /// <param name="rep">Repozytorium produktow.</param>
-        public async void Add(Product product, ProductRepository rep)
+        public async Task Add(Product product, ProductRepository rep)
         {
             await rep.AddItemAsync(product);
         }

@@ -154,7 +154,7 @@ namespace PelbeRen.PresentationLayer.Transmission.ViewModels
                 {
                     try
                     {
-                        productDatabase.Add(p, repository);
+                        await productDatabase.Add(p, repository);
                         savedCount++;
                     }
                     catch { }
