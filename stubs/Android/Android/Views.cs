@@ -54,6 +54,7 @@ namespace Android.Views
             => StartDragAndDrop(data, shadowBuilder, myLocalState, flags);
 
         public virtual void Draw(Canvas canvas) { }
+        protected virtual void DispatchDraw(Canvas canvas) { }
 
         public interface IOnDragListener
         {

@@ -23,9 +23,8 @@ namespace PelbeRen.Droid.Renderers
 
             if(Control != null)
             {
-                // Replaces the default progress drawable with a project drawable given by its
-                // resource id.
-                Control.ProgressDrawable = Resources.GetDrawable(2130837591);
+                // Replaces the default progress drawable with the project's bar_color drawable.
+                Control.ProgressDrawable = Resources.GetDrawable(Resource.Drawable.bar_color);
             }
         }
     }

@@ -21,13 +21,11 @@ namespace PelbeRen.Droid.Renderers
 
 
         /// <summary>
-        /// Draws a vertical gradient over the frame's normal drawing, from startColor at the top to
-        /// endColor at Height.
+        /// Draws a vertical gradient over the frame's background and under its children, from
+        /// startColor at the top to endColor at Height.
         /// </summary>
-        public override void Draw(Canvas canvas)
+        protected override void DispatchDraw(Canvas canvas)
         {
-            base.Draw(canvas);
-
             var gradient = new LinearGradient(0, 0, 0, Height, startColor.ToAndroid(), endColor.ToAndroid(), Shader.TileMode.Mirror);
 
             Paint paint = new Paint();
@@ -38,6 +36,8 @@ namespace PelbeRen.Droid.Renderers
 
             // Corner radii of 0 make this a plain rectangle covering the whole canvas.
             canvas.DrawRoundRect(rect, 0, 0, paint);
+
+            base.DispatchDraw(canvas);
         }
 
         protected override void OnElementChanged(ElementChangedEventArgs<Frame> e)
