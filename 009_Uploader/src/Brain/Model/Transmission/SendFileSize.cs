@@ -26,13 +26,12 @@ namespace Uploader.Brain.Model.Transmission
 
         private void Send()
         {                      
-            // FileInfo is read outside the try, so a missing file throws out of Send rather than
-            // being reported as an error.
-            long fileSize = new FileInfo(UploaderParameters.UploadPath).Length;
-            string fileSizeAsString = string.Format("{0}", fileSize);
-            
             try
             {
+                // A file gone since the start is reported as an error like a failed write.
+                long fileSize = new FileInfo(UploaderParameters.UploadPath).Length;
+                string fileSizeAsString = string.Format("{0}", fileSize);
+            
                 new WriteToStream(fileSizeAsString, _client);
                 // Cast to int for the progress bar; lengths above int.MaxValue will not fit.
                 Inform((int)fileSize);
