@@ -77,6 +77,7 @@ namespace PelbeRen.PresentationLayer.Media.ViewModels
                     }
                 }
                 catch (IOException e) { e.ToString(); }
+                catch (UnauthorizedAccessException e) { e.ToString(); }
             }
             else
             {
@@ -98,19 +99,24 @@ namespace PelbeRen.PresentationLayer.Media.ViewModels
                 });
 
                 // Cancelling the recording leaves file null, and nothing is copied.
-                if (file != null)
+                try
                 {
+                    if (file != null)
+                    {
 
-                    if (Directory.Exists(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures)))
-                    {
-                        File.Copy(file.Path, Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), Path.GetFileName(file.Path)), true);
-                    }
-                    else
-                    {
-                        Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures));
-                        File.Copy(file.Path, Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), Path.GetFileName(file.Path)), true);
+                        if (Directory.Exists(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures)))
+                        {
+                            File.Copy(file.Path, Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), Path.GetFileName(file.Path)), true);
+                        }
+                        else
+                        {
+                            Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures));
+                            File.Copy(file.Path, Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyPictures), Path.GetFileName(file.Path)), true);
+                        }
                     }
                 }
+                catch (IOException e) { e.ToString(); }
+                catch (UnauthorizedAccessException e) { e.ToString(); }
             }
             else
             {
