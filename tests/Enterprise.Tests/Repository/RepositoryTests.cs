@@ -10,15 +10,28 @@ using Xunit;
 
 namespace Enterprise.Tests.Repository
 {
+    [CollectionDefinition("Repository", DisableParallelization = true)]
+    public class RepositoryCollection { }
+
     /// <summary>
-    /// 006's repositories on one SQLite file; the tests of this class run one after another.
+    /// 006's repositories on one SQLite file of their own; the tests of this class run one after
+    /// another and beside no other test, as they point the app's connection at that file (and for
+    /// a while at a missing one) and move the console.
     /// </summary>
-    public class RepositoryTests
+    [Collection("Repository")]
+    public class RepositoryTests : IDisposable
     {
+        static readonly string file = Path.Combine(Directory.CreateTempSubdirectory("repo").FullName, "PelbeRenDB.db3");
+        readonly string appFile;
+
         public RepositoryTests()
         {
             TestDatabase.Init();
+            appFile = TestDatabase.FilePath;
+            TestDatabase.FilePath = file;
         }
+
+        public void Dispose() => TestDatabase.FilePath = appFile;
 
         static Position NewPosition(string barcode, decimal quantity) => new Position { Barcode = barcode, Name = "Poz " + barcode, Quantity = quantity };
 
