@@ -41,19 +41,18 @@ namespace Uploader
                 NetworkStream stream = this._tcpClient.GetStream();
                 stream.ReadTimeout = 300000;
                 byte[] buffer = new byte[StreamBuffer.Size];
-                StringBuilder received = new StringBuilder();
                 
                 this.RunTimer();
                 
                 while (this._shouldDo)
                 {
-                    int readed = stream.Read(buffer, 0, buffer.Length);
+                    int readed = StreamBuffer.ReadFrame(stream, buffer);
                     if (readed == 0)
                     {
                         this.Stop();
                         break;
                     }
-                    if (readed > 0 && this.CheckIfCommandWasReceived(buffer, readed, received))
+                    if (readed > 0 && this.CheckIfCommandWasReceived(buffer, readed))
                     {
                         isDone = true;
                         break;
@@ -80,14 +79,11 @@ namespace Uploader
             this.StopWaiting();
         }
 
-        private bool CheckIfCommandWasReceived(byte[] buffer, int readed, StringBuilder received)
+        private bool CheckIfCommandWasReceived(byte[] buffer, int readed)
         {
             bool isCommand = false;
-            // The command is matched on the text gathered across reads, with the padding spaces
-            // the sender added trimmed; text that cannot begin the command is discarded.
-            string message = received.Append(Encoding.ASCII.GetString(buffer, 0, readed)).ToString().Trim(' ');
-            if (!this._connectedCommand.StartsWith(message, StringComparison.Ordinal))
-                received.Length = 0;
+            // The command is matched with the padding spaces the sender added trimmed.
+            string message = Encoding.ASCII.GetString(buffer, 0, readed).Trim(' ');
             if (message == this._connectedCommand)
             {
                 this.Stoptimer();

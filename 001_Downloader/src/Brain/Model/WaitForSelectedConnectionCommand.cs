@@ -15,7 +15,6 @@ namespace Downloader.Brain.Model
         Timer _timer;
         string _connectedCommand;
         bool _shouldDo = true;
-        StringBuilder _received = new StringBuilder();
         
 
         public WaitForSelectedConnectionCommand(TcpClient tcpClient)
@@ -39,7 +38,7 @@ namespace Downloader.Brain.Model
                 {
                     // Read blocks, so the timer flag is only checked after the next read returns;
                     // a silent peer ends the wait through the read timeout.
-                    int readed = NetworkStream.Read(buffer, 0, buffer.Length);
+                    int readed = StreamBuffer.ReadFrame(NetworkStream, buffer);
                     // A zero return means the peer closed the stream, which ends the wait.
                     if (readed == 0)
                     {
@@ -71,11 +70,8 @@ namespace Downloader.Brain.Model
         bool CheckIfCommandWasReceived(byte[] buffer, int readed)
         {
             bool result = false;
-            // The command is matched on the text gathered across reads with trailing padding
-            // removed on both sides; text that cannot begin the command is discarded.
-            string received = _received.Append(Encoding.ASCII.GetString(buffer, 0, readed)).ToString().Trim(' ');
-            if (!_connectedCommand.StartsWith(received, StringComparison.Ordinal))
-                _received.Length = 0;
+            // The command is matched with its padding removed on both sides.
+            string received = Encoding.ASCII.GetString(buffer, 0, readed).Trim(' ');
             if (received == _connectedCommand)
             {
                 Stoptimer();
