@@ -145,10 +145,8 @@ namespace PelbeRen.PresentationLayer.Transmission.HTTPComunication.ViewModels
                                 }
                                 else
                                 {
+                                    // The document was flagged as sent above.
                                     IsButtonVisible = true;
-                                    document.WasSended = true;
-                                    await documentRepository.UpdateItemAsync(document);
-                                   
                                 }
 
 
