@@ -29,6 +29,15 @@ namespace Enterprise.Tests.Transmission
             stream.Write(bytes, 0, bytes.Length);
         }
 
+        /// <summary>Sends the padded text in two pieces with a pause between, as TCP may hand it over.</summary>
+        static void SendInParts(NetworkStream stream, string text)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(text.PadRight(512));
+            stream.Write(bytes, 0, 5);
+            Thread.Sleep(100);
+            stream.Write(bytes, 5, bytes.Length - 5);
+        }
+
         static byte[] Read(NetworkStream stream, int count = 512)
         {
             byte[] buffer = new byte[count];
@@ -47,42 +56,44 @@ namespace Enterprise.Tests.Transmission
         }
 
         /// <summary>Accepts the peer's connection as the server side and confirms it (ConnConf).</summary>
-        static TcpClient Accept(TcpListener listener)
+        static TcpClient Accept(TcpListener listener, Action<NetworkStream, string> send = null)
         {
             TcpClient client = listener.AcceptTcpClient();
             listener.Stop();
             client.GetStream().ReadTimeout = 5000;
-            Send(client.GetStream(), Frame("ConnConf"));
+            (send ?? Send)(client.GetStream(), Frame("ConnConf"));
             return client;
         }
 
         [Fact]
         public void UploaderSendsTheHandshakeInOrderThenTheFile()
         {
-            using (Link link = new Link())
-            {
-                byte[] data = File.ReadAllBytes(link.File("in.bin", 5000));
-                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
-                listener.Start();
-                SendingPeer u = Link.Quiet(new SendingPeer());
-                u.Run(link.Options(ConnectionTypes.ClientType, "127.0.0.1"));
-                using (TcpClient client = Accept(listener))
+            // Each command of this side whole, then each in two pieces, as TCP may hand it over
+            foreach (Action<NetworkStream, string> send in new Action<NetworkStream, string>[] { Send, SendInParts })
+                using (Link link = new Link())
                 {
-                    NetworkStream s = client.GetStream();
-                    Assert.Equal(Frame("RTTU"), ReadText(s));
-                    Send(s, Frame("RTTD"));
-                    Assert.Equal(Frame("RTSFS"), ReadText(s));
-                    Send(s, Frame("RTRFS"));
-                    Assert.Equal("5000".PadRight(512), ReadText(s));
-                    Send(s, Frame("FSRC"));
-                    Assert.Equal(Frame("RTSFile"), ReadText(s));
-                    Send(s, Frame("RTRFile"));
-                    Assert.Equal(data, Read(s, data.Length));
-                    Send(s, Frame("TC"));
-                    Assert.True(u.Done.Wait(5000));
+                    byte[] data = File.ReadAllBytes(link.File("in.bin", 5000));
+                    TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
+                    listener.Start();
+                    SendingPeer u = Link.Quiet(new SendingPeer());
+                    u.Run(link.Options(ConnectionTypes.ClientType, "127.0.0.1"));
+                    using (TcpClient client = Accept(listener, send))
+                    {
+                        NetworkStream s = client.GetStream();
+                        Assert.Equal(Frame("RTTU"), ReadText(s));
+                        send(s, Frame("RTTD"));
+                        Assert.Equal(Frame("RTSFS"), ReadText(s));
+                        send(s, Frame("RTRFS"));
+                        Assert.Equal("5000".PadRight(512), ReadText(s));
+                        send(s, Frame("FSRC"));
+                        Assert.Equal(Frame("RTSFile"), ReadText(s));
+                        send(s, Frame("RTRFile"));
+                        Assert.Equal(data, Read(s, data.Length));
+                        send(s, Frame("TC"));
+                        Assert.True(u.Done.Wait(5000));
+                    }
+                    Assert.Null(u.Failure);
                 }
-                Assert.Null(u.Failure);
-            }
         }
 
         /// <summary>Starts the receiving peer as the client of this test's listener; its printed lines go to lines.</summary>
@@ -95,28 +106,16 @@ namespace Enterprise.Tests.Transmission
             return d;
         }
 
-        /// <summary>Sends the padded text in two pieces with a pause between, as TCP may hand it over.</summary>
-        static void SendInParts(NetworkStream stream, string text)
-        {
-            byte[] bytes = Encoding.ASCII.GetBytes(text.PadRight(512));
-            stream.Write(bytes, 0, 5);
-            Thread.Sleep(100);
-            stream.Write(bytes, 5, bytes.Length - 5);
-        }
-
         [Fact]
-        public void BothPeersTakeCommandsThatArriveInParts()
+        public void DownloaderTakesCommandsThatArriveInParts()
         {
             using (Link link = new Link())
             {
                 TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
                 ReceivingPeer d = Receive(link, listener, new List<string>());
-                using (TcpClient client = listener.AcceptTcpClient())
+                using (TcpClient client = Accept(listener, SendInParts))
                 {
-                    listener.Stop();
                     NetworkStream s = client.GetStream();
-                    s.ReadTimeout = 5000;
-                    SendInParts(s, Frame("ConnConf"));
                     SendInParts(s, Frame("RTTU"));
                     Assert.Equal(Frame("RTTD"), ReadText(s));
                     SendInParts(s, Frame("RTSFS"));
@@ -130,33 +129,6 @@ namespace Enterprise.Tests.Transmission
                 }
                 Assert.Null(d.Failure);
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(link.Dir, "out.bin")));
-            }
-            using (Link link = new Link())
-            {
-                link.File("in.bin", 3);
-                TcpListener listener = new TcpListener(IPAddress.Loopback, link.Port);
-                listener.Start();
-                SendingPeer u = Link.Quiet(new SendingPeer());
-                u.Run(link.Options(ConnectionTypes.ClientType, "127.0.0.1"));
-                using (TcpClient client = listener.AcceptTcpClient())
-                {
-                    listener.Stop();
-                    NetworkStream s = client.GetStream();
-                    s.ReadTimeout = 5000;
-                    SendInParts(s, Frame("ConnConf"));
-                    Assert.Equal(Frame("RTTU"), ReadText(s));
-                    SendInParts(s, Frame("RTTD"));
-                    Assert.Equal(Frame("RTSFS"), ReadText(s));
-                    SendInParts(s, Frame("RTRFS"));
-                    Assert.Equal("3".PadRight(512), ReadText(s));
-                    SendInParts(s, Frame("FSRC"));
-                    Assert.Equal(Frame("RTSFile"), ReadText(s));
-                    SendInParts(s, Frame("RTRFile"));
-                    Read(s, 3);
-                    SendInParts(s, Frame("TC"));
-                    Assert.True(u.Done.Wait(5000));
-                }
-                Assert.Null(u.Failure);
             }
         }
 
